@@ -1,0 +1,193 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UI.Animations;
+using Farming;
+using System;
+using System.Linq;
+
+public class AutoUploadZone : MonoBehaviour
+{
+    public ProductType[] typeToAutoLoad;
+
+    public ItemStorage storageToUpload;
+
+    [Header("UploadParams")]
+    public bool isWithoutRemainder;
+
+    public UploadZoneType uploadZoneType;
+
+    public float percentMove;
+
+    public float delay;
+
+    public bool isNeedFullObject;
+
+	public bool isMomentalUploadZone = true;
+
+    //хранит коллайдеры машины, появившиеся в зоне
+    private List<Collider> innerColliders = new List<Collider>();
+
+    private Coroutine upload;
+    private ItemStorage uploadedStorage;
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (!other.isTrigger && other.GetComponentInParent<SomeOwner>())
+        {
+            innerColliders.Add(other);
+
+            if (MainController.instance.GetController<PlayerController>().currentCar != null)
+            {
+                for (int i = 0; i < typeToAutoLoad.Length; i++)
+                {
+                    switch (uploadZoneType)
+                    {
+                        case UploadZoneType.ToUploadStorage:                          
+                            ItemStorage productStorage;
+                            ItemStorage.FindStorageWithProduct(MainController.instance.GetController<PlayerController>()
+                                .currentCar.GetComponentsInChildren<ItemStorage>(), typeToAutoLoad[i], out productStorage);
+
+                            if (productStorage != null)
+                            {
+                                if (isMomentalUploadZone)
+                                {
+                                    bool checkTypeRan = true;
+                                    if(GetComponentInParent<FoodMaker>())
+                                    {
+                                        checkTypeRan = GetComponentInParent<FoodMaker>().IsCanUploadToStorage(typeToAutoLoad[i]);
+                                    }
+                                    if (checkTypeRan)
+                                    {
+                                        if (!isWithoutRemainder)
+                                        {
+                                            ItemStorage.MoveProduct(productStorage, storageToUpload, typeToAutoLoad[i], 1);
+                                        }
+                                        else
+                                        {
+                                            productStorage.AddProduct(typeToAutoLoad[i], -1);
+                                            storageToUpload.AddProduct(typeToAutoLoad[i], 1);
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    if (upload != null)
+                                    {
+                                        StopCoroutine(upload);
+                                    }
+                                    uploadedStorage = productStorage;
+                                    upload = StartCoroutine(UploadProduct(productStorage, storageToUpload, typeToAutoLoad[i]));
+                                }
+                            }
+
+                            break;
+                        case UploadZoneType.ToTemporaryStorage:
+                            if (storageToUpload.Contains(x => x.productType == typeToAutoLoad[i]))
+                            {
+                                ItemStorage.FindNotFullStorage(MainController.instance.GetController<PlayerController>()
+                                    .currentCar.GetComponentsInChildren<ItemStorage>(), out productStorage);
+                                if(productStorage)
+                                {
+                                    if (isMomentalUploadZone)
+                                    {
+                                        bool check = false;
+                                        if (isNeedFullObject)
+                                        {
+                                            if (storageToUpload.Contains(x => x.productType == typeToAutoLoad[i])
+                                                && storageToUpload.Contains(x => x.percents == 1) && ItemStorage.GetPossibilityToTake(productStorage, typeToAutoLoad[i]))
+                                            {
+                                                check = true;
+                                            }
+                                            else
+                                            {
+                                                if (typeToAutoLoad[i] == ProductType.Milk)
+                                                {
+                                                    (MainController.instance.GetController<GUIController>().FindScreen<ScreenMessages>() as ScreenMessages).Show_MSG("Milking machine is not full yet");
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            check = true;
+                                        }
+                                        if (check)
+                                        {
+                                            ItemStorage.MoveProduct(storageToUpload, productStorage, typeToAutoLoad[i], 1);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (upload != null)
+                                        {
+                                            StopCoroutine(upload);
+                                        }
+                                        uploadedStorage = productStorage;
+                                        upload = StartCoroutine(UploadProduct(storageToUpload, productStorage, typeToAutoLoad[i]));
+                                    }
+                                }
+                                else
+                                {
+                                    if (MainController.instance.GetController<PlayerController>().currentCar.GetComponent<Vehicle>().carType == CarType.MilkTruck)
+                                    {
+                                        (MainController.instance.GetController<GUIController>().FindScreen<ScreenMessages>() as ScreenMessages).Show_MSG("The milk tank is full, sell some milk to use it again");
+                                    }
+                                }
+                            }
+                            break;
+                    }
+                }
+            }
+        }
+    }
+
+    IEnumerator UploadProduct(ItemStorage startStorage, ItemStorage endStorage, ProductType productType)
+    {
+        yield return new WaitForSeconds(1f);
+        while (ItemStorage.MoveProduct(startStorage, endStorage, productType, percentMove))
+        {
+            Debug.Log("one move done and wait next");
+            yield return new WaitForSeconds(delay);
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (!isMomentalUploadZone && !other.isTrigger && other.GetComponentInParent<SomeOwner>())
+        {
+            innerColliders.Remove(other);
+            if (innerColliders.Count == 0 && MainController.instance.GetController<PlayerController>().currentCar != null)
+            {
+                for (int i = 0; i < typeToAutoLoad.Length; i++)
+                {
+                    switch (uploadZoneType)
+                    {
+                        case UploadZoneType.ToUploadStorage:
+                            ItemStorage productStorage;
+                            ItemStorage.FindStorageWithProduct(MainController.instance.GetController<PlayerController>()
+                                .currentCar.GetComponentsInChildren<ItemStorage>(), typeToAutoLoad[i], out productStorage);
+
+                            if (productStorage != null)
+                            {
+                                if (productStorage == uploadedStorage)
+                                {
+                                    if (upload != null)
+                                    {
+                                        StopCoroutine(upload);
+                                    }
+                                }
+                            }
+                            break;
+                        case UploadZoneType.ToTemporaryStorage:
+                            if (upload != null)
+                            {
+                                StopCoroutine(upload);
+                            }
+                            break;
+                    }
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,9 @@
+public enum CameraPointType
+{
+    LeftLookForward,
+    Top,
+    Right,
+    Forward,
+    ForwardToBack,
+    BackFar,
+}

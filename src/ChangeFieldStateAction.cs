@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ChangeFieldStateAction : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	}
+}

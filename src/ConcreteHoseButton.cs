@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ConcreteHoseButton : MonoBehaviour {
+
+	public ConcreteHoseButton()
+	{
+		
+	}
+	
+	
+	
+	public void Click()
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ConcreteSprayButton : MonoBehaviour {
+
+	
+
+	public ConcreteSprayButton () {
+	
+	}
+
+
+    public void Click()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+public enum DillerShopCategory
+{
+	Tractors,
+	Combines,
+	Reapers,
+	Seeders,
+	Plows,
+	WateringEquipment,
+	FertilizerEquipment,
+	Trailers,
+	Auto
+}

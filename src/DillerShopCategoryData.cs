@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DillerShopCategoryData : ShopCategoryData
+{
+    public DillerShopCategory category;
+    public Sprite categorySprite;
+}

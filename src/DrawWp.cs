@@ -1,0 +1,9 @@
+/*
+ * Declares DrawWp, a MonoBehaviour with no fields or behaviour.
+ */
+using UnityEngine;
+
+public class DrawWp : MonoBehaviour
+{
+	
+}

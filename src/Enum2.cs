@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum Enum2
+{
+    Val_Biba,
+    Val_Boba
+}

@@ -1,0 +1,48 @@
+/*
+ * Builds "TypeName_ValueName" strings for every member of Enum1 and Enum2, and can turn such a
+ * string back into an enum value.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EnumBulder : MonoBehaviour
+{
+    public List<string> getCombinedEnum()
+    {
+        List<string> strs = new List<string>();
+        strs.AddRange(AddEnumValuesToString<Enum1>());
+        strs.AddRange(AddEnumValuesToString<Enum2>());
+        return strs;
+    }
+
+    List<string> AddEnumValuesToString<T>()
+    {
+        List<string> strs = new List<string>();
+
+        string[] names = Enum.GetNames(typeof(T));
+
+        foreach (var name in names)
+        {
+
+            strs.Add(typeof(T).ToString() + "_" + name);
+        }
+        return strs;
+    }
+
+    public Enum GetEnumValueFromString<T>(string needKey, List<string> collection)
+    {
+        foreach (string str in collection)
+        {
+            // The string is split at each underscore. The first piece must equal
+            // typeof(T).ToString() and the second is parsed as the member name, so "Enum2_Val"
+            // gives Enum2.Val; null comes back when nothing matches.
+            string[] valAndKey = str.Split(new char[] { '_' });
+            if (valAndKey[0].Equals(typeof(T).ToString()))
+            {
+                return Enum.Parse(typeof(T), valAndKey[1]) as Enum;
+            }
+        }
+        return null;
+    }
+}

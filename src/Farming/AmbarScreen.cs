@@ -1,0 +1,7 @@
+namespace Farming
+{
+    public class AmbarScreen : ScreenGoldVisualizer
+    {
+
+    }
+}

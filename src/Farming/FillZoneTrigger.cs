@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace Farming
+{
+    public class FillZoneTrigger : MonoBehaviour
+    {
+        private MissionController missionController;
+        private PlayerController playerController;
+
+        private void Awake()
+        {
+            missionController = MainController.instance.GetController<MissionController>();
+            playerController = MainController.instance.GetController<PlayerController>();
+        }
+
+        void OnTriggerEnter(Collider other)
+        {
+            if (missionController.currentMission.currentTask is TaskFill)
+            {
+                TaskFill taskFill = missionController.currentMission.currentTask as TaskFill;
+            }
+        }
+
+        void OnTriggerExit(Collider other)
+        {
+            if (missionController.currentMission.currentTask is TaskFill)
+            {
+                TaskFill taskFill = missionController.currentMission.currentTask as TaskFill;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Farming
+{
+    public class Hook : MonoBehaviour
+    {
+        public Transform hookAnchor;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine.UI;
+
+namespace Farming
+{
+    public class MissionButtonCar : MissionButton
+    {
+        public Image carImage;
+    }
+}

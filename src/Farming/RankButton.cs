@@ -1,0 +1,12 @@
+using UnityEngine;
+using Scene;
+namespace Farming
+{
+    public class RankButton : MonoBehaviour
+    {
+        public void OnClick()
+        {
+            MainController.instance.GetController<GUIController>().showScreen<ScreenAboutRanks>();
+        }
+    }
+}

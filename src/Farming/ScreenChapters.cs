@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Farming
+{
+    public class ScreenChapters : Screen
+    {
+        public List<ChapterButton> buttons;
+    }
+}

@@ -1,0 +1,10 @@
+using Farming;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Farming
+{
+	public class ScreenLoading : Screen
+	{
+	}
+}

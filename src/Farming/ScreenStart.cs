@@ -1,0 +1,9 @@
+using Farming;
+using UnityEngine;
+
+namespace Farming
+{
+	public class ScreenStart : Screen
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Farming
+{
+    public class Seeds : UnityEngine.MonoBehaviour
+    {
+        public Plant plant;
+    }
+}

@@ -1,0 +1,37 @@
+/*
+ * Advances the mission when the player leaves a vehicle of the chosen type. The leave event
+ * handler is attached only while this component is enabled.
+ */
+using System;
+using UnityEngine;
+namespace Farming
+{
+    public class TaskLeaveCar : Task
+    {
+        public CarType carToCompliteQuest;
+
+        void OnEnable()
+        {
+            VehicleEvents.LeaveCar += QuestDone;
+        }
+
+        private void OnDisable()
+        {
+            VehicleEvents.LeaveCar -= QuestDone;
+        }
+        public void QuestDone(Vehicle carType)
+        {
+            // Progress requires a running mission and a vehicle whose type equals
+            // carToCompliteQuest.
+            if ((bool)MainController.instance.GetController<MissionController>().currentMission && carType.carType.Equals(carToCompliteQuest))
+            {
+                Progress();
+            }
+        }
+        public override void Init()
+        {
+            base.Init();
+            repeatAmount = 1;
+        }
+    }
+}

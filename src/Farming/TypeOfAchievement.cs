@@ -1,0 +1,13 @@
+namespace Farming
+{
+    public enum TypeOfAchievement
+    {
+        BuyAll,
+        BuyHarvester,
+        BuyTrucktor,
+        BuyItem,
+        Plow,
+        Fertilize,
+        Water
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Farming
+{
+    public class VehicleControl : MonoBehaviour
+    {
+        public InputController control;
+    }
+}

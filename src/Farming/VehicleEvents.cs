@@ -1,0 +1,10 @@
+using System;
+
+namespace Farming
+{
+    public class VehicleEvents
+    {
+        public static Action<Vehicle> LeaveCar;
+        public static Action<Vehicle> EnterCar;
+    }
+}

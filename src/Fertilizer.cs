@@ -1,0 +1,6 @@
+using Farming;
+using UnityEngine;
+
+public class Fertilizer : SimpleItemStorageWithFieldInteraction
+{
+}

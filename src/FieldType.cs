@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum FieldType
+{
+    Default,
+    Silos,
+    Grass,
+}

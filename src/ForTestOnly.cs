@@ -1,0 +1,10 @@
+using UnityEngine;
+using Farming;
+
+public class ForTestOnly : MonoBehaviour
+{
+    public virtual void Init()
+    {
+
+    }
+}

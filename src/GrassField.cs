@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GrassField : MonoBehaviour
+{
+    public Farming.Field field;
+}

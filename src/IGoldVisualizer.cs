@@ -1,0 +1,5 @@
+public interface IGoldVisualizer
+{
+    void UpdateGold();
+    void UpdateBoosters();
+}

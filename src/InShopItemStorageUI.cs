@@ -1,0 +1,8 @@
+using UI.Animations;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InShopItemStorageUI : ItemStorageUI
+{
+
+}

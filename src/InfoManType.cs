@@ -1,0 +1,6 @@
+public enum InfoManType
+{
+    Default,
+    Wholesale,
+    Tutorial
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum ObjectSeedingType
+{
+    Normal, OneAtCell, Line
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace OneLine
+{
+    public enum LineHeader { None, Short }
+}

@@ -1,0 +1,6 @@
+public enum PeriodicTipMessageType
+{
+	After5Min,
+	InAnimalShop,
+	InSeedsShop
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Scene;
+
+public class PlayButton : MonoBehaviour
+{
+    public void Click()
+    {
+        Farming.MainController.instance.GetController<Farming.GUIController>().showScreenForCurrentCar();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+/// <summary>
+/// The ReadOnlyAttribute.
+/// </summary>
+public class ReadOnlyAttribute : PropertyAttribute
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RecipeProductData
+{
+    public ProductType productType;
+    public float amount;
+}

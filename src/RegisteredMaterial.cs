@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public struct RegisteredMaterial
+{
+    public Texture texture;
+    public int surfaceIndex;
+}

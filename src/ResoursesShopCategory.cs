@@ -1,0 +1,9 @@
+public enum ResoursesShopCategory
+{
+	Seeds,
+	BiogasPlants,
+	WaterPump,
+	GasStation,
+	Animals,
+	Food
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Scene;
+
+public class Restart : MonoBehaviour
+{
+    public void Click()
+    {
+        LoadController.LoadScene("Farm");
+    }
+}

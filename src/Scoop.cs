@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Collider))]
+public class Scoop : MonoBehaviour
+{
+    public new Collider collider;
+    public bool isOpen;
+}

@@ -1,0 +1,8 @@
+using Farming;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class ScreenDialog : Screen
+{
+}

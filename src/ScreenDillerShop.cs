@@ -1,0 +1,7 @@
+using Farming;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScreenDillerShop : ScreenGoldVisualizer
+{
+}

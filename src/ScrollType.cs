@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum ScrollType {
+	/// <summary>
+	/// Горизональный
+	/// </summary>
+	Horizontal,
+	/// <summary>
+	/// Вертикальный
+	/// </summary>
+	Vertical
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using Farming;
+
+public class SelectObjectsFromStage : MonoBehaviour
+{
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class TrosController : MonoBehaviour
+{
+    [SerializeField]
+    private Transform hook;
+
+    [SerializeField]
+    private Transform tross;
+
+    [SerializeField]
+    private LineRenderer trossRenderer;
+
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        Vector3[] posits = {tross.transform.position, hook.transform.position};
+
+
+        trossRenderer.SetPositions(posits);
+    }
+}

@@ -1,0 +1,9 @@
+public enum TutorialType
+{
+	None,
+	Pigs,
+	Cows,
+	Chickens,
+	Wine,
+	Potato
+}

@@ -1,0 +1,5 @@
+public enum TutorialWindowType
+{
+	Wiki,
+	Tutorial
+}

@@ -1,0 +1,5 @@
+public enum UploadZoneType
+{
+    ToUploadStorage,
+    ToTemporaryStorage
+}

@@ -1,0 +1,9 @@
+public enum WorldObjectType
+{
+    None,
+    Diller,
+    FieldForBuy,
+    SeederShop,
+    Ambar,
+    PlayerVehicle
+}
