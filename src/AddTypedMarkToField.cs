@@ -40,7 +40,7 @@ public class AddTypedMarkToField : AddMarkToField
     {
         if (!mark)
             return;
-        if (field.nextStage == FieldStages.NONE)
+        if (field.nextStage == Stage.stageType.None)
         {
             fieldStageData = MainController.instance.GetController<FieldsController>().GetMostLikelyNextStage(field.currentStage, field.fieldType);
             mark.SetMarkWithData(fieldStageData, false);

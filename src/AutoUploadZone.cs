@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UI.Animations;
 using Farming;
 using System;
 using System.Linq;

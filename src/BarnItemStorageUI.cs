@@ -38,7 +38,7 @@ public class BarnItemStorageUI : ItemStorageUI
         if (barnStorage[curStorageId].storageType == StorageType.Gasolines)
             OnRightArrowsButtonClick(1);
 
-        if (MainController.instance.GetController<DataController>().mode == DataController.ModeType.Tutorial)
+        if (MainController.instance.GetController<DataController>().mode == DataController.GameMode.TUTORIAL)
         {
             if (MainController.instance.GetController<MissionController>().currentMission.currentTask is TaskRefillGas)
             {

@@ -3,4 +3,5 @@ using UnityEngine;
 public enum DeactivateMoment
 {
     Start,
+    Awake,
 }

@@ -75,7 +75,7 @@ public class ExcavatorController : VehicleControl
     {
         // The cast yields null for any other screen type, so only a ScreenControl in onlyMoving
         // mode enters the driving branch.
-        if (guiController.activeScreen as ScreenControl!= null && (guiController.activeScreen as ScreenControl).ScreenMode==ScreenControl.Mode.onlyMoving)
+        if (guiController.activeScreen as ScreenControl!= null && (guiController.activeScreen as ScreenControl).ScreenMode==ScreenControl.DrivingMode.DRIVEMODE)
         {
             ApllyTrackOffset();
             // Driving mode turns physics back on after the arm mode below may have frozen it, and

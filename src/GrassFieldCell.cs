@@ -11,8 +11,7 @@ public class GrassFieldCell : Farming.FieldCell
 
     public override void ResetProgress(int textureX, int textureY)
     {
-        ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-        parentField.AutoFillField(textureX, textureY);
+        GetComponent<ChangeMeshUV>().AutoFillField(textureX, textureY);
 
         summaryProgress = 0f;
 

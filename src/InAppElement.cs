@@ -75,7 +75,7 @@ public class InAppElement : MonoBehaviour
         if (!isInit)
         {
             buyButton.interactable = false;
-            Product p = IAPButton.IAPButtonStoreManager.Instance.GetProduct(iapButton.productId);
+            UnityEngine.Purchasing.Product p = IAPButton.IAPButtonStoreManager.Instance.GetProduct(iapButton.productId);
             if (p != null)
             {
                 isInit = true;
@@ -99,7 +99,7 @@ public class InAppElement : MonoBehaviour
         costText.text = "Already bought";
     }
 
-    private void UpdateElement(Product product)
+    private void UpdateElement(UnityEngine.Purchasing.Product product)
     {
         if (product != null)
         {

@@ -21,7 +21,7 @@ public class PeriodicTipsPusher : MonoBehaviour {
 
         if (isNeedShowAtStart)
         {
-            if (MainController.instance.GetController<DataController>().mode != GameplayMode.learning)
+            if (MainController.instance.GetController<DataController>().mode != DataController.GameMode.TUTORIAL)
             {
                 Invoke("Show", delayAfterShowFirstTip);
             }

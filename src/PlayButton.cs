@@ -1,5 +1,4 @@
 using UnityEngine;
-using Scene;
 
 public class PlayButton : MonoBehaviour
 {

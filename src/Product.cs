@@ -35,7 +35,7 @@ public class Product : SimpleSomeObjectData
     #region Get set info
     public int GetBuyCost()
     {
-        if (Farming.MainController.instance.GetController<Farming.DataController>().mode == Farming.DataController.GameMode.CLASSIC)
+        if (Farming.MainController.instance.GetController<Farming.DataController>().mode == Farming.DataController.GameMode.TUTORIAL)
             return 0;
 
         return buyCost;

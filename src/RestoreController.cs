@@ -1,6 +1,5 @@
 using UnityEngine;
 using Farming;
-using Series.Character;
 
 public class RestoreController : Farming.Controller {
 

@@ -21,7 +21,7 @@ public class ScaleObjectControll : MonoBehaviour
 
     void Start()
     {
-		if (scaleObjectStartType == ScaleObjectStartType.Start && scaleObject)
+		if (scaleObjectStartType == ScaleObjectStartType.AtStart && scaleObject)
         {
             scaleObject.DoScale();
         }

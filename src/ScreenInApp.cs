@@ -28,8 +28,8 @@ public class ScreenInApp : ScreenGoldVisualizer
             {
                 
                 string id = catalog.allProducts.ToArray()[item.productID].id;
-                bool isConsumable = catalog.allProducts.ToArray()[item.productID].type == ProductType.Consumable;
-                Product temp;
+                bool isConsumable = catalog.allProducts.ToArray()[item.productID].type == UnityEngine.Purchasing.ProductType.Consumable;
+                UnityEngine.Purchasing.Product temp;
 
                 if(controller && Purchaser.m_StoreController != null)
                 {

@@ -14,7 +14,7 @@ public class ScreenWiki : Screen
     {
         if(DataController.Instance.isNeedShowTargetTutorial)
         {
-            if(DataController.Instance.tutorialType!=TutorialType.NoTutorial)
+            if(DataController.Instance.tutorialType!=TutorialType.None)
             {
                 DataController.Instance.isNeedShowTargetTutorial = false;
                 MainController.instance.GetController<TuturialInfoController>().ShowTutorialByType(DataController.Instance.tutorialType);

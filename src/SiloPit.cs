@@ -1,7 +1,7 @@
 using UnityEngine;
 using Farming;
 using System.Linq;
-using Farming.Stage;
+using static Farming.Stage;
 using System.Collections;
 
 public class SiloPit : CraftPlace

@@ -27,7 +27,7 @@ public class TaskHireEmployee : Task
     {
         // Only career mode subscribes. OnDisable removes the handler in every mode, and removing a
         // delegate that was never added does nothing.
-        if (MainController.instance.GetController<DataController>().mode == Mode.Career)
+        if (MainController.instance.GetController<DataController>().mode == DataController.GameMode.TUTORIAL)
         {
             EmployesController.onEndFieldProcess += QuestDone;
         }

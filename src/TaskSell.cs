@@ -17,7 +17,7 @@ public class TaskSell : Task
     }
     void OnEnable()
     {
-        if (MainController.instance.GetController<DataController>().mode == Mode.Career)
+        if (MainController.instance.GetController<DataController>().mode == DataController.GameMode.TUTORIAL)
         {
             screenSellDialog = MainController.instance.GetController<GUIController>().FindScreen<ScreenSellDialog>() as ScreenSellDialog;
             screenSellDialog.OnConfirmButtonExtra += CompleteTask;

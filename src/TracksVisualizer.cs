@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityStandardAssets.Characters.FirstPerson;
 
 public class TracksVisualizer : MonoBehaviour {
 

@@ -13,7 +13,7 @@ public class TutorialEnabledSettings : MonoBehaviour
 
     protected virtual void Start()
     {
-        if (MainController.instance.GetController<DataController>().mode == DataController.PlayingMode.Tutorial)
+        if (MainController.instance.GetController<DataController>().mode == DataController.GameMode.TUTORIAL)
         {
             gameObject.SetActive(enabledStateInTutorial);
         }

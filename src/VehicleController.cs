@@ -1,11 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Linq;
-using Series.Character;
 using System;
 using System.Collections.Generic;
-using Series.UI;
-using Series.Map;
 using Farming;
 using CnControls;
 

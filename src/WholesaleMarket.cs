@@ -57,7 +57,7 @@ public class WholesaleMarket : MonoBehaviour
                         storages[i].GetProductsByType(productToSell.productType, productsToSell);
                         sellDialog.SetDialog("SELL", tempProduct.name + ((productsToSell.Count > 1) ? " X" + productsToSell.Count : string.Empty), (int)GetCost(productsToSell), delegate ()
                         {
-                            if (MainController.instance.GetController<DataController>().mode != DataController.ModeType.Tutorial)
+                            if (MainController.instance.GetController<DataController>().mode != DataController.GameMode.TUTORIAL)
                             {
                                 TakeMoneyForProduct(productsToSell);
                             }

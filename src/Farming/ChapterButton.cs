@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Farming
 {
-    public class ChapterButton : ButtonVariables
+    public class ChapterButton : MonoBehaviour, ButtonVariables
     {
         public string buttonText
         {

@@ -15,7 +15,7 @@ namespace Farming
 
         void Start()
         {
-            if(MainController.instance.GetController<DataController>().mode == GameMode.single)
+            if(MainController.instance.GetController<DataController>().mode == DataController.GameMode.TUTORIAL)
             {
                 if(DataController.Instance.isNeedSetTargetTutorial)
                 {

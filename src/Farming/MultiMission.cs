@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using EasyRoads3Dv3;
 
 namespace Farming
 {

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BoingKit;
 using Footsteps;
 using CnControls;
-using UnityStandardAssets.Characters.FirstPerson;
 using System;
 
 namespace Farming

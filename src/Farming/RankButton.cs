@@ -1,5 +1,4 @@
 using UnityEngine;
-using Scene;
 namespace Farming
 {
     public class RankButton : MonoBehaviour

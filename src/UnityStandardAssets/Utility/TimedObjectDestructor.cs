@@ -26,7 +26,7 @@ namespace UnityStandardAssets.Utility
 				transform.DetachChildren();
 			}
 
-			Object.DestroyObject(gameObject);
+			UnityEngine.Object.DestroyObject(gameObject);
 		}
 	}
 }

@@ -45,6 +45,18 @@ namespace UnityEngine
             return go;
         }
 
+        // Host side: ends every object, DontDestroyOnLoad ones and prefabs too, for a fresh start.
+        public static void Reset()
+        {
+            foreach (GameObject go in AllGameObjects.ToArray())
+                if (go.transform.parent == null) DestroyNow(go);
+            destroyQueue.Clear();
+            invokes.Clear();
+            loads.Clear();
+            pendingScene = null;
+            Time.timeScale = 1f;
+        }
+
         internal static bool IsPrefab(GameObject go) => prefabs != null && go.transform.root == prefabs.transform;
 
         public static void Run(float seconds)

@@ -46,6 +46,7 @@ namespace UnityEngine
             if (!Alive(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
+        public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
 

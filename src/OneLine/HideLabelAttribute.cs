@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace OneLine
+{
+    public class HideLabelAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace OneLine
+{
+    public class OneLineAttribute : PropertyAttribute
+    {
+        public LineHeader Header { get; set; }
+    }
+}
