@@ -18,10 +18,10 @@ namespace Example
 
         // The objects every scene has: MainController with the controllers in its list, and the
         // DataController on its own root object (it survives scene loads).
-        static MainController Main(out GUIController gui)
+        static MainController Core(out GUIController gui)
         {
-            MainController main = Build.Add<MainController>("MainController");
             DataController data = Build.Add<DataController>("DataController");
+            MainController main = Build.Add<MainController>("MainController");
             gui = Build.Add<GUIController>("GUIController", main.transform);
             main.controllers.Add(data);
             main.controllers.Add(gui);
@@ -61,7 +61,7 @@ namespace Example
 
         static void Menu()
         {
-            MainController main = Main(out GUIController gui);
+            MainController main = Core(out GUIController gui);
             Controller<InAppController>(main);
             TuturialInfoController wiki = Controller<TuturialInfoController>(main);
             Build.Screen<ScreenWiki>(wiki.transform);
@@ -97,11 +97,17 @@ namespace Example
             GameObject loading = Build.Object("LoadingMenu", menu.transform);
             loading.SetActive(false);
             Build.Set(menu, "loadingMenu", loading);
+            MenuRewards(menu);
+            MenuMissions(menu);
         }
+
+        // The menu's parts for the reward and mission jobs, each in a file of its own.
+        static partial void MenuRewards(MenuManager menu);
+        static partial void MenuMissions(MenuManager menu);
 
         static void Loading()
         {
-            MainController main = Main(out GUIController gui);
+            MainController main = Core(out GUIController gui);
             PoppupTipsController tips = Controller<PoppupTipsController>(main);
             Build.Set(tips, "messages", new[]
             {
@@ -113,11 +119,5 @@ namespace Example
             Build.Fill(loader);
         }
 
-        static void Farm()
-        {
-            MainController main = Main(out GUIController gui);
-            Dialog(gui.transform);
-            GoldScreen(gui.transform);
-        }
     }
 }
