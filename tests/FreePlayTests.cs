@@ -1,0 +1,40 @@
+using System.Linq;
+using Farming;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FreePlayTests
+    {
+        [Fact]
+        public void FirstStartSpawnsStartersInGridAndNextStartRestoresThem()
+        {
+            string data = Game.NewData();
+            Application.persistentDataPath = data;
+            PlayerPrefs.SetInt("isTutorialComplete", 1);
+            PlayerPrefs.SetInt("isHasStartedBefore", 1);
+            PlayerPrefs.Save();
+            Game.Start(data);
+            Game.Run("click NewGameButton", "frames 10");
+
+            VehicleDataController vehicles = Game.Controller<VehicleDataController>();
+            Assert.Equal(new[] { new Vector3(0, 0, 20), new Vector3(8, 0, 20) }, vehicles.vehicles.Select(v => v.transform.position));
+            Assert.Equal(new Vector3(0, 0, 12), vehicles.vehicleItems[0].transform.position);
+            Assert.True(PlayerPrefs.HasKey("startVehicleAdded"));
+            ItemStorage barn = Game.Controller<ItemStorageDataController>().itemStorageDatas[0].storage;
+            Assert.Equal(3, barn.GetProductCountByType(ProductType.SeedsWheat));
+
+            vehicles.vehicles[1].transform.position = new Vector3(30, 0, 30);
+            Game.Run("move Player 0 0 17", "wait 1", "click EnterButton", "quit");
+            PlayerPrefs.Save();
+
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 10");
+            vehicles = Game.Controller<VehicleDataController>();
+            Assert.Equal(new Vector3(30, 0, 30), vehicles.vehicles[1].transform.position);
+            Assert.Equal(3, Game.Controller<ItemStorageDataController>().itemStorageDatas[0].storage.GetProductCountByType(ProductType.SeedsWheat));
+            Assert.Equal(vehicles.vehicles[0], Game.Controller<PlayerController>().currentCar);
+        }
+    }
+}
