@@ -93,6 +93,7 @@ namespace Example
         {
             Dialog(gui.transform);
             GoldScreen(gui.transform);
+            Build.Fill(Build.Screen<ScreenMessages>(gui.transform));
             ScreenPlayerControl walking = Build.Screen<ScreenPlayerControl>(gui.transform);
             walking.canvases[0].SetActive(true);
             gui.activeScreen = walking;
@@ -158,6 +159,7 @@ namespace Example
             player.interructZone = go.AddComponent<SphereCollider>();
             player.interructZone.isTrigger = true;
             player.interructZone.radius = 3f;
+            Build.Add<BoxCollider>("Body", go.transform).size = new Vector3(0.6f, 1.8f, 0.6f);
             first.transform.SetParent(go.transform, false);
             players.player_walking = player;
 

@@ -69,6 +69,9 @@ namespace Example
                 case "axis":
                     Input.SetAxis(words[1], Number(words[2]));
                     break;
+                case "scroll":
+                    Scroll(words[1], Number(words[2]));
+                    break;
                 case "drag":
                     Drag(words[1], words[2]);
                     break;
@@ -82,7 +85,7 @@ namespace Example
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("Commands: frames N, wait SECONDS, click NAME, move NAME X Y Z, axis NAME VALUE, drag ITEM SLOT, show, prefs, quit");
+                    Console.WriteLine("Commands: frames N, wait SECONDS, click NAME, move NAME X Y Z, axis NAME VALUE, scroll NAME VALUE, drag ITEM SLOT, show, prefs, quit");
                     break;
             }
             if (SceneManager.GetActiveScene().name != scene) Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
@@ -97,6 +100,18 @@ namespace Example
             button.onClick.Invoke();
             Console.WriteLine("Clicked " + name);
             Engine.Frame(Step);
+        }
+
+        // Holds a visible scrollbar at VALUE (0..1), as a finger on its handle would; 0.5 releases it.
+        static void Scroll(string name, float value)
+        {
+            Scrollbar bar = UnityEngine.Object.FindObjectsOfType<Scrollbar>().FirstOrDefault(b => b.name == name && b.isActiveAndEnabled);
+            if (bar == null) { Console.WriteLine("No active scrollbar " + name); return; }
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            if (value != 0.5f) foreach (IPointerDownHandler h in bar.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+            bar.value = value;
+            if (value == 0.5f) foreach (IPointerUpHandler h in bar.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            Console.WriteLine(name + " = " + value.ToString(CultureInfo.InvariantCulture));
         }
 
         static void Drag(string itemName, string slotName)

@@ -70,7 +70,7 @@ namespace Example
 
             MenuManager menu = Build.Add<MenuManager>("MenuManager");
             List<GameObject> levels = new List<GameObject>();
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 14; i++)
             {
                 LevelButton level = Build.Add<LevelButton>("Level" + (i + 1), menu.transform);
                 level.missionId = i;

@@ -252,6 +252,9 @@ public class AnimalSpawner : MonoBehaviour, ILimitedObject {
 		Vector2 radiusZ = new Vector2(0.1f, spawnRadius.y);
 
 		int count = listAnimals.Count;
+		if (_count == -1) {
+			_count = int.MaxValue;
+		}
 
 		for (int a = 0; a < listAnimalData.Count; a++) {
 			animalData = listAnimalData[a];

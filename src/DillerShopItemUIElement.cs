@@ -22,7 +22,7 @@ public class DillerShopItemUIElement : ShopItemUIElement
         base.Fill(item);
         DillerShopItem dillerShopItem = (item as DillerShopItem);
         itemImage.sprite = dillerShopItem.itemSprite;
-        costText.text = dillerShopItem.cost.ToString();
+        costText.text = VALRABEX.Plugins.Rewards.RewardSpinUIHandler.Instance.GetCostWithDiscount(dillerShopItem.cost).ToString();
         titleText.text = dillerShopItem.itemName.ToUpper();
 
         SomeObjectData soData = VehiclesAndEquipmentData.instance.GetSomeObjectData(dillerShopItem.prefab.GetComponent<PlayerObject>());
@@ -35,7 +35,7 @@ public class DillerShopItemUIElement : ShopItemUIElement
     public void Refresh()
     {
         DillerShopItem dillerShopItem = (curItem as DillerShopItem);
-        buyButton.interactable = MainController.instance.GetController<GoldController>().gold >= dillerShopItem.cost;
+        buyButton.interactable = MainController.instance.GetController<GoldController>().gold >= VALRABEX.Plugins.Rewards.RewardSpinUIHandler.Instance.GetCostWithDiscount(dillerShopItem.cost);
         CheckAvailability();
     } 
 

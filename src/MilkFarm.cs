@@ -47,7 +47,7 @@ public class MilkFarm : CraftPlace
     {
         if (makeMilk == null && FindItemInStorages(inputStorages, ProductType.Cow) && FindItemInStorages(inputStorages, ProductType.CowsFood, false))
         {
-            if (outputStorage.GetProductCount() < outputStorage.maxProductCount || outputStorage.GetProductAtStorageById(0).percents < 1)
+            if (outputStorage.GetProductCount() < outputStorage.maxProductCount || outputStorage.GetProductAtStorageById(outputStorage.GetProductCount() - 1).percents < 1)
             {
                 makeMilk = StartCoroutine(MakeMilk());
             }
@@ -63,7 +63,7 @@ public class MilkFarm : CraftPlace
 
             if (FindItemInStorages(inputStorages, ProductType.Cow) && FindItemInStorages(inputStorages, ProductType.CowsFood, false))
             {
-                if (outputStorage.GetProductCount() < outputStorage.maxProductCount || outputStorage.GetProductAtStorageById(0).percents < 1)
+                if (outputStorage.GetProductCount() < outputStorage.maxProductCount || outputStorage.GetProductAtStorageById(outputStorage.GetProductCount() - 1).percents < 1)
                 {
                     AddItemToStorage(inputStorages, ProductType.CowsFood, -foodRemoveAmount);
                     curFoodSpend += foodRemoveAmount;

@@ -16,7 +16,7 @@ public class NavigationArrow : Controller
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType<NavigationArrow>();
+                _instance = MainController.instance.GetController<NavigationArrow>();
             }
             return _instance;
         }

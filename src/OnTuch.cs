@@ -10,7 +10,7 @@ public class OnTuch : MonoBehaviour
     {
         if (conditionName != string.Empty)
         {
-            VehicleController.conditions.Add(conditionName, startState);
+            VehicleController.conditions[conditionName] = startState;
         }
     }
 

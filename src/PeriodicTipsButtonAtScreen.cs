@@ -17,8 +17,17 @@ public class PeriodicTipsButtonAtScreen : MonoBehaviour
          tipsPanel.SetActive(false);
     }
 
+    void Start()
+    {
+        tipsController = Farming.MainController.instance.GetController<PeriodicTipsController>();
+        tipsController.OnTimeToShowTip += ShowButton;
+    }
+
     void ShowButton()
     {
+        currentTip = tipsController.GetRandomTipMessageByType(PeriodicTipMessageType.After5Min);
+        tipText.text = currentTip.shortText;
+        tipsPanel.SetActive(true);
     }
 
     //Если игрок нажал посмотреть (перешел к туториалу или к карте
@@ -26,6 +35,7 @@ public class PeriodicTipsButtonAtScreen : MonoBehaviour
     public virtual void OnTipDetailButtonClick()
     {
         tipsPanel.SetActive(false);
+        tipsController.ShowMessage(currentTip);
     }
 
     //Если игрок нажал опцию пропустить подсказки

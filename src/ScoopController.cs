@@ -46,6 +46,8 @@ public class ScoopController : MonoBehaviour
 
     public bool scoopOpen;
 
+    public FillContainer fillContainer;
+
 
     private Transform scoopTransform;
     private GameObject inScoop;
@@ -121,12 +123,13 @@ public class ScoopController : MonoBehaviour
 
     void EmptyScoop(float angleFromNormal)
     {
-        if (inScoop == null)
+        if (inScoop == null || !scoopOverTruck)
         {
             return;
         }
         inScoop.SetActive(false);
         inScoop = null;
+        fillContainer.TurnOnNext();
     }
 
     public void OnOpenScoopDoorButton()

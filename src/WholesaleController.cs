@@ -47,6 +47,7 @@ public class WholesaleController : Controller
         int dif = DateTimeSaver.GetDifferenceInSeconds(dateTimeKey);
         MoveListForSteps(dif / oneStepTime);
         SaveData();
+        DateTimeSaver.SetDateTime(dateTimeKey, DateTime.Now.AddSeconds(-(dif % oneStepTime)));
 
         SetCosts();
     }

@@ -6,7 +6,6 @@ public class WikiMissionButton : MonoBehaviour
 	public int wikiPartId;
 	public int missionId;
 	
-	[SerializeField] private TuturialInfoController controller;
 	[SerializeField] private Text missinoText;
 	[SerializeField] private Button missionButton;
 	
@@ -16,7 +15,7 @@ public class WikiMissionButton : MonoBehaviour
 		{
 			missionButton.onClick.AddListener( () =>
 			{
-				controller.LoadWikiMission(wikiPartId, missionId);
+				GetComponentInParent<TuturialInfoController>().LoadWikiMission(wikiPartId, missionId);
 			});
 		}
 	}

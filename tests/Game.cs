@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using Farming;
 using UnityEngine;
@@ -15,7 +16,18 @@ namespace Game.Tests
     {
         public static string NewData() => Directory.CreateTempSubdirectory("game-tests-").FullName;
 
-        public static void Start(string data = null) => Program.Start(data ?? NewData());
+        // A fresh start, as a new process would be: static event handlers that the previous
+        // test's objects left behind are dropped first.
+        public static void Start(string data = null)
+        {
+            UnityEngine.Engine.Reset();
+            foreach (Type type in new[] { typeof(MainController), typeof(GMHZ_Show) }.SelectMany(t => t.Assembly.GetTypes()))
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.FieldType.ContainsGenericParameters && f.GetValue(null) is Delegate d)
+                        f.SetValue(null, d.GetInvocationList().Where(h => !(h.Target is UnityEngine.Object o) || o)
+                            .Aggregate((Delegate)null, (a, h) => Delegate.Combine(a, h)));
+            Program.Start(data ?? NewData());
+        }
 
         public static void Run(params string[] commands)
         {

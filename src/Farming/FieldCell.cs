@@ -43,7 +43,7 @@ namespace Farming
                 currentStage = Stage.stageType.None;
                 RemoveAllPlants();
             }
-            else
+            else if (nextStage != Stage.stageType.None)
             {
                 currentStage = nextStage;
             }

@@ -235,6 +235,7 @@ namespace Farming
                 }
             }
 
+            if (counters.Count == 0) return GetMostLikelyNextStage(Stage.stageType.None, fieldType);
             var maxCounter = counters[0];
 
             for (int i = 1; i < counters.Count; i++)

@@ -18,6 +18,12 @@ namespace Farming
             if (missionController.currentMission.currentTask is TaskFill)
             {
                 TaskFill taskFill = missionController.currentMission.currentTask as TaskFill;
+                ScoopController scoop = other.GetComponentInParent<ScoopController>();
+                if (scoop != null)
+                {
+                    scoop.scoopOverTruck = true;
+                    scoop.fillContainer = taskFill.container;
+                }
             }
         }
 
@@ -26,6 +32,11 @@ namespace Farming
             if (missionController.currentMission.currentTask is TaskFill)
             {
                 TaskFill taskFill = missionController.currentMission.currentTask as TaskFill;
+                ScoopController scoop = other.GetComponentInParent<ScoopController>();
+                if (scoop != null)
+                {
+                    scoop.scoopOverTruck = false;
+                }
             }
         }
     }

@@ -188,7 +188,10 @@ namespace Farming
 
             if (gasItemStorage)
             {
-                gasItemStorage.AddProduct(ProductType.Gasoline, value);
+                if (gasItemStorage.GetProductCountByType(ProductType.Gasoline) > 0)
+                    gasItemStorage.SetPetcents(ProductType.Gasoline, value);
+                else
+                    gasItemStorage.AddProduct(ProductType.Gasoline, value);
             }
         }
         

@@ -131,8 +131,8 @@ namespace Farming
 					if (gasTank.isInfinityFuel)
 					{
 						GetComponent<ScreenControl>().HideFuelLevel();
-						break;
 					}
+					else GetComponent<ScreenControl>().ShowFuelLevel();
 				}
 			}
 		}

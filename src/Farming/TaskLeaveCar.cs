@@ -21,9 +21,9 @@ namespace Farming
         }
         public void QuestDone(Vehicle carType)
         {
-            // Progress requires a running mission and a vehicle whose type equals
-            // carToCompliteQuest.
-            if ((bool)MainController.instance.GetController<MissionController>().currentMission && carType.carType.Equals(carToCompliteQuest))
+            // Progress requires a running mission, a vehicle whose type equals
+            // carToCompliteQuest and this task being the current one.
+            if ((bool)MainController.instance.GetController<MissionController>().currentMission && carType.carType.Equals(carToCompliteQuest) && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
             {
                 Progress();
             }

@@ -55,6 +55,8 @@ namespace UnityEngine
             loads.Clear();
             pendingScene = null;
             Time.timeScale = 1f;
+            Input.Reset();
+            fixedAccumulator = 0f;
         }
 
         internal static bool IsPrefab(GameObject go) => prefabs != null && go.transform.root == prefabs.transform;

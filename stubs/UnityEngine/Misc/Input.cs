@@ -28,6 +28,12 @@ namespace UnityEngine
             mouseHeld = leftButton;
         }
         public static void SetTouches(params Touch[] current) => touches = current ?? new Touch[0];
+        internal static void Reset()
+        {
+            axes.Clear();
+            SetTouches();
+            SetMouse(Vector3.zero, false);
+        }
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;

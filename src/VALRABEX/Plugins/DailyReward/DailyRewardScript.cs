@@ -151,9 +151,9 @@ namespace VALRABEX.Plugins.DailyReward
 
 			var day = rewardDaysCount;
 
-			// A gap of exactly one day after a claimed reward keeps the streak and clears the
+			// A gap of exactly one day (the last claim was yesterday) keeps the streak and clears the
 			// claimed flag. A gap of zero or less just reports whether today is still unclaimed.
-			if ((ts.TotalDays == 1) && isDailyRewardClaimed)
+			if (ts.TotalDays == 1)
 			{
 				isDailyRewardAvaliable = true;
 				isDailyRewardClaimed = false;
@@ -165,8 +165,7 @@ namespace VALRABEX.Plugins.DailyReward
 			}
 			else
 			{
-				// A gap of two or more days, or one day without a claim, restarts the streak at
-				// day 1.
+				// A gap of two or more days restarts the streak at day 1.
 				day = 1;
 				rewardDaysCount = day;
 				isDailyRewardAvaliable = true;

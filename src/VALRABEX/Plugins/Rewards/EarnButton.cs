@@ -1,6 +1,6 @@
 /*
- * Grants a fixed gold reward for watching a rewarded ad. While enabled, the button requests an ad
- * on click and listens for the static ad-completed event. When that event fires, the grant waits
+ * Grants a fixed gold reward for watching a rewarded ad. A click requests an ad and listens for
+ * the static ad-completed event until it fires once. When that event fires, the grant waits
  * one frame and then goes through RewardSpinScript.Money. The same event also drives the spin
  * wheel, so the grant is skipped while the wheel UI is active.
  */
@@ -36,6 +36,7 @@ namespace VALRABEX.Plugins.Rewards
 
         void GiveReward()
         {
+            Unsubscribe();
             StartCoroutine(GiveRewardCr());
         }
 
@@ -60,13 +61,12 @@ namespace VALRABEX.Plugins.Rewards
             // handler on the button.
             earnButton.onClick.RemoveAllListeners();
             earnButton.onClick.AddListener(EarnButtonHandler);
-            Subscribe();
         }
 
         public void Subscribe()
         {
-            // Subscribe runs on enable and Unsubscribe on disable, so only active buttons pay out
-            // when an ad completes.
+            // Subscribe runs on click and Unsubscribe on the reward or on disable, so only the
+            // button's own ad pays out.
             GMHZ_Show.IncentivizedComplited += GiveReward;
         }
 
@@ -82,6 +82,7 @@ namespace VALRABEX.Plugins.Rewards
 
         public void EarnButtonHandler()
         {
+            Subscribe();
             GMHZ_Show.Instance.ShowIncentivized();
         }
     }

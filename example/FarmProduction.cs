@@ -1,0 +1,226 @@
+// The Farm scene's part for the wholesale market and production: the WholesaleController with the
+// price ranges of three products, its chart screen and info button, the market's zone and sell
+// dialog; a winery with one recipe and its upload zone, a milk farm with its zone and an egg farm,
+// each stocked at the first run; the harvester starts with a grape box and wheat.
+using System.Collections.Generic;
+using System.Linq;
+using Farming;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static partial void Production()
+        {
+            foreach (ProductType type in new[] { ProductType.RedGrapesBox, ProductType.Sugar, ProductType.RedWineBox, ProductType.Cow,
+                         ProductType.CowsFood, ProductType.Milk, ProductType.Chicken, ProductType.ChichensFood, ProductType.ChickenEggs })
+                if (!products.Any(p => p.productType == type)) NewProduct(type, 40, 60);
+            foreach (Product p in products) p.possibleImages ??= new List<Sprite>();
+            ProductData productData = Object.FindObjectOfType<ProductData>();
+            Build.Set(productData, "products", products.ToArray());
+
+            Wholesale(productData);
+            WholesaleMarketZone();
+
+            GameObject harvester = vehicleData.vehiclesPrefabs.First(c => c.GetComponent<Vehicle>().carType == CarType.Harvester);
+            GameObject bunker = harvester.transform.Find("Storage").gameObject;
+            FillAtFirstRun(bunker, ProductType.RedGrapesBox, 1);
+            FillAtFirstRun(bunker, ProductType.Wheat, 2);
+
+            Winery();
+            MilkFarmBuilding();
+            EggFarmBuilding();
+        }
+
+        // Prices walk every 900 s within each product's range; 200 steps keep 100 ahead of now, so
+        // the rise notification 12 hours ahead has room.
+        static void Wholesale(ProductData productData)
+        {
+            WholesaleController wholesale = Controller<WholesaleController>(main);
+            Build.Set(wholesale, "wholesaleProductDatas", new List<WholesaleProductData>
+            {
+                new WholesaleProductData { type = ProductType.Wheat, minSellCost = 80, maxSellcost = 200 },
+                new WholesaleProductData { type = ProductType.Milk, minSellCost = 100, maxSellcost = 300 },
+                new WholesaleProductData { type = ProductType.RedWineBox, minSellCost = 200, maxSellcost = 500 },
+            });
+            Build.Set(wholesale, "stepsCount", 200);
+            Build.Set(wholesale, "productData", productData);
+            WholesaleValueSetter setter = new WholesaleValueSetter();
+            Build.Set(setter, "datas", new[] { new ValueSetterData { value = -1, chance = 1f }, new ValueSetterData { value = 1, chance = 1f } });
+            Build.Set(wholesale, "valueSetter", setter);
+
+            NotificationNotifier notifier = Object.FindObjectOfType<NotificationNotifier>();
+            if (!notifier)
+            {
+                notifier = Build.Add<NotificationNotifier>("NotificationNotifier");
+                GameObject push = Engine.NewPrefab("Notification");
+                push.AddComponent<GM_Notifications>().notification = push.AddComponent<ELANNotification>();
+                Build.Set(notifier, "notiPrefab", push);
+            }
+            NotificationInfo[] infos = Build.Get<NotificationInfo[]>(notifier, "notificationInfos") ?? new NotificationInfo[0];
+            if (!infos.Any(i => i.type == NotificationType.priceAreRise))
+                Build.Set(notifier, "notificationInfos", infos.Append(new NotificationInfo
+                    { type = NotificationType.priceAreRise, title = "Market", message = "The price of [x] has risen!" }).ToArray());
+
+            // The chart screen's own object is its canvas: showing it runs OnEnable, which draws.
+            ScreenWholesaleInfo info = Build.Add<ScreenWholesaleInfo>("ScreenWholesaleInfo", gui.transform);
+            info.canvases.Add(info.gameObject);
+            info.gameObject.SetActive(false);
+            gui.screens.Add(info);
+            Build.Set(info, "controllerWS", wholesale);
+            WholesaleDiagramDrawer drawer = Build.Add<WholesaleDiagramDrawer>("Chart", info.transform);
+            GameObject line = Engine.NewPrefab("ChartLine");
+            line.AddComponent<LineRenderer>();
+            Build.Set(drawer, "linePrefab", line);
+            Build.Set(drawer, "lineContainer", drawer.transform);
+            Build.Set(drawer, "lineMaterial", new Material());
+            Build.Set(info, "diagramDrawer", drawer);
+            GameObject productButton = Engine.NewPrefab("WholesaleProductButton");
+            productButton.AddComponent<Image>();
+            WholesaleChangeProductButton change = productButton.AddComponent<WholesaleChangeProductButton>();
+            productButton.AddComponent<WholesaleButtonName>();
+            Build.Set(change, "changeButton", productButton.AddComponent<Button>());
+            Build.Set(change, "productImage", productButton.GetComponent<Image>());
+            Build.Set(info, "changeProductButtonPrefab", productButton);
+            Build.Fill(info);
+            Build.Button("CloseWholesaleButton", info.transform, () => gui.showScreenForCurrentCar());
+
+            Transform hud = Build.Canvas(gui.GetComponentInChildren<ScreenPlayerControl>(true));
+            WholesaleInfoButton infoButton = Build.Add<WholesaleInfoButton>("WholesaleInfoButton", hud);
+            infoButton.gameObject.AddComponent<Image>();
+            infoButton.gameObject.AddComponent<Button>().onClick.AddListener(infoButton.OnClick);
+        }
+
+        // The market: a car driving into its zone is offered the price of each kind of its goods.
+        static void WholesaleMarketZone()
+        {
+            ScreenSellDialog sell = Build.Screen<ScreenSellDialog>(gui.transform);
+            sell.isPoppup = true;
+            Transform canvas = Build.Canvas(sell);
+            sell.titleText = Build.Text("SellTitle", canvas);
+            sell.productNameText = Build.Text("SellProduct", canvas);
+            sell.productSellCostText = Build.Text("SellCost", canvas);
+            Button confirm = Build.Button("SellButton", canvas, () => { sell.Hide(); sell.OnConfirmButtonClick(); });
+            Button refuse = Build.Button("NoSellButton", canvas, () => { sell.Hide(); sell.OnRefuseButtonClick(); });
+            sell.confirmText = Build.Text("SellText", confirm.transform);
+            sell.refuseText = Build.Text("NoSellText", refuse.transform);
+            sell.AddBonusButton = Build.Button("BonusButton", canvas, sell.OnAddBonusButtonClick);
+            sell.productImage = Build.Add<Image>("SellImage", canvas);
+
+            GameObject market = Build.Object("WholesaleMarket");
+            market.transform.position = new Vector3(120f, 0f, 0f);
+            BoxCollider box = market.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(8f, 3f, 8f);
+            WholesaleMarket wm = market.AddComponent<WholesaleMarket>();
+            wm.enterZone = market.AddComponent<ResoursesShopEnterZone>();
+            wm.typesToAutoSell = new[] { ProductType.Wheat, ProductType.Milk, ProductType.RedWineBox };
+        }
+
+        // The winery turns a grape box and sugar into a box of wine; grapes come in by its zone.
+        static void Winery()
+        {
+            GameObject go = CraftBuilding("Winery", new Vector3(120f, 0f, 40f), out ItemStorage input, out ItemStorage output);
+            FillAtFirstRun(input.gameObject, ProductType.Sugar, 2);
+            Recipe recipe = ScriptableObject.CreateInstance<Recipe>();
+            recipe.inputProductDatas = new[]
+            {
+                new RecipeProductData { productType = ProductType.RedGrapesBox, amount = 1f },
+                new RecipeProductData { productType = ProductType.Sugar, amount = 1f },
+            };
+            recipe.outputProductData = new RecipeProductData { productType = ProductType.RedWineBox, amount = 1f };
+            Winary winary = go.AddComponent<Winary>();
+            Build.Set(winary, "inputStorages", new[] { input });
+            Build.Set(winary, "outputStorage", output);
+            Build.Set(winary, "recipes", new[] { recipe });
+
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(8f, 3f, 8f);
+            AutoUploadZone zone = go.AddComponent<AutoUploadZone>();
+            zone.uploadZoneType = UploadZoneType.ToUploadStorage;
+            zone.typeToAutoLoad = new[] { ProductType.RedGrapesBox };
+            zone.storageToUpload = input;
+        }
+
+        // Two cows eat 0.1 of the food each second and give 0.25 of milk each; a car in its zone takes
+        // a full can.
+        static void MilkFarmBuilding()
+        {
+            GameObject go = CraftBuilding("MilkFarm", new Vector3(150f, 0f, 0f), out ItemStorage input, out ItemStorage output);
+            FillAtFirstRun(input.gameObject, ProductType.Cow, 2);
+            FillAtFirstRun(input.gameObject, ProductType.CowsFood, 1);
+            MilkFarm farm = go.AddComponent<MilkFarm>();
+            farm.timeToRemoveFood = 1f;
+            farm.foodRemoveAmount = 0.1f;
+            farm.foodToAddMilk = 0.1f;
+            farm.milkForCow = 0.25f;
+            Build.Set(farm, "inputStorages", new[] { input });
+            Build.Set(farm, "outputStorage", output);
+            Build.Set(farm, "recipes", new Recipe[0]);
+
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(8f, 3f, 8f);
+            AutoUploadZone zone = go.AddComponent<AutoUploadZone>();
+            zone.uploadZoneType = UploadZoneType.ToTemporaryStorage;
+            zone.typeToAutoLoad = new[] { ProductType.Milk };
+            zone.isNeedFullObject = true;
+            zone.storageToUpload = output;
+        }
+
+        // The hens eat 0.1 of the feed every other second; each 0.2 eaten lays half a box of eggs.
+        static void EggFarmBuilding()
+        {
+            GameObject go = CraftBuilding("EggFarm", new Vector3(150f, 0f, 40f), out ItemStorage input, out ItemStorage output);
+            FillAtFirstRun(input.gameObject, ProductType.ChichensFood, 1);
+            ProductIncrementer eat = input.gameObject.AddComponent<ProductIncrementer>();
+            eat.workType = ProductType.ChichensFood;
+            eat.timeToMoveProduct = 1f;
+            eat.moveProductAmount = -0.1f;
+            ProductIncrementer lay = output.gameObject.AddComponent<ProductIncrementer>();
+            lay.workType = ProductType.ChickenEggs;
+            lay.timeToMoveProduct = 1f;
+            lay.moveProductAmount = 0.5f;
+            CraftStorageData feed = new CraftStorageData();
+            Build.Set(feed, "incrementer", eat);
+            Build.Set(feed, "enoughForCraft", -0.2f);
+            EggFarm farm = go.AddComponent<EggFarm>();
+            farm.prefsKey = "eggFarm";
+            farm.decrementers = new[] { feed };
+            farm.increment = lay;
+            Build.Set(farm, "inputStorages", new[] { input });
+            Build.Set(farm, "outputStorage", output);
+            Build.Set(farm, "recipes", new Recipe[0]);
+        }
+
+        // A building with an input and an output storage, both kept by the storage data.
+        static GameObject CraftBuilding(string name, Vector3 position, out ItemStorage input, out ItemStorage output)
+        {
+            GameObject go = Build.Object(name);
+            go.transform.position = position;
+            input = Build.Add<ItemStorage>(name + "Input", go.transform);
+            input.maxProductCount = 4;
+            output = Build.Add<ItemStorage>(name + "Output", go.transform);
+            output.maxProductCount = 2;
+            storageData.itemStorageDatas.Add(new ItemStorageSaveData { storage = input, id = 0, extraKey = name });
+            storageData.itemStorageDatas.Add(new ItemStorageSaveData { storage = output, id = 1, extraKey = name });
+            return go;
+        }
+
+        static void FillAtFirstRun(GameObject storage, ProductType type, int count)
+        {
+            FillStorageAtFirstRun fill = storage.AddComponent<FillStorageAtFirstRun>();
+            fill.type = type;
+            fill.count = count;
+        }
+    }
+
+    // Names each product button of the chart screen so that a session can type it: "WholesaleMilk".
+    public class WholesaleButtonName : MonoBehaviour
+    {
+        void Start() => name = "Wholesale" + GetComponent<WholesaleChangeProductButton>().GetProductType();
+    }
+}

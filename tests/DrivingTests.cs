@@ -1,0 +1,173 @@
+// Walking and vehicles, fuel, implements and trailers (J4-J6), through the Farm scene builder.
+using System.IO;
+using System.Linq;
+using Farming;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DrivingTests
+    {
+        static PlayerController players => Game.Controller<PlayerController>();
+        static Vehicle Car(CarType type) => Object.FindObjectsOfType<Vehicle>().First(v => v.carType == type);
+        static string Text(string name) => Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
+        static GasTank Tank(Vehicle car) => car.GetComponentInChildren<GasTank>();
+
+        static void FreePlay()
+        {
+            string data = Game.NewData();
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            Game.Start(data);
+        }
+
+        // Free play on a fresh folder, the player standing by the car of that type.
+        static Vehicle FreePlayIn(CarType type)
+        {
+            FreePlay();
+            Game.Run("click NewGameButton", "frames 10");
+            Vehicle car = Car(type);
+            Vector3 p = car.transform.position;
+            Game.Run($"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton", "frames 2");
+            return car;
+        }
+
+        [Fact]
+        public void WalkEnterSwitchModesAndLeave()
+        {
+            FreePlay();
+            Game.Run("click NewGameButton", "frames 10", "axis Vertical 1", "wait 2", "axis Vertical 0", "frames 40");
+            Assert.True(players.player_walking.transform.position.z > 10f);
+            Assert.True(Game.Button("EnterButton").gameObject.activeInHierarchy);
+            Game.Run("click EnterButton", "frames 2");
+            Vehicle tractor = Car(CarType.John_Deere);
+            Assert.Equal(tractor, players.currentCar);
+            Assert.True(players.ThirdPersonCamera.gameObject.activeSelf && !players.player_walking.gameObject.activeSelf);
+            Assert.Equal(tractor.GetIdInVehicleList(), PlayerPrefs.GetInt("playerSittingVehicleId"));
+            Vector3 start = tractor.transform.position;
+            Game.Run("axis Vertical 1", "wait 1", "axis Vertical 0");
+            Assert.True(tractor.transform.position.z > start.z + 5f);
+
+            Game.Run("click WorkModeButton");
+            Assert.Equal(ScreenControl.DrivingMode.WORKMODE, ((ScreenControl)Game.Controller<GUIController>().activeScreen).ScreenMode);
+            Game.Run("click WorkModeButton", "click CameraButton");
+            Assert.True(players.ThirdPersonCamera.GetComponent<RCCCameraOrbit>().enabled && !players.ThirdPersonCamera.GetComponent<RCCCarCamera>().enabled);
+
+            Game.Run("click ExitButton", "frames 2");
+            Assert.True(players.currentCar == null && Game.Shown<ScreenPlayerControl>());
+            Assert.InRange(Vector3.Distance(players.player_walking.transform.position, tractor.transform.position), 1f, 60f);
+            Assert.False(PlayerPrefs.HasKey("playerSittingVehicleId"));
+        }
+
+        [Fact]
+        public void ResetToRoadAndRestoreAfterFall()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Game.Run("click ResetButton", "click YesButton");
+            Assert.Equal(GameObject.Find("Waypoint0").transform.position, tractor.transform.position);
+            Game.Run($"move {tractor.name} 0 -20 0", "frames 3", "click RestoreYesButton");
+            Assert.Equal(new Vector3(20f, 0f, 0f), tractor.transform.position);
+        }
+
+        [Fact]
+        public void FuelDrainsStopsTheCarAndIsBoughtAtTheStation()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Game.Run("wait 3", "frames 5");
+            float level = Tank(tractor).currentAmount;
+            Assert.InRange(level, 96f, 98f);
+            Assert.Equal($"Fuel: {level} %", Text("FuelText"));
+            ItemStorage gas = Tank(tractor).GetComponent<ItemStorage>();
+            Assert.Equal(level / 100f, gas.GetProducts().Single().percents, 3);
+
+            Tank(tractor).currentAmount = 0f;
+            Game.Run("frames 2");
+            Assert.False(tractor.GetComponent<RCCCarControllerV2>().canControl);
+            Assert.Equal(0, gas.GetProductCount());
+
+            Game.Run($"move {tractor.name} 30 0 40", "frames 3", "click RefillButton", "click YesButton", "frames 5");
+            Assert.Equal(2400, Game.Controller<GoldController>().gold);
+            Assert.Equal(100f, Tank(tractor).currentAmount);
+            Assert.Equal("Fuel: 100 %", Text("FuelText"));
+            Assert.Equal(100f, PlayerPrefs.GetFloat(Tank(tractor).prefsKey));
+        }
+
+        [Fact]
+        public void SavedLevelIsTheStorageLevelForEachCar()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Vehicle harvester = Car(CarType.Harvester);
+            Game.Run("wait 10", "click ExitButton");
+            Game.Run($"move Player {harvester.transform.position.x} 0 {harvester.transform.position.z - 5}", "frames 40", "click EnterButton", "frames 2");
+            float level = Tank(tractor).currentAmount;
+            Assert.InRange(level, 85f, 95f);
+            Assert.Equal(level, PlayerPrefs.GetFloat(Tank(tractor).prefsKey));
+            Assert.Equal(level / 100f, Tank(tractor).GetComponent<ItemStorage>().GetProducts().Single().percents, 3);
+            Assert.Equal(1f, Tank(harvester).GetComponent<ItemStorage>().GetProducts().Single().percents, 2);
+        }
+
+        [Fact]
+        public void FuelTextComesBackAfterACarWithInfiniteFuel()
+        {
+            Vehicle harvester = FreePlayIn(CarType.Harvester);
+            Tank(harvester).isInfinityFuel = true;
+            Game.Run("frames 10", "click ExitButton");
+            Assert.Null(Text("FuelText"));
+            Vector3 p = Car(CarType.John_Deere).transform.position;
+            Game.Run($"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton", "wait 3", "frames 5");
+            Assert.Equal($"Fuel: {Tank(Car(CarType.John_Deere)).currentAmount} %", Text("FuelText"));
+        }
+
+        [Fact]
+        public void PickUpActivateAndThrowTheImplementAddAndRemoveTheTrailer()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Item plough = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Plugs0);
+            Vector3 p = plough.transform.position;
+            Game.Run($"move {tractor.name} {p.x} 0 {p.z - 4}", "frames 3");
+            Assert.Equal("Plough", Text("PickUpText"));
+            Game.Run("click PickUpButton", "click activateAddon");
+            ItemOwner front = tractor.GetComponentInChildren<ItemOwner>();
+            Assert.Equal(plough, front.currentItem);
+            Assert.Equal(front.transform, plough.transform.parent);
+            Assert.True(tractor.GetComponent<MultiOwner>().isAddonActive);
+            Assert.Equal("Deactivate", Text("AddonText"));
+            Game.Run("click activateAddon", "click ThrowButton");
+            Assert.Null(front.currentItem);
+            Assert.Null(plough.transform.parent);
+
+            Item trailer = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Trailer0);
+            Vector3 t = trailer.transform.position;
+            Game.Run($"move {tractor.name} {t.x} 0 {t.z + 4.5}", "frames 3", "click AddTrailerButton");
+            TrailerOwner back = tractor.GetComponentInChildren<TrailerOwner>();
+            Assert.Equal(trailer, back.currentItem);
+            Assert.Equal(tractor.GetComponent<Rigidbody>(), trailer.GetComponent<ConfigurableJoint>().connectedBody);
+            Game.Run("click RemoveTrailerButton");
+            Assert.Null(back.currentItem);
+            Assert.Null(trailer.GetComponent<ConfigurableJoint>().connectedBody);
+        }
+
+        [Fact]
+        public void AddonIsRefusedWhenStorageFullOrResourcesExpended()
+        {
+            Vehicle harvester = FreePlayIn(CarType.Harvester);
+            ItemStorage grain = harvester.GetComponentInChildren<Harvester>().GetComponent<ItemStorage>();
+            for (int i = 0; i < grain.maxProductCount; i++) grain.AddProduct(ProductType.Wheat, 1f);
+            harvester.GetComponent<SomeOwner>().CheckActivateButton();
+            Assert.Equal("Storage full", Text("textMsg"));
+            Assert.False(Game.Button("activateAddon").interactable);
+
+            Vector3 p = Car(CarType.John_Deere).transform.position;
+            Game.Run("click ExitButton", "wait 10", $"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton");
+            Item seeder = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Trailer0);
+            seeder.itemType = ItemType.SeedingMachine0;
+            new GameObject("Seeds", typeof(FieldRayCaster)).transform.SetParent(seeder.transform, false);
+            TrailerOwner back = players.currentCar.GetComponentInChildren<TrailerOwner>();
+            back.currentItem = seeder;
+            back.CheckActivateButton();
+            Assert.Equal("Resources expended", Text("textMsg"));
+            Assert.False(Game.Button("activateAddon").interactable);
+        }
+    }
+}

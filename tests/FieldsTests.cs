@@ -1,0 +1,51 @@
+// Fields (J7) and the plant-grown notification (J26), through the Farm scene builder.
+using System.IO;
+using System.Linq;
+using Farming;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class FieldsTests
+    {
+        static Field Field0 => Object.FindObjectsOfType<Field>().First(f => f.name == "Field0");
+
+        static void FreePlay(string data)
+        {
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            Game.Start(data);
+            Game.Run("click NewGameButton", "frames 10", "move Player 7 0 53", "wait 2", "click BuyButton", "click YesButton",
+                "move Player 0 0 15", "frames 40", "click EnterButton", "frames 2", "move Tractor(Clone) 0 0 8", "frames 3",
+                "click PickUpButton", "click activateAddon");
+        }
+
+        [Fact]
+        public void BuyPloughWrongImplementSowHarvestAndReload()
+        {
+            string data = Game.NewData();
+            FreePlay(data);
+            Assert.True(Field0.isPurchased);
+            Assert.Equal(1500, Game.Controller<GoldController>().gold);
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10");
+            Assert.Equal(Stage.stageType.LoosenSoil, Field0.currentStage);
+            Assert.Equal("Wrong equipment", Object.FindObjectOfType<ScreenMessages>().textMsg.text);
+            Game.Run("click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3", "click PickUpButton", "click activateAddon", "click activateAddon",
+                "move Tractor(Clone) 8 0 53", "frames 10");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
+            Assert.Equal(0.5f, Object.FindObjectOfType<Seeder>().itemStorage.GetProducts().First().percents);
+            Game.Run("click activateAddon", "click ExitButton", "frames 2", "quit");
+            PlayerPrefs.Save();
+
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 10", "move Player 7 0 53", "wait 2");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
+            Game.Controller<GoldController>().boosters = 1;
+            Game.Run("move Player 0 0 40", "frames 3", "move Player 7 0 53", "frames 3", "click YesButton", "frames 2");
+            Assert.Equal(Stage.stageType.plantWheat, Field0.currentStage);
+            Game.Run("move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 8 0 54", "frames 10");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.None, c.currentStage));
+            Assert.Contains(Object.FindObjectOfType<Harvester>().GetStorage().GetProducts(), p => p.productType == ProductType.Wheat && p.percents == 0.5f);
+        }
+    }
+}

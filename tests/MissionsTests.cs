@@ -1,0 +1,121 @@
+using System.IO;
+using Farming;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MissionsTests
+    {
+        static MissionController Missions => Game.Controller<MissionController>();
+        static Farming.Task Current => Missions.currentMission.currentTask;
+
+        // Starts mission `level` from the menu, with the levels up to it unlocked, and reads
+        // through its slides.
+        static void StartMission(int level)
+        {
+            string data = Game.NewData();
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), $"i\tUNLOCKED_LEVEL\t{level}\ni\tisHasStartedBefore\t1\n");
+            Game.Start(data);
+            Game.Run("click Level" + (level + 1), "frames 10");
+            while (Game.Shown<ScreenMissionText>()) Game.Run("click NextSlideButton");
+        }
+
+        static void EnterTractor() => Game.Run("move Player 0 0 -30", "frames 3", "move Player 8 0 0", "wait 1", "click EnterButton");
+
+        [Fact]
+        public void FirstMissionPlayedToVictoryUnlocksTheNextLevel()
+        {
+            StartMission(0);
+            EnterTractor();
+            Game.Run("click ExitButton");
+            EnterTractor();
+            Assert.IsType<TaskReach>(Current);
+            Game.Run("move Tractor(Clone) 10 0 20", "frames 3", "move Tractor(Clone) 10 0 40", "frames 3", "move Tractor(Clone) 10 0 60", "frames 3");
+
+            Assert.True(Game.Shown<ScreenVictory>());
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorialCurrentLevel"));
+            Game.Run("click MenuButton", "click YesButton", "frames 10");
+            Assert.True(Game.Button("Level2").interactable);
+            Assert.False(Game.Button("Level3").interactable);
+        }
+
+        [Fact]
+        public void RouteArrowFollowsTheWayPoints()
+        {
+            StartMission(0);
+            EnterTractor();
+            Game.Run("click ExitButton");
+            EnterTractor();
+            NavigationArrow arrow = Game.Controller<NavigationArrow>();
+            Assert.True(arrow.gameObject.activeSelf);
+            Assert.Equal("KeyPointYard", arrow.targetPos.name);
+            Game.Run("move Tractor(Clone) 10 0 20", "frames 3");
+            Assert.Equal("WayPoint2", arrow.targetPos.name);
+            Assert.IsType<TaskReach>(Current);
+        }
+
+        [Fact]
+        public void TasksProgressOnlyWhenCurrentAndAfterTheirRepeatCount()
+        {
+            StartMission(0);
+            TaskEnterCar enter = Assert.IsType<TaskEnterCar>(Current);
+            Vehicle tractor = Missions.currentMission.currentVehicle;
+            VehicleEvents.LeaveCar(tractor);
+            Assert.Same(enter, Current);
+
+            enter.repeatAmount = 2;
+            enter.Progress();
+            Assert.Same(enter, Current);
+            enter.Progress();
+            Assert.IsType<TaskLeaveCar>(Current);
+        }
+
+        [Fact]
+        public void TaskKindsCompleteOnTheirEventsAndTheLastMissionCompletesTheTutorial()
+        {
+            StartMission(1);
+            EnterTractor();
+            Assert.IsType<TaskRefillGas>(Current);
+            GasTank.OnGasTankRestore();
+            Assert.IsType<TaskAttach>(Current);
+            SomeOwner.attachItem(ItemType.Plugs0, Missions.currentMission.currentAddon);
+            if (Current is TaskProcessField work) Field.StageComplite(work.stageToCompliteTask, work.field);
+            Assert.True(Game.Shown<ScreenVictory>());
+            Assert.Equal(2, Object.FindObjectOfType<DataController>().levelUnloced);
+
+            Game.Run("click NextButton", "frames 10");
+            while (Game.Shown<ScreenMissionText>()) Game.Run("click NextSlideButton");
+            Assert.Equal("TRADE", Missions.currentMission.missionName);
+            ProductShopItem seeds = new GameObject("Seeds").AddComponent<ProductShopItem>();
+            seeds.productType = ProductType.SeedsWheat;
+            seeds.Buy();
+            Assert.IsType<TaskReplaceItem>(Current);
+            seeds.Replace();
+            TaskReplaceProduct replace = Assert.IsType<TaskReplaceProduct>(Current);
+            replace.itemStorageToReplace.AddProduct(ProductType.Wheat, 1);
+            if (Current is TaskHireEmployee) EmployesController.onEndFieldProcess();
+            if (Current is TaskSell) (Game.Controller<GUIController>().FindScreen<ScreenSellDialog>() as ScreenSellDialog).OnConfirmButtonExtra();
+            Assert.True(Game.Shown<ScreenVictory>());
+            Assert.Equal(3, Object.FindObjectOfType<DataController>().levelUnloced);
+            Assert.Equal(0, PlayerPrefs.GetInt("isTutorialComplete"));
+
+            // Only the last mission's victory completes the tutorial.
+            Object.FindObjectOfType<DataController>().currentMission = Missions.missions.Count - 1;
+            Missions.currentMission.Victory();
+            Assert.Equal(1, PlayerPrefs.GetInt("isTutorialComplete"));
+        }
+
+        [Fact]
+        public void WikiMissionButtonLoadsItsMission()
+        {
+            Game.Start();
+            Game.Run("click NoButton", "click WikiButton", "click TutorButton1");
+            Assert.Equal(2, Object.FindObjectsOfType<WikiMissionButton>().Length);
+            Game.Run("click WikiMissionButton(Clone)", "frames 10");
+            Assert.Equal("Farm", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Equal("FIRST DRIVE", Missions.currentMission.missionName);
+            Assert.Same(Missions.missions[0], Game.Controller<TutorialController>().GetPartBuyId(0).GetAllMissions()[0]);
+        }
+    }
+}

@@ -1,0 +1,165 @@
+using System;
+using System.Linq;
+using Farming;
+using TalroDor.VSRATE;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using VALRABEX.Plugins.DailyReward;
+using VALRABEX.Plugins.Rewards;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RewardsTests
+    {
+        static void FreePlay(Action<string> before = null)
+        {
+            string data = Game.NewData();
+            Application.persistentDataPath = data;
+            PlayerPrefs.SetInt("isTutorialComplete", 1);
+            PlayerPrefs.SetInt("isHasStartedBefore", 1);
+            PlayerPrefs.Save();
+            before?.Invoke(data);
+            if (before != null) Game.Run("click ContinueButton", "frames 10");
+            else { Game.Start(data); Game.Run("click NewGameButton", "frames 10"); }
+        }
+
+        static string Text(string name) => UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.name == name).text;
+
+        [Fact]
+        public void GoldBuysAfterConfirmAndRankFollowsMostGoldHeld()
+        {
+            FreePlay();
+            GoldController gold = Game.Controller<GoldController>();
+            RankController ranks = Game.Controller<RankController>();
+            bool bought = false;
+            gold.TryBuy(3000, () => bought = true, null);
+            Assert.Equal("Not enought money", ((ScreenMessages)Game.Controller<GUIController>().FindScreen<ScreenMessages>()).textMsg.text);
+            gold.TryBuy(1000, () => bought = true, null);
+            Game.Run("click YesButton");
+            Assert.True(bought);
+            Assert.Equal(1500, PlayerPrefs.GetInt("Gold"));
+
+            gold.AddGold(1499);
+            Assert.Equal(1, ranks.GetCurrentRank());
+            gold.AddGold(1501);
+            Assert.Equal(2, ranks.GetCurrentRank());
+            Assert.Equal("2", Text("RankText"));
+            Assert.Equal("4500/5000", Text("RankValueText"));
+            gold.RemoveGold(4000);
+            Assert.Equal(2, ranks.GetCurrentRank());
+            gold.AddGold(100000);
+            Assert.Equal("MAX", Text("RankValueText"));
+
+            Game.Run("click RankButton", "click RankRightButton");
+            Assert.True(Game.Shown<ScreenAboutRanks>());
+            Assert.Equal("Rank: Farmer 3", Text("nameOfRank"));
+            Assert.Equal("Unlocked", Text("titleTextInfo"));
+        }
+
+        [Fact]
+        public void AchievementCompletesShowsDialogPaysOnceAndIsSaved()
+        {
+            FreePlay();
+            GoldController gold = Game.Controller<GoldController>();
+            VehicleDataController vehicles = Game.Controller<VehicleDataController>();
+            Achievement bought = Game.Controller<GameController>().achievementsData.achievements[0];
+            vehicles.vehicleBought(vehicles.vehicles[0]);
+            Game.Run("wait 1.1");
+            Assert.True(Game.Shown<AchievementsScreen>());
+            Assert.Equal("1000", Text("AchievementReward"));
+            Game.Run("click AchievementsButton");
+            Assert.Equal("1/1", Text("achievementCountText"));
+            Game.Run("click achievementButton", "frames 1");
+            Assert.Equal(3500, gold.gold);
+            Assert.False(bought.info.GiveRewardToPlayer);
+            vehicles.OnSave();
+            Assert.Equal(1, PlayerPrefs.GetInt("achievementsData.achievements0Completed"));
+        }
+
+        static DailyRewardScript Daily(int daysAgo, bool claimed, int day)
+        {
+            FreePlay(data =>
+            {
+                Game.Start(data);
+                PlayerPrefs.SetString("CheckDailyReward", DateTime.Today.AddDays(-daysAgo).Ticks.ToString());
+                PlayerPrefs.SetInt("IsDailyRewardClaimed", claimed ? 1 : 0);
+                PlayerPrefs.SetInt("CheckDailyRewardDays", day);
+            });
+            return DailyRewardScript.instance;
+        }
+
+        [Fact]
+        public void DailyRewardStreakRules()
+        {
+            // Next day: the streak goes on, also after a second check before the claim.
+            DailyRewardScript daily = Daily(1, true, 3);
+            Assert.Equal("300", Text("DailyCount"));
+            daily.CheckAndShow();
+            Game.Run("frames 40", "click GetMoreButton", "click DailyCloseButton");
+            Assert.Equal(2500 + 150 + 300, Game.Controller<GoldController>().gold);
+            Assert.Equal(4, DailyRewardScript.rewardDaysCount);
+            // Same day after the claim: nothing more.
+            Assert.False(daily.CheckDailyReward());
+            daily.ApplyReward(DailyRewardValueType.def);
+            Assert.Equal(2950, Game.Controller<GoldController>().gold);
+
+            // A missed day restarts the streak.
+            daily = Daily(2, true, 5);
+            Assert.True(daily.CheckDailyReward());
+            Assert.Equal(1, DailyRewardScript.rewardDaysCount);
+        }
+
+        [Fact]
+        public void WheelDiscountAppliesAndEarnButtonPaysOnlyItsOwnVideo()
+        {
+            FreePlay();
+            GoldController gold = Game.Controller<GoldController>();
+            Game.Run("click EarnButton", "frames 2");
+            Assert.Equal(2700, gold.gold);
+            Game.Run("frames 40", "click GetMoreButton", "frames 2");
+            Assert.Equal(2750, gold.gold);
+
+            Game.Run("click WheelButton", "frames 70", "click SpinButton", "frames 2");
+            Assert.Equal(2750, gold.gold);
+            Game.Run("frames 320");
+            RewardSpinUIHandler wheel = RewardSpinUIHandler.Instance;
+            int won = wheel.curDiscount;
+            Assert.Contains(won, RewardSpinScript.instance.spinWheelSetup.rewardsList.Select(r => r.count));
+            Assert.True(won > 0 ? Text("WheelWinCount") == won + "%" : wheel.popupLose.activeSelf);
+            Assert.Equal(1000 - 10 * won, wheel.GetCostWithDiscount(1000));
+        }
+
+        [Fact]
+        public void StoreListsCatalogueAndGrantsOnlyPaidPurchases()
+        {
+            Game.Start();
+            Game.Run("click StoreButton", "frames 2");
+            Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<InAppElement>().Length);
+            Game.Run("click BuyButton");
+            Assert.Equal("0 USD", Text("CostText"));
+            Assert.Equal(0, PlayerPrefs.GetInt("com.velnetix.farmingsimulator.ads.disable"));
+
+            UnityPurchasing.testPaymentApproved = p => true;
+            try { Game.Run("click BuyButton"); }
+            finally { UnityPurchasing.testPaymentApproved = null; }
+            Assert.Equal("Already bought", Text("CostText"));
+            Assert.False(DataController.Instance.isNeedAds);
+            Assert.Equal(1, PlayerPrefs.GetInt("com.velnetix.farmingsimulator.ads.disable"));
+        }
+
+        [Fact]
+        public void StarsLeadToRateOrMailAndRecordRateUs()
+        {
+            Game.Start();
+            Game.Run("click RateUsButton", "click Star3");
+            RateUsManager rate = UnityEngine.Object.FindObjectOfType<RateUsManager>();
+            Assert.True(rate.buttonWriteUs.activeSelf);
+            Assert.False(rate.buttonRateUs.activeSelf);
+            Game.Run("click Star4", "click ButtonRateUs");
+            Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
+            Assert.False(RateUsManager.RateUsIsVisible());
+        }
+    }
+}
