@@ -228,7 +228,8 @@ namespace Example
             Build.Set(detail, "elementsCount", 2);
             detail.contentContainer = Build.Object("DealerContent", detail.transform).AddComponent<RectTransform>();
             detail.detailShopScrollViewScalable = Scroll("DealerScroll", detail.transform);
-            detail.shopUIObject = detail.contentContainer.gameObject;
+            detail.shopUIObject = detail.gameObject;
+            detail.gameObject.SetActive(false);
             Build.Set(many, "detailShopUI", detail);
 
             EnterZone zone = Zone<EnterZone>("Dealer", new Vector3(0f, 0f, -40f));

@@ -58,7 +58,7 @@ namespace Example
                     Engine.Run(Number(words[1]));
                     break;
                 case "click":
-                    Click(string.Join(" ", words.Skip(1)));
+                    Handle(() => Click(string.Join(" ", words.Skip(1))));
                     break;
                 case "move":
                     GameObject go = GameObject.Find(words[1]);
@@ -70,10 +70,14 @@ namespace Example
                     Input.SetAxis(words[1], Number(words[2]));
                     break;
                 case "scroll":
-                    Scroll(words[1], Number(words[2]));
+                    Handle(() => Scroll(words[1], Number(words[2])));
+                    break;
+                case "where":
+                    foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == words[1]))
+                        Console.WriteLine(t.name + " at " + t.position);
                     break;
                 case "drag":
-                    Drag(words[1], words[2]);
+                    Handle(() => Drag(words[1], words[2]));
                     break;
                 case "show":
                     Show();
@@ -85,11 +89,18 @@ namespace Example
                 case "quit":
                     return false;
                 default:
-                    Console.WriteLine("Commands: frames N, wait SECONDS, click NAME, move NAME X Y Z, axis NAME VALUE, scroll NAME VALUE, drag ITEM SLOT, show, prefs, quit");
+                    Console.WriteLine("Commands: frames N, wait SECONDS, click NAME, move NAME X Y Z, axis NAME VALUE, scroll NAME VALUE, where NAME, drag ITEM SLOT, show, prefs, quit");
                     break;
             }
             if (SceneManager.GetActiveScene().name != scene) Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name);
             return true;
+        }
+
+        // An exception in a UI handler is logged and the game goes on, as Unity's event system does.
+        static void Handle(Action input)
+        {
+            try { input(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         static void Click(string name)
