@@ -180,7 +180,11 @@ namespace Example
             PlayButton play = Build.Add<PlayButton>("Play", canvas);
             Build.Button("PlayButton", play.transform, play.Click);
             EndButtons(canvas);
+            // The canvas stays on and the screen's own object is shown and hidden, so its OnEnable
+            // reads the current mission at each Show.
             pause.canvases[0].SetActive(true);
+            pause.canvases = new List<GameObject> { pause.gameObject };
+            gui.screens.Add(pause);
             pause.Hide();
 
             PauseButton pauseButton = Build.Add<PauseButton>("Pause", Build.Canvas(Object.FindObjectOfType<ScreenStatic>()));

@@ -2,6 +2,7 @@
 // the daily reward, the discount wheel and the earn button in the Farm; the in-app store and the
 // rate-us panel in the Menu.
 using System.Collections.Generic;
+using System.Linq;
 using Farming;
 using TalroDor.VSRATE;
 using UnityEngine;
@@ -19,16 +20,11 @@ namespace Example
         static partial void Rewards()
         {
             Transform hud = Build.Canvas(gui.transform.Find("ScreenGold").GetComponent<ScreenStatic>());
-            if (!gui.GetComponentInChildren<ScreenMessages>())
-            {
-                ScreenMessages messages = Build.Screen<ScreenMessages>(gui.transform);
-                messages.isPoppup = true;
-                messages.textMsg = Build.Text("MessageText", Build.Canvas(messages));
-            }
             Ranks(hud);
             Achievements(hud);
             DailyReward();
             Wheel(hud);
+            DealerSprayer();
         }
 
         static void Ranks(Transform hud)
@@ -98,7 +94,7 @@ namespace Example
             VehicleBought vehicle = NewAchievement<VehicleBought>("Buy a vehicle", 1, 1000);
             vehicle.carType = new List<CarType>((CarType[])System.Enum.GetValues(typeof(CarType)));
             vehicle.itemType = new List<ItemType>();
-            ItemBought item = NewAchievement<ItemBought>("Buy an implement", 1, 500);
+            ItemBought item = NewAchievement<ItemBought>("Buy an implement", 1, 1000);
             item.itemType = new List<ItemType>((ItemType[])System.Enum.GetValues(typeof(ItemType)));
             WorkWithField work = NewAchievement<WorkWithField>("Plough field", 3, 300);
             work.fieldType = new List<Stage.stageType> { Stage.stageType.LoosenSoil };
@@ -121,6 +117,27 @@ namespace Example
             Build.Button("AchievementsButton", hud, () => menu.gameObject.SetActive(true));
             Build.Button("CloseAchievementsButton", menu.transform, () => menu.gameObject.SetActive(false));
             menu.listOfImages = new List<ImageType>();
+        }
+
+        // The dealer's third item: an implement of a type the game does not start with, as only
+        // those count for the bought-vehicle and bought-item achievements.
+        static void DealerSprayer()
+        {
+            GameObject sprayer = Implement("Sprayer", ItemType.Watering0);
+            vehicleData.vehiclesItemsPrefabs = vehicleData.vehiclesItemsPrefabs.Append(sprayer).ToArray();
+            VehiclesAndEquipmentData data = Object.FindObjectOfType<VehiclesAndEquipmentData>();
+            Build.Set(data, "equipment", Build.Get<Equipment[]>(data, "equipment").Append(new Equipment { type = ItemType.Watering0, name = "Sprayer", possibleImages = new List<Sprite>() }).ToArray());
+            DillerShopItem item = Build.Add<DillerShopItem>("Sprayer", GameObject.Find("DealerItems").transform);
+            item.itemName = "Sprayer";
+            item.cost = 500;
+            item.prefab = sprayer;
+            Build.Set(gui.GetComponentsInChildren<DetailShopUI>(true).First(d => d.name == "DealerDetail"), "elementsCount", 3);
+            // The shop tiles' discount text sits in their discount panel, so it goes with the discount.
+            foreach (DetailShopUI shop in gui.GetComponentsInChildren<DetailShopUI>(true))
+            {
+                ShopItemUIElement tile = Build.Get<GameObject>(shop, "shopItemUIElementPrefab").GetComponent<ShopItemUIElement>();
+                tile.discountAmountText.transform.SetParent(tile.discountPanelGO.transform, false);
+            }
         }
 
         static void DailyReward()

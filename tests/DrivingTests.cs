@@ -133,9 +133,10 @@ namespace Game.Tests
             Assert.Equal(front.transform, plough.transform.parent);
             Assert.True(tractor.GetComponent<MultiOwner>().isAddonActive);
             Assert.Equal("Deactivate", Text("AddonText"));
-            Game.Run("click activateAddon", "click ThrowButton");
+            Game.Run("click ThrowButton");
             Assert.Null(front.currentItem);
             Assert.Null(plough.transform.parent);
+            Assert.False(tractor.GetComponent<MultiOwner>().isAddonActive);
 
             Item trailer = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Trailer0);
             Vector3 t = trailer.transform.position;
@@ -162,6 +163,7 @@ namespace Game.Tests
             Game.Run("click ExitButton", "wait 10", $"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton");
             Item seeder = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Trailer0);
             seeder.itemType = ItemType.SeedingMachine0;
+            seeder.GetComponent<ItemStorage>().RemoveAllProducts();
             new GameObject("Seeds", typeof(FieldRayCaster)).transform.SetParent(seeder.transform, false);
             TrailerOwner back = players.currentCar.GetComponentInChildren<TrailerOwner>();
             back.currentItem = seeder;

@@ -27,6 +27,9 @@ namespace Game.Tests
         public void FirstMissionPlayedToVictoryUnlocksTheNextLevel()
         {
             StartMission(0);
+            Game.Run("click PauseButton");
+            Assert.Equal("FIRST DRIVE", ((ScreenPause)Game.Controller<GUIController>().FindScreen<ScreenPause>()).missionName.text);
+            Game.Run("click PlayButton");
             EnterTractor();
             Game.Run("click ExitButton");
             EnterTractor();

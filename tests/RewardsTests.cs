@@ -76,6 +76,12 @@ namespace Game.Tests
             Assert.False(bought.info.GiveRewardToPlayer);
             vehicles.OnSave();
             Assert.Equal(1, PlayerPrefs.GetInt("achievementsData.achievements0Completed"));
+
+            // Continue loads the progress back.
+            PlayerPrefs.Save();
+            Game.Start(Application.persistentDataPath);
+            Game.Run("click ContinueButton", "frames 10");
+            Assert.True(Game.Controller<GameController>().achievementsData.achievements[0].info.Completed);
         }
 
         static DailyRewardScript Daily(int daysAgo, bool claimed, int day)

@@ -38,6 +38,7 @@ namespace Game.Tests
             ItemStorage barn = Game.Controller<ItemStorageDataController>().itemStorageDatas[0].storage;
             Game.Run("drag CarSlot0Item BarnSlot3", "frames 2", "drag BarnSlot0Item DropSlot", "click YesButton", "frames 2");
             Assert.Empty(car.GetProducts());
+            Assert.True(Game.Shown<AmbarScreen>());
             Assert.Equal(new[] { ProductType.SeedsWheat, ProductType.SeedsWheat, ProductType.Gasoline }, barn.GetProducts().Select(p => p.productType));
         }
 

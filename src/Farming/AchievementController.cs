@@ -22,8 +22,8 @@ namespace Farming
         #endregion
 
         #region Unity Messages
-        // Use this for initialization
-        private void Start()
+        // Awake, so that Load is hooked before GameController's Start loads the saved game.
+        private void Awake()
         {
             vehicleDataController = MainController.instance.GetController<VehicleDataController>();
 

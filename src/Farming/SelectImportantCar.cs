@@ -47,6 +47,8 @@ namespace Farming
         public void ShowThrow ()
         {
             PlayerController playerController = MainController.instance.GetController<PlayerController> ();
+            SomeOwner someOwner = playerController.currentCar.GetComponent<SomeOwner> ();
+            if (someOwner != null && someOwner.isAddonActive) ActivateDeactivateAddon ();
             playerController.currentCar.GetComponentInChildren<ItemOwner> ().Detach ();
         }
 

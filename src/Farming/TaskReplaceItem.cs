@@ -1,7 +1,8 @@
 /*
  * Completes when a shop replace event involves the wanted vehicle type or product, and shows the
- * lose screen when a matching product is dropped out. Init can first stock a storage with start
- * items. Both static events are heard only while this component is enabled.
+ * lose screen when a matching product is dropped out while it is its mission's current task. Init
+ * can first stock a storage with start items. Both static events are heard only while this
+ * component is enabled.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -69,8 +70,7 @@ namespace Farming
 
         public void QuestLose(DDItem item)
         {
-            // Whether the lose screen appears depends only on the dropped item's product type.
-            if (item.productAtStorage.productType == itemToCompliteTask)
+            if (item.productAtStorage.productType == itemToCompliteTask && mission.currentTask == this)
             {
                 MainController.instance.GetController<GUIController>().showScreen<ScreenLose>();
             }
