@@ -103,6 +103,10 @@ namespace Example
             reaper.itemStorage = reaper.GetComponent<ItemStorage>();
             reaper.raycasters = new FieldRayCaster[0];
             if (!harvester.GetComponent<SomeOwner>()) harvester.AddComponent<SomeOwner>();
+            // The header: a field's trigger answers a car's second collider.
+            BoxCollider header = Build.Add<BoxCollider>("Header", harvester.transform);
+            header.size = new Vector3(4f, 1f, 1f);
+            header.center = new Vector3(0f, 0.5f, 3f);
             FieldRayCaster[] cutters = harvester.GetComponentsInChildren<FieldRayCaster>(true);
             for (int i = 0; i < 4; i++)
             {
@@ -121,6 +125,9 @@ namespace Example
             });
             foreach (ScreenControl screen in gui.GetComponentsInChildren<ScreenControl>(true))
                 screen.EmployeeButton.gameObject.SetActive(false);
+            // Free play has no such task: the scene readies the controller at its start.
+            if (DataController.Instance.mode == DataController.GameMode.FREEPLAY)
+                employees.Invoke(nameof(EmployesController.Initialize), 0f);
 
             if (Object.FindObjectOfType<NotificationNotifier>() == null)
             {

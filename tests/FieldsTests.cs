@@ -1,4 +1,4 @@
-// Fields (J7) and the plant-grown notification (J26), through the Farm scene builder.
+// Fields (J7), the hired worker (J8) and the plant-grown notification (J26), through the Farm scene builder.
 using System.IO;
 using System.Linq;
 using Farming;
@@ -17,7 +17,14 @@ namespace Game.Tests
             Game.Start(data);
             Game.Run("click NewGameButton", "frames 10", "move Player 7 0 53", "wait 2", "click BuyButton", "click YesButton",
                 "move Player 0 0 15", "frames 40", "click EnterButton", "frames 2", "move Tractor(Clone) 0 0 8", "frames 3",
-                "click PickUpButton", "click activateAddon");
+                "click PickUpButton");
+            Activate();
+        }
+
+        // Turns the car's implement on (throwing one may leave it on or off).
+        static void Activate()
+        {
+            if (!Game.Controller<PlayerController>().currentCar.GetComponent<SomeOwner>().isAddonActive) Game.Run("click activateAddon");
         }
 
         [Fact]
@@ -30,8 +37,9 @@ namespace Game.Tests
             Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10");
             Assert.Equal(Stage.stageType.LoosenSoil, Field0.currentStage);
             Assert.Equal("Wrong equipment", Object.FindObjectOfType<ScreenMessages>().textMsg.text);
-            Game.Run("click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3", "click PickUpButton", "click activateAddon", "click activateAddon",
-                "move Tractor(Clone) 8 0 53", "frames 10");
+            Game.Run("click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3", "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
             Assert.Equal(0.5f, Object.FindObjectOfType<Seeder>().itemStorage.GetProducts().First().percents);
             Game.Run("click activateAddon", "click ExitButton", "frames 2", "quit");
@@ -46,6 +54,45 @@ namespace Game.Tests
             Game.Run("move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 8 0 54", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.None, c.currentStage));
             Assert.Contains(Object.FindObjectOfType<Harvester>().GetStorage().GetProducts(), p => p.productType == ProductType.Wheat && p.percents == 0.5f);
+        }
+
+        [Fact]
+        public void HiredWorkerSowsTheRestOfTheField()
+        {
+            FreePlay(Game.NewData());
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+                "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 5 0 53", "frames 10");
+            Assert.Equal("Sow the field", Object.FindObjectOfType<ScreenControl>().employeeActionText.text);
+            bool ended = false;
+            EmployesController.onEndFieldProcess = () => ended = true;
+            Game.Run("click EmployeeButton", "click YesButton", "frames 2");
+            Assert.Null(Game.Controller<PlayerController>().currentCar);
+            Game.Run("wait 11");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
+            Assert.True(ended);
+            EmployesController.onEndFieldProcess = null;
+        }
+
+        [Fact]
+        public void SeederWithoutSeedsAndFullHarvesterLeaveTheCells()
+        {
+            FreePlay(Game.NewData());
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+                "click PickUpButton");
+            Activate();
+            ItemStorage seeds = Object.FindObjectOfType<Seeder>().itemStorage;
+            seeds.RemoveAllProducts();
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.LoosenSoil, c.currentStage));
+            seeds.AddProduct(ProductType.SeedsWheat, 1f);
+            Game.Run("move Tractor(Clone) 8 0 40", "frames 3", "move Tractor(Clone) 8 0 53", "frames 10", "wait 61", "click ExitButton", "frames 2",
+                "move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon");
+            ItemStorage storage = Object.FindObjectOfType<Harvester>().GetStorage();
+            for (int i = 0; i < storage.maxProductCount; i++) storage.AddProduct(ProductType.Wheat, 1f);
+            Game.Run("move Harvester(Clone) 8 0 54", "frames 10");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
         }
     }
 }

@@ -515,27 +515,27 @@ namespace Farming
 				{
 					for (int j = 0; j < 5; j++)
 					{
-						if (GetComponent<Seeds>())
+						if (fieldRayCasterTest.GetComponent<Seeds>())
 						{
 							if (fieldRayCasterTest.currentRayCaster == FieldRayCaster.FieldRayCasterType.Seeder)
 							{
-								var seeder = transform.root.GetComponentInChildren<Seeder>();
+								var seeder = fieldRayCasterTest.transform.root.GetComponentInChildren<Seeder>();
 								if (seeder)
 								{
 									var itemStorage = seeder.itemStorage;
 									if (itemStorage)
 									{
-										if (GetComponent<Seeds>().plant != null)
+										if (fieldRayCasterTest.GetComponent<Seeds>().plant != null)
 										{
 											if (itemStorage.Contains(delegate(ProductAtStorage x)
 											{
 												return x.productType ==
 													seeder.GetProductSeedsTypeByPlantType(
-														GetComponent<Seeds>().plant.type);
+														fieldRayCasterTest.GetComponent<Seeds>().plant.type);
 											}))
 											{
 												CellWasChanged(cell, new Vector3(i, 0, j), fieldRayCasterTest,
-													GetComponent<Seeds>().plant);
+													fieldRayCasterTest.GetComponent<Seeds>().plant);
 											}
 										}
 									}
