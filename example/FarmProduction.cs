@@ -1,7 +1,8 @@
 // The Farm scene's part for the wholesale market and production: the WholesaleController with the
 // price ranges of three products, its chart screen and info button, the market's zone and sell
 // dialog; a winery with one recipe and its upload zone, a milk farm with its zone and an egg farm,
-// each stocked at the first run; the harvester starts with a grape box and wheat.
+// each stocked at the first run; the harvester starts with a grape box and wheat; a silo pit with a
+// leveler and a silage loader for the tractor.
 using System.Collections.Generic;
 using System.Linq;
 using Farming;
@@ -15,7 +16,8 @@ namespace Example
         static partial void Production()
         {
             foreach (ProductType type in new[] { ProductType.RedGrapesBox, ProductType.Sugar, ProductType.RedWineBox, ProductType.Cow,
-                         ProductType.CowsFood, ProductType.Milk, ProductType.Chicken, ProductType.ChichensFood, ProductType.ChickenEggs })
+                         ProductType.CowsFood, ProductType.Milk, ProductType.Chicken, ProductType.ChichensFood, ProductType.ChickenEggs,
+                         ProductType.CrushedMass, ProductType.Silos })
                 if (!products.Any(p => p.productType == type)) NewProduct(type, 40, 60);
             foreach (Product p in products) p.possibleImages ??= new List<Sprite>();
             ProductData productData = Object.FindObjectOfType<ProductData>();
@@ -32,10 +34,12 @@ namespace Example
             Winery();
             MilkFarmBuilding();
             EggFarmBuilding();
+            SiloPitBuilding();
         }
 
-        // Prices walk every 900 s within each product's range; 200 steps keep 100 ahead of now, so
-        // the rise notification 12 hours ahead has room.
+        // Prices walk every 900 s within each product's range by steps of about 1 % of the top price (at
+        // 5 % the walk of 100 steps strayed far: a wine price of -261 was seen); 200 steps keep 100
+        // ahead of now, so the rise notification 12 hours ahead has room.
         static void Wholesale(ProductData productData)
         {
             WholesaleController wholesale = Controller<WholesaleController>(main);
@@ -49,6 +53,7 @@ namespace Example
             Build.Set(wholesale, "productData", productData);
             WholesaleValueSetter setter = new WholesaleValueSetter();
             Build.Set(setter, "datas", new[] { new ValueSetterData { value = -1, chance = 1f }, new ValueSetterData { value = 1, chance = 1f } });
+            Build.Set(setter, "modificatorCoeff", 0.01f);
             Build.Set(wholesale, "valueSetter", setter);
 
             NotificationNotifier notifier = Object.FindObjectOfType<NotificationNotifier>();
@@ -194,6 +199,91 @@ namespace Example
             Build.Set(farm, "inputStorages", new[] { input });
             Build.Set(farm, "outputStorage", output);
             Build.Set(farm, "recipes", new Recipe[0]);
+        }
+
+        // The silo pit: a one-cell field of its own stage library. The silage loader on the tractor's
+        // front comes with crushed mass to unload at the pit's zone; a leveler levels it, it turns to
+        // silage in 5 s, and the loader takes it out.
+        static void SiloPitBuilding()
+        {
+            foreach (Product p in products)
+                if (p.productType == ProductType.CrushedMass || p.productType == ProductType.Silos) p.consumption = 1f;
+            StageLibrary silage = ScriptableObject.CreateInstance<StageLibrary>();
+            silage.fieldType = FieldType.Silos;
+            silage.cultures = new List<Culture> { new Culture { stages = new List<Stage.stageType> { Stage.stageType.fillCrushedMass,
+                Stage.stageType.equalizeCrushedMass, Stage.stageType.makeSilos, Stage.stageType.harvestingSilos, Stage.stageType.endHarvestSilos } } };
+            fields.stageLibrarys = (fields.stageLibrarys ?? new SimpleStageLibrary[0]).Append(silage).ToArray();
+
+            GameObject go = CraftBuilding("SiloPit", new Vector3(60f, 0f, 40f), out ItemStorage input, out ItemStorage output);
+            go.SetActive(false);
+            FieldCell cell = Engine.NewPrefab("SiloCell").AddComponent<FieldCell>();
+            cell.gameObject.layer = FieldLayer;
+            cell.gameObject.AddComponent<MeshFilter>();
+            cell.gameObject.AddComponent<MeshCollider>();
+            cell.gameObject.AddComponent<ChangeMeshUV>();
+            Field field = Build.Add<Field>("SiloPitField", go.transform);
+            field.fieldCellPrefub = cell;
+            field.fieldCell = new List<FieldCell>();
+            field.fieldType = FieldType.Silos;
+            field.defaultFieldSize = new Vector2(1f, 1f);
+            field.cellSizeCoef = 2f;
+            field.autoFillProcentForCell = 1f;
+            field.FieldWidth = 1;
+            field.FieldHeight = 1;
+            field.step = 1f;
+            field.GroundTerrain = 1 << TerrainLayer;
+            field.prefsName = "SiloPitField";
+            field.playerStartGeneration = false;
+            field.isPurchased = true;
+            field.Navigator = Build.Object("Navigator", field.transform);
+
+            GameObject zoneObject = Build.Object("SiloPitZone", go.transform);
+            zoneObject.transform.position = new Vector3(60f, 0f, 30f);
+            BoxCollider box = zoneObject.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(6f, 3f, 6f);
+            SiloPit pit = go.AddComponent<SiloPit>();
+            pit.enterZone = zoneObject.AddComponent<EnterZone>();
+            pit.silosZoneField = field;
+            pit.fillAmountTextMesh = go.AddComponent<TextMesh>();
+            Build.Set(pit, "inputStorages", new[] { input });
+            Build.Set(pit, "outputStorage", output);
+            Build.Set(pit, "recipes", new Recipe[0]);
+            go.SetActive(true);
+
+            GameObject leveler = Implement("Leveler", ItemType.Leveler);
+            leveler.AddComponent<RaycastsOwner>().raycasters = new FieldRayCaster[0];
+            SiloCasters(leveler, FieldRayCaster.FieldRayCasterType.Leveler);
+            GameObject loader = Implement("SilageLoader", ItemType.ZhatkaSilos);
+            Harvester take = Build.Add<Harvester>("Bunker", loader.transform);
+            take.interacterType = ItemStorageInteracterType.Item;
+            take.itemStorage = take.gameObject.AddComponent<ItemStorage>();
+            take.itemStorage.maxProductCount = 2;
+            take.raycasters = new FieldRayCaster[0];
+            FillAtFirstRun(take.gameObject, ProductType.CrushedMass, 1);
+            SiloCasters(loader, FieldRayCaster.FieldRayCasterType.Harvester);
+            vehicleData.vehiclesItemsPrefabs = vehicleData.vehiclesItemsPrefabs.Append(leveler).Append(loader).ToArray();
+            game.startItemTypes.AddRange(new[] { ItemType.Leveler, ItemType.ZhatkaSilos });
+            GameObject tractor = vehicleData.vehiclesPrefabs.First(c => c.GetComponent<Vehicle>().carType == CarType.John_Deere);
+            ItemSearcher front = tractor.GetComponentInChildren<ItemOwner>(true).GetComponent<ItemSearcher>();
+            front.concretTypes = front.concretTypes.Concat(new[] { ItemType.Leveler, ItemType.ZhatkaSilos }).ToArray();
+            VehiclesAndEquipmentData equipment = Object.FindObjectOfType<VehiclesAndEquipmentData>();
+            Build.Set(equipment, "equipment", Build.Get<Equipment[]>(equipment, "equipment").Concat(new[] {
+                new Equipment { type = ItemType.Leveler, name = "Leveler" }, new Equipment { type = ItemType.ZhatkaSilos, name = "Silage loader" } }).ToArray());
+        }
+
+        static void SiloCasters(GameObject implement, FieldRayCaster.FieldRayCasterType type)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                FieldRayCaster caster = Build.Add<FieldRayCaster>("FieldRayCaster" + i, implement.transform);
+                caster.transform.localPosition = new Vector3(i - 1.5f, 1f, 0f);
+                caster.currentRayCaster = type;
+                caster.currentHarvesterType = FieldRayCaster.HarvesterType.Silos;
+                caster.possibleHarvestTypes = new List<FieldRayCaster.HarvesterType> { FieldRayCaster.HarvesterType.Silos };
+                caster.layerToHit = 1 << FieldLayer;
+                caster.RayCastInterval = 0.1f;
+            }
         }
 
         // A building with an input and an output storage, both kept by the storage data.

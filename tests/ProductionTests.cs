@@ -147,5 +147,31 @@ namespace Game.Tests
             Assert.True(Storage("EggFarmInput").GetProducts().Single().percents < 1f);
             Assert.True(PlayerPrefs.HasKey("eggFarm0timer"));
         }
+    
+
+        // The loader's crushed mass is unloaded at the pit's zone, the leveler levels it, 5 s later it
+        // is silage, and the loader takes it out (a tractor with a harvesting implement works only
+        // with a trailer on); the stage is kept in PlayerPrefs.
+        [Fact]
+        public void SiloPitTurnsUnloadedCrushedMassLeveledToSilageTakenByTheLoader()
+        {
+            FreePlay();
+            SiloPit pit = UnityEngine.Object.FindObjectOfType<SiloPit>();
+            Game.Run("move Player 0 0 17", "wait 1", "click EnterButton", "frames 2", "move Tractor(Clone) 8 0 16.5", "frames 3",
+                "click AddTrailerButton", "move Tractor(Clone) 0 0 -8", "frames 3", "click PickUpButton",
+                "move Tractor(Clone) 60 0 30", "frames 3", "click upload", "click ThrowButton");
+            Assert.Equal(Stage.stageType.fillCrushedMass, pit.currentStage);
+            Assert.Equal(ProductType.CrushedMass, Storage("SiloPitInput").GetProducts().Single().productType);
+            Game.Run("move Tractor(Clone) 8 0 0", "frames 3", "click PickUpButton", "click activateAddon", "move Tractor(Clone) 61 0 37", "frames 10");
+            Assert.Equal(Stage.stageType.makeSilos, pit.currentStage);
+            Game.Run("wait 6");
+            Assert.Equal((int)Stage.stageType.harvestingSilos, PlayerPrefs.GetInt("siloPit_CurrentStage"));
+            Assert.Equal(ProductType.Silos, Storage("SiloPitOutput").GetProducts().Single().productType);
+            Game.Run("click activateAddon", "click ThrowButton", "move Tractor(Clone) 60 0 30", "frames 3", "click PickUpButton",
+                "click activateAddon", "move Tractor(Clone) 61 0 37", "frames 10");
+            Assert.Equal(Stage.stageType.None, pit.currentStage);
+            Assert.Empty(Storage("SiloPitOutput").GetProducts());
+            Assert.Equal(1f, GameObject.Find("SilageLoader(Clone)").GetComponentInChildren<ItemStorage>().GetProducts().Single(p => p.productType == ProductType.Silos).percents);
+        }
     }
 }
