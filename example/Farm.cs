@@ -133,6 +133,7 @@ namespace Example
             screen.fuelLevelText = Build.Text("FuelText", canvas);
             Build.Fill(screen);
             screen.HideEverything();
+            screen.ShowEmployeeButton(false);
             enter.gameObject.SetActive(false);
             return screen;
         }

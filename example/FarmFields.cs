@@ -1,4 +1,4 @@
-// The Farm scene's part for fields, the hired worker and notifications: one field group of two
+// The Farm scene's part for fields, the hired worker and notifications: one field group of three
 // cells by the road's end and a meadow, the stage libraries for wheat and grass, the stage times, a
 // plough and a seeder with their ray casters, the harvester's ray casters, the buy screen, the
 // employee controller and the notification notifier.
@@ -63,7 +63,7 @@ namespace Example
 
             GameObject groups = Build.Object("FieldGroups");
             groups.SetActive(false);
-            FieldGroup group = NewFieldGroup("FieldGroup0", groups.transform, 1000, NewField("Field0", cell, FieldType.Default, 2, new Vector3(6f, 0f, 56f)));
+            FieldGroup group = NewFieldGroup("FieldGroup0", groups.transform, 1000, NewField("Field0", cell, FieldType.Default, 3, new Vector3(6f, 0f, 56f)));
             FieldGroup meadows = NewFieldGroup("FieldGroup1", groups.transform, 500, NewField("Meadow0", grassCell, FieldType.Grass, 1, new Vector3(20f, 0f, 56f)));
             groups.SetActive(true);
             fields.Fields = new[] { group, meadows };
@@ -123,8 +123,6 @@ namespace Example
                 new EmployeeActionData { actionType = FieldRayCaster.FieldRayCasterType.Seeder, cost = 100, actionText = "Sow the field" },
                 new EmployeeActionData { actionType = FieldRayCaster.FieldRayCasterType.Harvester, cost = 100, actionText = "Harvest the field" },
             });
-            foreach (ScreenControl screen in gui.GetComponentsInChildren<ScreenControl>(true))
-                screen.EmployeeButton.gameObject.SetActive(false);
             // Free play has no such task: the scene readies the controller at its start.
             if (DataController.Instance.mode == DataController.GameMode.FREEPLAY)
                 employees.Invoke(nameof(EmployesController.Initialize), 0f);
@@ -153,6 +151,7 @@ namespace Example
         }
 
         // A field of cells of 2 m (one part each: the seeder sows a cell at its first touch), generated when the player comes within 10 m.
+        // An implement's ray off the field hides the worker's button: Field0 is wider than the implements' 3 m.
         static Field NewField(string name, FieldCell cell, FieldType type, int width, Vector3 position)
         {
             Field field = Build.Add<Field>(name);

@@ -34,14 +34,14 @@ namespace Game.Tests
             FreePlay(data);
             Assert.True(Field0.isPurchased);
             Assert.Equal(1500, Game.Controller<GoldController>().gold);
-            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10");
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10");
             Assert.Equal(Stage.stageType.LoosenSoil, Field0.currentStage);
             Assert.Equal("Wrong equipment", Object.FindObjectOfType<ScreenMessages>().textMsg.text);
             Game.Run("click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3", "click PickUpButton");
             Activate();
-            Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
-            Assert.Equal(0.5f, Object.FindObjectOfType<Seeder>().itemStorage.GetProducts().First().percents);
+            Assert.Equal(0.25f, Object.FindObjectOfType<Seeder>().itemStorage.GetProducts().First().percents);
             Game.Run("click activateAddon", "click ExitButton", "frames 2", "quit");
             PlayerPrefs.Save();
 
@@ -51,19 +51,19 @@ namespace Game.Tests
             Game.Controller<GoldController>().boosters = 1;
             Game.Run("move Player 0 0 40", "frames 3", "move Player 7 0 53", "frames 3", "click YesButton", "frames 2");
             Assert.Equal(Stage.stageType.plantWheat, Field0.currentStage);
-            Game.Run("move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 8 0 54", "frames 10");
+            Game.Run("move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 9 0 54", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.None, c.currentStage));
-            Assert.Contains(Object.FindObjectOfType<Harvester>().GetStorage().GetProducts(), p => p.productType == ProductType.Wheat && p.percents == 0.5f);
+            Assert.Contains(Object.FindObjectOfType<Harvester>().GetStorage().GetProducts(), p => p.productType == ProductType.Wheat && p.percents == 0.75f);
         }
 
         [Fact]
         public void HiredWorkerSowsTheRestOfTheField()
         {
             FreePlay(Game.NewData());
-            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
                 "click PickUpButton");
             Activate();
-            Game.Run("move Tractor(Clone) 5 0 53", "frames 10");
+            Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
             Assert.Equal("Sow the field", Object.FindObjectOfType<ScreenControl>().employeeActionText.text);
             bool ended = false;
             EmployesController.onEndFieldProcess = () => ended = true;
@@ -79,19 +79,19 @@ namespace Game.Tests
         public void SeederWithoutSeedsAndFullHarvesterLeaveTheCells()
         {
             FreePlay(Game.NewData());
-            Game.Run("move Tractor(Clone) 8 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
                 "click PickUpButton");
             Activate();
             ItemStorage seeds = Object.FindObjectOfType<Seeder>().itemStorage;
             seeds.RemoveAllProducts();
-            Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.LoosenSoil, c.currentStage));
             seeds.AddProduct(ProductType.SeedsWheat, 1f);
-            Game.Run("move Tractor(Clone) 8 0 40", "frames 3", "move Tractor(Clone) 8 0 53", "frames 10", "wait 61", "click ExitButton", "frames 2",
+            Game.Run("move Tractor(Clone) 8 0 40", "frames 3", "move Tractor(Clone) 9 0 53", "frames 10", "wait 61", "click ExitButton", "frames 2",
                 "move Player 8 0 15", "frames 40", "click EnterButton", "frames 2", "click activateAddon");
             ItemStorage storage = Object.FindObjectOfType<Harvester>().GetStorage();
             for (int i = 0; i < storage.maxProductCount; i++) storage.AddProduct(ProductType.Wheat, 1f);
-            Game.Run("move Harvester(Clone) 8 0 54", "frames 10");
+            Game.Run("move Harvester(Clone) 9 0 54", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
         }
     }
