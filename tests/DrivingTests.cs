@@ -1,5 +1,4 @@
 // Walking and vehicles, fuel, implements and trailers (J4-J6), through the Farm scene builder.
-using System.IO;
 using System.Linq;
 using Farming;
 using UnityEngine;
@@ -17,8 +16,7 @@ namespace Game.Tests
 
         static void FreePlay()
         {
-            string data = Game.NewData();
-            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            string data = Game.FreePlayData();
             Game.Start(data);
         }
 

@@ -1,5 +1,4 @@
 // Fields (J7), the hired worker (J8) and the plant-grown notification (J26), through the Farm scene builder.
-using System.IO;
 using System.Linq;
 using Farming;
 using UnityEngine;
@@ -13,7 +12,7 @@ namespace Game.Tests
 
         static void FreePlay(string data)
         {
-            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            Game.FreePlayData(data);
             Game.Start(data);
             Game.Run("click NewGameButton", "frames 10", "move Player 7 0 53", "wait 2", "click BuyButton", "click YesButton",
                 "move Player 0 0 15", "frames 40", "click EnterButton", "frames 2", "move Tractor(Clone) 0 0 8", "frames 3",

@@ -10,11 +10,7 @@ namespace Game.Tests
         [Fact]
         public void FirstStartSpawnsStartersInGridAndNextStartRestoresThem()
         {
-            string data = Game.NewData();
-            Application.persistentDataPath = data;
-            PlayerPrefs.SetInt("isTutorialComplete", 1);
-            PlayerPrefs.SetInt("isHasStartedBefore", 1);
-            PlayerPrefs.Save();
+            string data = Game.FreePlayData();
             Game.Start(data);
             Game.Run("click NewGameButton", "frames 10");
 

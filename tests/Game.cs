@@ -16,6 +16,15 @@ namespace Game.Tests
     {
         public static string NewData() => Directory.CreateTempSubdirectory("game-tests-").FullName;
 
+        // A new data folder whose PlayerPrefs make New Game and Continue start free play, as a
+        // finished tutorial leaves them.
+        public static string FreePlayData(string data = null)
+        {
+            data ??= NewData();
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            return data;
+        }
+
         // A fresh start, as a new process would be: static event handlers that the previous
         // test's objects left behind are dropped first.
         public static void Start(string data = null)

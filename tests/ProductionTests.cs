@@ -22,8 +22,7 @@ namespace Game.Tests
 
         static string FreePlay()
         {
-            string data = Game.NewData();
-            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            string data = Game.FreePlayData();
             Game.Start(data);
             Game.Run("click NewGameButton", "frames 10");
             return data;

@@ -15,11 +15,7 @@ namespace Game.Tests
     {
         static void FreePlay(Action<string> before = null)
         {
-            string data = Game.NewData();
-            Application.persistentDataPath = data;
-            PlayerPrefs.SetInt("isTutorialComplete", 1);
-            PlayerPrefs.SetInt("isHasStartedBefore", 1);
-            PlayerPrefs.Save();
+            string data = Game.FreePlayData();
             before?.Invoke(data);
             if (before != null) Game.Run("click ContinueButton", "frames 10");
             else { Game.Start(data); Game.Run("click NewGameButton", "frames 10"); }

@@ -10,11 +10,7 @@ namespace Game.Tests
         // Free play, sitting in the starter tractor.
         static ItemStorage InTractor()
         {
-            string data = Game.NewData();
-            Application.persistentDataPath = data;
-            PlayerPrefs.SetInt("isTutorialComplete", 1);
-            PlayerPrefs.SetInt("isHasStartedBefore", 1);
-            PlayerPrefs.Save();
+            string data = Game.FreePlayData();
             Game.Start(data);
             Game.Run("click NewGameButton", "frames 10", "move Player 0 0 17", "wait 1", "click EnterButton", "frames 2");
             return Game.Controller<PlayerController>().currentCar.transform.Find("Storage").GetComponent<ItemStorage>();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Farming;
 using UnityEngine;
@@ -12,8 +11,7 @@ namespace Game.Tests
     {
         static void FreePlay()
         {
-            string data = Game.NewData();
-            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisTutorialComplete\t1\ni\tisHasStartedBefore\t1\n");
+            string data = Game.FreePlayData();
             Game.Start(data);
             Game.Run("click NewGameButton");
             Assert.StartsWith("Remember!", UnityEngine.Object.FindObjectOfType<Loader>() ? GameObject.Find("tipText").GetComponent<Text>().text : "");
