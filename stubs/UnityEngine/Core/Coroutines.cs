@@ -21,8 +21,6 @@ namespace UnityEngine
             this.owner = owner;
             stack.Push(routine);
         }
-
-        internal bool Contains(IEnumerator routine) => stack.Contains(routine);
     }
 
     public sealed class WaitForSeconds : YieldInstruction

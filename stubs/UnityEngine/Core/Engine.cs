@@ -154,7 +154,6 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.dontDestroyOnLoad) DestroyNow(go);
             destroyQueue.RemoveAll(d => !d.obj);
             activeScene = name;
-            Time.levelLoadTime = Time.time;
             deferDepth++;
             try { builder(); }
             catch (Exception e) { Debug.LogException(e); }
@@ -340,7 +339,7 @@ namespace UnityEngine
             if (Call(mb, name, arg, false) is IEnumerator routine) StartCoroutine(mb, routine);
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool onlyActive = false)
+        internal static void SendMessage(GameObject go, string name, object arg)
         {
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed) Message(mb, name, arg);

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         static float frameDelta;
         internal static bool inFixedStep;
-        internal static float levelLoadTime;
 
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
@@ -14,7 +13,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
         public static int frameCount { get; private set; }
 
         internal static void Advance(float dt)
