@@ -38,23 +38,17 @@ namespace Example
             return b;
         }
 
-        // Sets a field, public or private, as the inspector would.
-        public static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, Fields | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
+        // Sets or reads a field, public or private, as the inspector would.
+        public static void Set(object target, string field, object value) => Field(target, field).SetValue(target, value);
 
-        public static T Get<T>(object target, string field)
+        public static T Get<T>(object target, string field) => (T)Field(target, field).GetValue(target);
+
+        static FieldInfo Field(object target, string field)
         {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo f = t.GetField(field, Fields | BindingFlags.DeclaredOnly);
-                if (f != null) return (T)f.GetValue(target);
+                if (f != null) return f;
             }
             throw new MissingFieldException(target.GetType().Name, field);
         }

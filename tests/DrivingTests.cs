@@ -11,7 +11,6 @@ namespace Game.Tests
     {
         static PlayerController players => Game.Controller<PlayerController>();
         static Vehicle Car(CarType type) => Object.FindObjectsOfType<Vehicle>().First(v => v.carType == type);
-        static string Text(string name) => Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
         static GasTank Tank(Vehicle car) => car.GetComponentInChildren<GasTank>();
 
         static void FreePlay()
@@ -75,7 +74,7 @@ namespace Game.Tests
             Game.Run("wait 3", "frames 5");
             float level = Tank(tractor).currentAmount;
             Assert.InRange(level, 96f, 98f);
-            Assert.Equal($"Fuel: {level} %", Text("FuelText"));
+            Assert.Equal($"Fuel: {level} %", Game.Text("FuelText"));
             ItemStorage gas = Tank(tractor).GetComponent<ItemStorage>();
             Assert.Equal(level / 100f, gas.GetProducts().Single().percents, 3);
 
@@ -87,7 +86,7 @@ namespace Game.Tests
             Game.Run($"move {tractor.name} 30 0 40", "frames 3", "click RefillButton", "click YesButton", "frames 5");
             Assert.Equal(2400, Game.Controller<GoldController>().gold);
             Assert.Equal(100f, Tank(tractor).currentAmount);
-            Assert.Equal("Fuel: 100 %", Text("FuelText"));
+            Assert.Equal("Fuel: 100 %", Game.Text("FuelText"));
             Assert.Equal(100f, PlayerPrefs.GetFloat(Tank(tractor).prefsKey));
         }
 
@@ -111,10 +110,10 @@ namespace Game.Tests
             Vehicle harvester = FreePlayIn(CarType.Harvester);
             Tank(harvester).isInfinityFuel = true;
             Game.Run("frames 10", "click ExitButton");
-            Assert.Null(Text("FuelText"));
+            Assert.Null(Game.Text("FuelText"));
             Vector3 p = Car(CarType.John_Deere).transform.position;
             Game.Run($"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton", "wait 3", "frames 5");
-            Assert.Equal($"Fuel: {Tank(Car(CarType.John_Deere)).currentAmount} %", Text("FuelText"));
+            Assert.Equal($"Fuel: {Tank(Car(CarType.John_Deere)).currentAmount} %", Game.Text("FuelText"));
         }
 
         [Fact]
@@ -124,13 +123,13 @@ namespace Game.Tests
             Item plough = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Plugs0);
             Vector3 p = plough.transform.position;
             Game.Run($"move {tractor.name} {p.x} 0 {p.z - 4}", "frames 3");
-            Assert.Equal("Plough", Text("PickUpText"));
+            Assert.Equal("Plough", Game.Text("PickUpText"));
             Game.Run("click PickUpButton", "click activateAddon");
             ItemOwner front = tractor.GetComponentInChildren<ItemOwner>();
             Assert.Equal(plough, front.currentItem);
             Assert.Equal(front.transform, plough.transform.parent);
             Assert.True(tractor.GetComponent<MultiOwner>().isAddonActive);
-            Assert.Equal("Deactivate", Text("AddonText"));
+            Assert.Equal("Deactivate", Game.Text("AddonText"));
             Game.Run("click ThrowButton");
             Assert.Null(front.currentItem);
             Assert.Null(plough.transform.parent);
@@ -154,7 +153,7 @@ namespace Game.Tests
             ItemStorage grain = harvester.GetComponentInChildren<Harvester>().GetComponent<ItemStorage>();
             for (int i = 0; i < grain.maxProductCount; i++) grain.AddProduct(ProductType.Wheat, 1f);
             harvester.GetComponent<SomeOwner>().CheckActivateButton();
-            Assert.Equal("Storage full", Text("textMsg"));
+            Assert.Equal("Storage full", Game.Text("textMsg"));
             Assert.False(Game.Button("activateAddon").interactable);
 
             Vector3 p = Car(CarType.John_Deere).transform.position;
@@ -166,7 +165,7 @@ namespace Game.Tests
             TrailerOwner back = players.currentCar.GetComponentInChildren<TrailerOwner>();
             back.currentItem = seeder;
             back.CheckActivateButton();
-            Assert.Equal("Resources expended", Text("textMsg"));
+            Assert.Equal("Resources expended", Game.Text("textMsg"));
             Assert.False(Game.Button("activateAddon").interactable);
         }
     }

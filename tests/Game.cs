@@ -51,6 +51,10 @@ namespace Game.Tests
             return s.canvases.All(c => c.activeSelf);
         }
 
+        // The text of the active Text so named, or null if there is none.
+        public static string Text(string name) =>
+            UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
+
         public static Button Button(string name) =>
             UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name == name);
     }

@@ -13,7 +13,6 @@ namespace Game.Tests
     public class ProductionTests
     {
         const string TimeKey = "wholesaleControllerDT";
-        static string Text(string name) => UnityEngine.Object.FindObjectsOfType<Text>().FirstOrDefault(t => t.name == name)?.text;
         static WholesaleProductData Prices(ProductType type) =>
             Game.Controller<WholesaleController>().GetWholesaleProductDatas().First(d => d.type == type);
         static ItemStorage Storage(string name) => GameObject.Find(name).GetComponent<ItemStorage>();
@@ -43,8 +42,8 @@ namespace Game.Tests
             Game.Run("click YesButton");
             Assert.True(Game.Shown<ScreenWholesaleInfo>());
             WholesaleProductData wheat = Prices(ProductType.Wheat);
-            Assert.Equal(("80", "200"), (Text("minCostText"), Text("maxCostText")));
-            Assert.Equal(wheat.GetKeyById(100).value.ToString(), Text("costText"));
+            Assert.Equal(("80", "200"), (Game.Text("minCostText"), Game.Text("maxCostText")));
+            Assert.Equal(wheat.GetKeyById(100).value.ToString(), Game.Text("costText"));
             Assert.Equal(wheat.GetKeyById(100).value, ProductData.instance.GetProductByType(ProductType.Wheat).sellCost);
             Assert.Equal(100, UnityEngine.Object.FindObjectOfType<LineRenderer>().positionCount);
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<WholesaleChangeProductButton>().Length);
@@ -60,7 +59,7 @@ namespace Game.Tests
             ItemStorage bunker = Harvester.transform.Find("Storage").GetComponent<ItemStorage>();
             DriveHarvesterTo(120f, 0f);
             Assert.True(Game.Shown<ScreenSellDialog>());
-            Assert.Equal(("Wheat X2", (2 * cost).ToString()), (Text("SellProduct"), Text("SellCost")));
+            Assert.Equal(("Wheat X2", (2 * cost).ToString()), (Game.Text("SellProduct"), Game.Text("SellCost")));
             int gold = Gold;
             Game.Run("click SellButton");
             Assert.Equal(gold + 2 * cost, Gold);
@@ -70,7 +69,7 @@ namespace Game.Tests
             Game.Run($"move {Harvester.name} 120 0 30", "frames 5", $"move {Harvester.name} 120 0 0", "frames 5");
             Game.Run("click BonusButton");
             gold = Gold;
-            Assert.Equal(((int)(cost * 1.1f)).ToString(), Text("SellCost"));
+            Assert.Equal(((int)(cost * 1.1f)).ToString(), Game.Text("SellCost"));
             Game.Run("click SellButton");
             Assert.Equal(gold + (int)(cost * 1.1f), Gold);
         }
@@ -124,7 +123,7 @@ namespace Game.Tests
             DriveHarvesterTo(120f, 40f);
             Assert.Equal(1, output.GetProductCountByType(ProductType.RedWineBox));
             Assert.Equal((1, 0), (input.GetProductCountByType(ProductType.Sugar), input.GetProductCountByType(ProductType.RedGrapesBox)));
-            Assert.Equal("Wine fermentation is done!", Text("textMsg"));
+            Assert.Equal("Wine fermentation is done!", Game.Text("textMsg"));
 
             input.RemoveProductByType(ProductType.Sugar);
             input.AddProduct(ProductType.RedGrapesBox, 1f);

@@ -21,7 +21,6 @@ namespace Game.Tests
             else { Game.Start(data); Game.Run("click NewGameButton", "frames 10"); }
         }
 
-        static string Text(string name) => UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.name == name).text;
 
         [Fact]
         public void GoldBuysAfterConfirmAndRankFollowsMostGoldHeld()
@@ -41,17 +40,17 @@ namespace Game.Tests
             Assert.Equal(1, ranks.GetCurrentRank());
             gold.AddGold(1501);
             Assert.Equal(2, ranks.GetCurrentRank());
-            Assert.Equal("2", Text("RankText"));
-            Assert.Equal("4500/5000", Text("RankValueText"));
+            Assert.Equal("2", Game.Text("RankText"));
+            Assert.Equal("4500/5000", Game.Text("RankValueText"));
             gold.RemoveGold(4000);
             Assert.Equal(2, ranks.GetCurrentRank());
             gold.AddGold(100000);
-            Assert.Equal("MAX", Text("RankValueText"));
+            Assert.Equal("MAX", Game.Text("RankValueText"));
 
             Game.Run("click RankButton", "click RankRightButton");
             Assert.True(Game.Shown<ScreenAboutRanks>());
-            Assert.Equal("Rank: Farmer 3", Text("nameOfRank"));
-            Assert.Equal("Unlocked", Text("titleTextInfo"));
+            Assert.Equal("Rank: Farmer 3", Game.Text("nameOfRank"));
+            Assert.Equal("Unlocked", Game.Text("titleTextInfo"));
         }
 
         [Fact]
@@ -64,9 +63,9 @@ namespace Game.Tests
             vehicles.vehicleBought(vehicles.vehicles[0]);
             Game.Run("wait 1.1");
             Assert.True(Game.Shown<AchievementsScreen>());
-            Assert.Equal("1000", Text("AchievementReward"));
+            Assert.Equal("1000", Game.Text("AchievementReward"));
             Game.Run("click AchievementsButton");
-            Assert.Equal("1/1", Text("achievementCountText"));
+            Assert.Equal("1/1", Game.Text("achievementCountText"));
             Game.Run("click achievementButton", "frames 1");
             Assert.Equal(3500, gold.gold);
             Assert.False(bought.info.GiveRewardToPlayer);
@@ -97,7 +96,7 @@ namespace Game.Tests
         {
             // Next day: the streak goes on, also after a second check before the claim.
             DailyRewardScript daily = Daily(1, true, 3);
-            Assert.Equal("300", Text("DailyCount"));
+            Assert.Equal("300", Game.Text("DailyCount"));
             daily.CheckAndShow();
             Game.Run("frames 40", "click GetMoreButton", "click DailyCloseButton");
             Assert.Equal(2500 + 150 + 300, Game.Controller<GoldController>().gold);
@@ -129,7 +128,7 @@ namespace Game.Tests
             RewardSpinUIHandler wheel = RewardSpinUIHandler.Instance;
             int won = wheel.curDiscount;
             Assert.Contains(won, RewardSpinScript.instance.spinWheelSetup.rewardsList.Select(r => r.count));
-            Assert.True(won > 0 ? Text("WheelWinCount") == won + "%" : wheel.popupLose.activeSelf);
+            Assert.True(won > 0 ? Game.Text("WheelWinCount") == won + "%" : wheel.popupLose.activeSelf);
             Assert.Equal(1000 - 10 * won, wheel.GetCostWithDiscount(1000));
         }
 
@@ -140,13 +139,13 @@ namespace Game.Tests
             Game.Run("click StoreButton", "frames 2");
             Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<InAppElement>().Length);
             Game.Run("click BuyButton");
-            Assert.Equal("0 USD", Text("CostText"));
+            Assert.Equal("0 USD", Game.Text("CostText"));
             Assert.Equal(0, PlayerPrefs.GetInt("com.velnetix.farmingsimulator.ads.disable"));
 
             UnityPurchasing.testPaymentApproved = p => true;
             try { Game.Run("click BuyButton"); }
             finally { UnityPurchasing.testPaymentApproved = null; }
-            Assert.Equal("Already bought", Text("CostText"));
+            Assert.Equal("Already bought", Game.Text("CostText"));
             Assert.False(DataController.Instance.isNeedAds);
             Assert.Equal(1, PlayerPrefs.GetInt("com.velnetix.farmingsimulator.ads.disable"));
         }

@@ -19,7 +19,6 @@ namespace Game.Tests
             Game.Run("frames 10");
         }
 
-        static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
         [Fact]
         public void PeriodicTipLeadsToTheMapAndTipZoneShowsOnce()
@@ -28,7 +27,7 @@ namespace Game.Tests
             Game.Run("wait 290");
             Assert.False(GameObject.Find("PeriodicTipPanel").transform.GetChild(0).gameObject.activeSelf);
             Game.Run("wait 15");
-            Assert.Equal("Buy seeds at the seed shop", Text("PeriodicTipText"));
+            Assert.Equal("Buy seeds at the seed shop", Game.Text("PeriodicTipText"));
             Game.Run("click TipDetailButton");
             Assert.True(Game.Shown<ScreenMap>());
             Assert.True(GameObject.Find("MapCamera").activeSelf);
@@ -40,7 +39,7 @@ namespace Game.Tests
             Vector3 tractor = UnityEngine.Object.FindObjectsOfType<Vehicle>().First(v => v.carType == CarType.John_Deere).transform.position;
             Game.Run($"move Player {tractor.x} 0 {tractor.z + 4}", "frames 3");
             Assert.True(Game.Shown<ScreenPoppupTip>());
-            Assert.StartsWith("A tractor", Text("TipText"));
+            Assert.StartsWith("A tractor", Game.Text("TipText"));
             Game.Run("click TipOkButton", "move Player 0 0 -40", "frames 3", $"move Player {tractor.x} 0 {tractor.z + 4}", "frames 3");
             Assert.False(Game.Shown<ScreenPoppupTip>());
         }
