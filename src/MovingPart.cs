@@ -50,7 +50,7 @@ public class MovingPart {
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = true;
-								VehicleController.OnAngleMax?.Invoke(PartName, part);
+								VehicleController.OnAngleMax.Invoke(PartName, part);
 							}
 						}
 					}
@@ -62,7 +62,7 @@ public class MovingPart {
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = false;
-								VehicleController.OnAngleMin?.Invoke(PartName, part);
+								VehicleController.OnAngleMin.Invoke(PartName, part);
 							}
 						}
 					}
@@ -82,7 +82,7 @@ public class MovingPart {
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = true;
-								VehicleController.OnAngleMax?.Invoke(PartName, part);
+								VehicleController.OnAngleMax.Invoke(PartName, part);
 							}
 						}
 					}
@@ -94,7 +94,7 @@ public class MovingPart {
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = false;
-								VehicleController.OnAngleMin?.Invoke(PartName, part);
+								VehicleController.OnAngleMin.Invoke(PartName, part);
 							}
 						}
 					}
@@ -116,7 +116,7 @@ public class MovingPart {
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = true;
-									VehicleController.OnAngleMax?.Invoke(PartName, part);
+									VehicleController.OnAngleMax.Invoke(PartName, part);
 								}
 							}
 						}
@@ -128,7 +128,7 @@ public class MovingPart {
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = false;
-									VehicleController.OnAngleMin?.Invoke(PartName, part);
+									VehicleController.OnAngleMin.Invoke(PartName, part);
 								}
 							}
 						}
@@ -149,7 +149,7 @@ public class MovingPart {
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = true;
-									VehicleController.OnAngleMax?.Invoke(PartName, part);
+									VehicleController.OnAngleMax.Invoke(PartName, part);
 								}
 							}
 						}
@@ -161,7 +161,7 @@ public class MovingPart {
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = false;
-									VehicleController.OnAngleMin?.Invoke(PartName, part);
+									VehicleController.OnAngleMin.Invoke(PartName, part);
 								}
 							}
 						}

@@ -73,7 +73,7 @@ public class PinpongMovingPart
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = true;
-								VehicleController.OnPositionMin?.Invoke(PartName, this.parts[i]);
+								VehicleController.OnPositionMin.Invoke(PartName, this.parts[i]);
 							}
 						}
 
@@ -84,7 +84,7 @@ public class PinpongMovingPart
 							if(!PartName.Equals(string.Empty))
 							{
 								VehicleController.movingPartStates[PartName] = false;
-								VehicleController.OnPositionMax?.Invoke(PartName, this.parts[i]);
+								VehicleController.OnPositionMax.Invoke(PartName, this.parts[i]);
 							}
 						}
 					}

@@ -45,10 +45,10 @@ public class VehicleController : MonoBehaviour
 
 
     public Transform hookedTreePosition;
-    public static Action<string, Transform> OnAngleMin;
-    public static Action<string, Transform> OnAngleMax;
-    public static Action<string, Transform> OnPositionMin;
-    public static Action<string, Transform> OnPositionMax;
+    public static Action<string, Transform> OnAngleMin = delegate { };
+    public static Action<string, Transform> OnAngleMax = delegate { };
+    public static Action<string, Transform> OnPositionMin = delegate { };
+    public static Action<string, Transform> OnPositionMax = delegate { };
 
     void Start()
     {
