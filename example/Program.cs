@@ -87,6 +87,7 @@ namespace Example
                         Console.WriteLine(pref.Key + " = " + pref.Value);
                     break;
                 case "quit":
+                    Engine.LoseFocus();
                     return false;
                 default:
                     Console.WriteLine("Commands: frames N, wait SECONDS, click NAME, move NAME X Y Z, axis NAME VALUE, scroll NAME VALUE, where NAME, drag ITEM SLOT, show, prefs, quit");

@@ -88,9 +88,10 @@ public class MenuManager : MonoBehaviour
     public void FreeNewGame()
     {
         DataController data = MainController.instance.GetController<DataController>();
-        int currentMission = data.currentMission;
+        // ClearData deletes the unlocked level's key, so Save writes it anew from currentMission.
+        int levelUnloced = data.levelUnloced;
         ClearData();
-        data.currentMission = currentMission;
+        data.currentMission = levelUnloced;
         data.Save();
         FreeContinueGame();
     }

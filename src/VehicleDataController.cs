@@ -47,6 +47,10 @@ public class VehicleDataController : Farming.Controller
     /// </summary>
     int countV; int countI;
     bool isNewVehicle; bool isNewItem;
+    /// <summary>
+    /// Set while LoadData respawns the saved objects, which were counted when they were bought.
+    /// </summary>
+    bool isLoading;
 
     public System.Action<Item, int> OnAddItem;
 
@@ -133,6 +137,7 @@ public class VehicleDataController : Farming.Controller
     {
         // GetInt returns 0 for a missing key, so a first run spawns nothing.
         int vehiclesCount = PlayerPrefs.GetInt("vehiclesCount");
+        isLoading = true;
         for (int i = 0; i < vehiclesCount; i++)
         {
            // Spawning in saved order gives each vehicle its old index as id, as long as the list
@@ -145,6 +150,7 @@ public class VehicleDataController : Farming.Controller
         {
             SpawnVehicleItemByType((ItemType)PlayerPrefs.GetInt("vehicleItems" + i + "itemType"), GetV3("vehicleItems" + i + "position"), GetV3("vehicleItems" + i + "eulerAngles"));
         }
+        isLoading = false;
 
         if (OnLoad != null)
         {
@@ -215,6 +221,7 @@ public class VehicleDataController : Farming.Controller
         countV = V.Count;
         V.Add(vehicle);
         CalculateVehicle(V);
+        if (isLoading) return;
 
         // Fires once the distinct non-starting types reach the prefab count minus the starting
         // types; with 10 prefabs and 3 starting types, that is when V holds 7.
@@ -254,6 +261,7 @@ public class VehicleDataController : Farming.Controller
         countI = I.Count;
         I.Add(item);
         CalculateItem(I);
+        if (isLoading) return;
 
         if (isNewItem)
         {

@@ -32,5 +32,22 @@ namespace Game.Tests
             Assert.Equal(3, Game.Controller<ItemStorageDataController>().itemStorageDatas[0].storage.GetProductCountByType(ProductType.SeedsWheat));
             Assert.Equal(vehicles.vehicles[0], Game.Controller<PlayerController>().currentCar);
         }
+
+        [Fact]
+        public void QuitSavesVehiclesPlayerAndRankForContinue()
+        {
+            string data = Game.FreePlayData();
+            Game.Start(data);
+            Game.Run("click NewGameButton", "frames 5", "move Tractor(Clone) 5 0 30", "move Player 3 0 3");
+            Game.Controller<GoldController>().AddGold(500);
+            Game.Run("wait 2", "quit");
+            PlayerPrefs.Save();
+
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 5");
+            Assert.Equal(new Vector3(5, 0, 30), GameObject.Find("Tractor(Clone)").transform.position);
+            Assert.Equal(new Vector3(3, 0, 3), GameObject.Find("Player").transform.position);
+            Assert.Equal(2, Game.Controller<RankController>().GetCurrentRank());
+        }
     }
 }

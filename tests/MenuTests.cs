@@ -63,6 +63,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NewGameKeepsTheUnlockedLevel()
+        {
+            Game.Start(DataWith(("UNLOCKED_LEVEL", 1), ("tutorialCurrentLevel", 1), ("isHasStartedBefore", 1)));
+            Game.Run("click NewGameButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKED_LEVEL"));
+        }
+
+        [Fact]
         public void ContinueBeforeTutorialCompleteStartsCurrentMission()
         {
             Game.Start(DataWith(("tutorialCurrentLevel", 2), ("isHasStartedBefore", 1)));

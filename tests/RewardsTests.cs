@@ -79,6 +79,21 @@ namespace Game.Tests
             Assert.True(Game.Controller<GameController>().achievementsData.achievements[0].info.Completed);
         }
 
+        [Fact]
+        public void ClaimedAchievementPaysNoMoreWhenItsImplementComesBackOnContinue()
+        {
+            FreePlay();
+            Game.Controller<VehicleDataController>().SpawnVehicleItemByType(ItemType.Watering0, new Vector3(0, 0, -50), Vector3.zero);
+            Game.Run("wait 1.1", "click AchievementOkButton", "quit");
+            Assert.Equal(3500, Game.Controller<GoldController>().gold);
+            PlayerPrefs.Save();
+
+            Game.Start(Application.persistentDataPath);
+            Game.Run("click ContinueButton", "frames 10", "wait 1.1");
+            Assert.False(Game.Shown<AchievementsScreen>());
+            Assert.Equal(3500, Game.Controller<GoldController>().gold);
+        }
+
         static DailyRewardScript Daily(int daysAgo, bool claimed, int day)
         {
             FreePlay(data =>

@@ -59,6 +59,12 @@ namespace UnityEngine
             fixedAccumulator = 0f;
         }
 
+        // Host side: the player leaves the game, as on a phone: every active behaviour loses focus.
+        public static void LoseFocus()
+        {
+            foreach (MonoBehaviour mb in Snapshot()) if (mb.onEnableCalled && !mb.destroyed) Message(mb, "OnApplicationFocus", false);
+        }
+
         internal static bool IsPrefab(GameObject go) => prefabs != null && go.transform.root == prefabs.transform;
 
         public static void Run(float seconds)
