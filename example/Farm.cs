@@ -1,6 +1,7 @@
 // The Farm scene: the controllers, the walking player and his cameras, the screens, the vehicle and
 // implement prefabs, the starter lists and the barn's storages.
 using System.Collections.Generic;
+using System.Reflection;
 using Farming;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +21,8 @@ namespace Example
         public static PlayerController players;
         public static FieldsController fields;
         public static readonly List<Product> products = new List<Product>();
+        // The car buttons that every control screen shows.
+        public static Transform carButtons;
 
         static void Farm()
         {
@@ -112,15 +115,26 @@ namespace Example
             game.achievementsData = ScriptableObject.CreateInstance<AchievementsData>();
         }
 
-        // One control screen for each car type and driving mode, with the buttons wired as the
-        // scene's inspector does.
+        // One control screen for each car type and driving mode. The game shows and hides the car
+        // buttons of the first control screen it finds, so every control screen holds and shows that
+        // one set, on a canvas they share, wired as the scene's inspector does.
         static ScreenControl ControlScreen(CarType type, ScreenControl.DrivingMode mode, Button enter)
         {
+            ScreenControl first = gui.GetComponentInChildren<ScreenControl>(true);
             ScreenControl screen = Build.Screen<ScreenControl>(gui.transform, "ScreenControl" + type + mode);
             screen.type = type;
             screen.ScreenMode = mode;
             SelectImportantCar select = screen.gameObject.AddComponent<SelectImportantCar>();
-            Transform canvas = Build.Canvas(screen);
+            if (first != null)
+            {
+                foreach (FieldInfo f in typeof(ScreenControl).GetFields())
+                    if (f.FieldType == typeof(Button) || f.FieldType == typeof(Text)) f.SetValue(screen, f.GetValue(first));
+                screen.canvases.Add(carButtons.gameObject);
+                return screen;
+            }
+            Transform canvas = carButtons = Build.Object("CarButtons", gui.transform).transform;
+            canvas.gameObject.SetActive(false);
+            screen.canvases.Add(canvas.gameObject);
             screen.enterButton = enter;
             screen.exitButton = Build.Button("ExitButton", canvas, () => players.player_walking.LeaveCar());
             screen.pickUpButton = Build.Button("PickUpButton", canvas, select.ShowPickUp);

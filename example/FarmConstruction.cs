@@ -189,9 +189,10 @@ namespace Example
             foreach (ScreenControl s in Object.FindObjectsOfType<ScreenControl>())
                 if (s.type == PumpType && s.ScreenMode == ScreenControl.DrivingMode.WORKMODE) screen = s;
             Scrollbar armBar = screen.GetComponentInChildren<Scrollbar>(true);
-            PumpController Current() => players.currentCar ? players.currentCar.GetComponent<PumpController>() : null;
-            Build.Button("HoseButton", Build.Canvas(screen), () => Current()?.OnHoseButtonClicked());
-            Build.Button("ConcreteButton", Build.Canvas(screen), () => Current()?.OnConcreteButtonClicked());
+            ConcreteHoseButton hoseButton = Build.Button("HoseButton", Build.Canvas(screen), null).gameObject.AddComponent<ConcreteHoseButton>();
+            hoseButton.GetComponent<Button>().onClick.AddListener(hoseButton.Click);
+            ConcreteSprayButton sprayButton = Build.Button("ConcreteButton", Build.Canvas(screen), null).gameObject.AddComponent<ConcreteSprayButton>();
+            sprayButton.GetComponent<Button>().onClick.AddListener(sprayButton.Click);
 
             GameObject go = Car("Pump", PumpType);
             Transform tower = ConPlace("Tower", go.transform, new Vector3(0f, 3f, 0f));

@@ -47,22 +47,18 @@ namespace Example
             restore.confirmButton.onClick.AddListener(restore.Hide);
             restore.refuseButton = Build.Button("RestoreNoButton", Build.Canvas(restore), null);
 
-            foreach (ScreenControl screen in gui.GetComponentsInChildren<ScreenControl>(true))
-            {
-                Transform canvas = Build.Canvas(screen);
-                if (!screen.enterButton.GetComponentInChildren<Text>(true)) Build.Text("EnterText", screen.enterButton.transform, "Enter");
-                Build.Text("ExitText", screen.exitButton.transform, "Exit");
-                Build.Text("RefillText", screen.refillButton.transform, "Refill");
-                foreach (Button b in new[] { screen.pickUpButton, screen.throwButton, screen.addTrailer, screen.removeTrailer })
-                    Build.Set(b.gameObject.AddComponent<AttachDeacttachButton>(), "objectInfoText", Build.Text(b.name.Replace("Button", "") + "Text", b.transform));
-                SelectImportantCar select = screen.GetComponent<SelectImportantCar>();
-                screen.activateAddon.onClick.AddListener(select.ActivateDeactivateAddon);
-                Build.Text("AddonText", screen.activateAddon.transform, "Activate");
-                CameraButton camera = Build.Button("CameraButton", canvas, null).gameObject.AddComponent<CameraButton>();
-                camera.GetComponent<Button>().onClick.AddListener(camera.SwitchCameraMode);
-                ResetPosition reset = Build.Button("ResetButton", canvas, null).gameObject.AddComponent<ResetPosition>();
-                reset.GetComponent<Button>().onClick.AddListener(reset.Reset);
-            }
+            ScreenControl screen = gui.GetComponentInChildren<ScreenControl>(true);
+            Build.Text("EnterText", screen.enterButton.transform, "Enter");
+            Build.Text("ExitText", screen.exitButton.transform, "Exit");
+            Build.Text("RefillText", screen.refillButton.transform, "Refill");
+            foreach (Button b in new[] { screen.pickUpButton, screen.throwButton, screen.addTrailer, screen.removeTrailer })
+                Build.Set(b.gameObject.AddComponent<AttachDeacttachButton>(), "objectInfoText", Build.Text(b.name.Replace("Button", "") + "Text", b.transform));
+            screen.activateAddon.onClick.AddListener(screen.GetComponent<SelectImportantCar>().ActivateDeactivateAddon);
+            Build.Text("AddonText", screen.activateAddon.transform, "Activate");
+            CameraButton camera = Build.Button("CameraButton", carButtons, null).gameObject.AddComponent<CameraButton>();
+            camera.GetComponent<Button>().onClick.AddListener(camera.SwitchCameraMode);
+            ResetPosition reset = Build.Button("ResetButton", carButtons, null).gameObject.AddComponent<ResetPosition>();
+            reset.GetComponent<Button>().onClick.AddListener(reset.Reset);
             players.ThirdPersonCamera.gameObject.AddComponent<CameraAdjuster>().enabled = false;
 
             GameObject station = Build.Object("GasStation", null, typeof(BoxCollider));

@@ -1,7 +1,7 @@
 // The Farm scene's part for the wholesale market and production: the WholesaleController with the
 // price ranges of three products, its chart screen and info button, the market's zone and sell
-// dialog; a winery with one recipe and its upload zone, a milk farm with its zone and an egg farm,
-// each stocked at the first run; the harvester starts with a grape box and wheat; a silo pit with a
+// dialog; a winery with one recipe and its upload zone, a milk farm with its zone, an egg farm and
+// a pig farm with its feeder's zone, each stocked at the first run; the harvester starts with a grape box and wheat; a silo pit with a
 // leveler and a silage loader for the tractor.
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +17,7 @@ namespace Example
         {
             foreach (ProductType type in new[] { ProductType.RedGrapesBox, ProductType.Sugar, ProductType.RedWineBox, ProductType.Cow,
                          ProductType.CowsFood, ProductType.Milk, ProductType.Chicken, ProductType.ChichensFood, ProductType.ChickenEggs,
-                         ProductType.CrushedMass, ProductType.Silos })
+                         ProductType.CrushedMass, ProductType.Silos, ProductType.Pig })
                 if (!products.Any(p => p.productType == type)) NewProduct(type, 40, 60);
             foreach (Product p in products) p.possibleImages ??= new List<Sprite>();
             ProductData productData = Object.FindObjectOfType<ProductData>();
@@ -34,6 +34,7 @@ namespace Example
             Winery();
             MilkFarmBuilding();
             EggFarmBuilding();
+            PigFarmBuilding();
             SiloPitBuilding();
         }
 
@@ -199,6 +200,44 @@ namespace Example
             Build.Set(farm, "inputStorages", new[] { input });
             Build.Set(farm, "outputStorage", output);
             Build.Set(farm, "recipes", new Recipe[0]);
+        }
+
+        // The pigs' feeder mixes fodder and silage (stocked at the first run, or brought by a car into
+        // its zone) into feed; two or more pigs eat 0.1 of it every other second, and each 0.2 eaten
+        // brings one more pig.
+        static void PigFarmBuilding()
+        {
+            GameObject go = CraftBuilding("PigFarm", new Vector3(150f, 0f, 80f), out ItemStorage input, out ItemStorage output);
+            output.maxProductCount = 6;
+            go.AddComponent<FoodMaker>().storage = input;
+            FillAtFirstRun(input.gameObject, ProductType.PigsFood, 1);
+            FillAtFirstRun(input.gameObject, ProductType.Silos, 1);
+            FillAtFirstRun(output.gameObject, ProductType.Pig, 2);
+            ProductIncrementer eat = input.gameObject.AddComponent<ProductIncrementer>();
+            eat.workType = ProductType.PigsFoodComplete;
+            eat.timeToMoveProduct = 1f;
+            eat.moveProductAmount = -0.1f;
+            ProductIncrementer breed = output.gameObject.AddComponent<ProductIncrementer>();
+            breed.workType = ProductType.Pig;
+            breed.moveProductAmount = 1f;
+            CraftStorageData feed = new CraftStorageData();
+            Build.Set(feed, "incrementer", eat);
+            Build.Set(feed, "enoughForCraft", -0.2f);
+            PigFarm farm = go.AddComponent<PigFarm>();
+            farm.prefsKey = "pigFarm";
+            farm.decrementers = new[] { feed };
+            farm.increment = breed;
+            Build.Set(farm, "inputStorages", new[] { input });
+            Build.Set(farm, "outputStorage", output);
+            Build.Set(farm, "recipes", new Recipe[0]);
+
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(8f, 3f, 8f);
+            AutoUploadZone zone = go.AddComponent<AutoUploadZone>();
+            zone.uploadZoneType = UploadZoneType.ToUploadStorage;
+            zone.typeToAutoLoad = new[] { ProductType.PigsFood, ProductType.Silos };
+            zone.storageToUpload = input;
         }
 
         // The silo pit: a one-cell field of its own stage library. The silage loader on the tractor's

@@ -1,7 +1,8 @@
 // The Farm scene's part for storages, the product shop, the vehicle dealer, upload zones and feed:
 // the barn's zone and storage window, the look-in window between two units, the resources shop
 // with its products, the dealer with one category, two items and parking places, a grain upload
-// zone, a milk zone and a feed mixer. UI slots and items get names a session can type.
+// zone, a milk zone and a feed mixer. UI slots and items get names a session can type; the first
+// slot of a car's storages takes its gas tank's gasoline.
 using System.Linq;
 using Farming;
 using UnityEngine;
@@ -41,12 +42,10 @@ namespace Example
                 Transform taker = car.transform.Find("ItemTaker");
                 if (!taker.GetComponent<Collider>()) { SphereCollider c = taker.gameObject.AddComponent<SphereCollider>(); c.isTrigger = true; c.radius = 4f; }
             }
-            foreach (ScreenControl screen in gui.GetComponentsInChildren<ScreenControl>(true))
-            {
-                screen.lookButton.name = "LookButton";
-                screen.lookButton.onClick.AddListener(screen.GetComponent<SelectImportantCar>().OpenTraidWindow);
-                screen.lookButton.gameObject.SetActive(false);
-            }
+            ScreenControl screen = gui.GetComponentInChildren<ScreenControl>(true);
+            screen.lookButton.name = "LookButton";
+            screen.lookButton.onClick.AddListener(screen.GetComponent<SelectImportantCar>().OpenTraidWindow);
+            screen.lookButton.gameObject.SetActive(false);
 
             GameObject storageItem = Engine.NewPrefab("StorageItem");
             StorageItem(storageItem);
@@ -88,11 +87,23 @@ namespace Example
             return slots;
         }
 
+        // The first slot of a car's storages, which holds its gas tank's one product when the tank's
+        // storage is shown: gasoline bought or moved into it refills the tank.
+        static void GasTankSlot(ItemStorageUIElement e)
+        {
+            e.isCanVisualizeGasTank = true;
+            e.gasTankDataGO = Build.Object("GasTankData", e.transform);
+            e.gasTankDataText = Build.Text("GasTankDataText", e.gasTankDataGO.transform);
+            e.gasTankDataGO.SetActive(false);
+        }
+
         // The barn's window (AmbarScreen) and the look-in window between two units (ScreenSwitch).
         static void StorageWindows(GameObject item)
         {
             BarnItemStorageUI ambar = BarnWindow(Build.Screen<AmbarScreen>(gui.transform), "Car", "Barn", "", item);
-            BarnWindow(Build.Screen<ScreenSwitch>(gui.transform), "Other", "Taker", "Switch", item).isSwitchScreen = true;
+            BarnItemStorageUI look = BarnWindow(Build.Screen<ScreenSwitch>(gui.transform), "Other", "Taker", "Switch", item);
+            look.isSwitchScreen = true;
+            GasTankSlot(look.storageElements[0]);
 
             GameObject barn = GameObject.Find("Barn");
             for (int i = 0; i < storageData.itemStorageDatas.Count; i++)
@@ -117,6 +128,7 @@ namespace Example
             BarnItemStorageUI ui = screen.gameObject.AddComponent<BarnItemStorageUI>();
             ui.elements = Slots<ItemStorageUIElement>(unit + "Slot", 4, canvas, item);
             ui.storageElements = Slots<BarnItemStorageUIElement>(other + "Slot", 10, canvas, item);
+            GasTankSlot(ui.elements[0]);
             ui.arrowButtons = new[] { Build.Button("Next" + unit + "StorageButton", canvas, () => ui.OnLeftArrowsButtonClick(1)).gameObject };
             ui.arrowButtonsInBarn = new[] { Build.Button("Next" + other + "StorageButton", canvas, () => ui.OnRightArrowsButtonClick(1)).gameObject };
             ui.itemStorageTitleText = Build.Text(unit + "StorageTitle", canvas);
@@ -155,6 +167,7 @@ namespace Example
             screen.goldText = Build.Text("ShopGold", canvas);
             InShopItemStorageUI storageUI = screen.gameObject.AddComponent<InShopItemStorageUI>();
             storageUI.elements = Slots<ItemStorageUIElement>("ShopCarSlot", 4, canvas, item);
+            GasTankSlot(storageUI.elements[0]);
             storageUI.arrowButtons = new[] { Build.Button("NextShopCarStorageButton", canvas, () => storageUI.OnLeftArrowsButtonClick(1)).gameObject };
             storageUI.itemStorageTitleText = Build.Text("ShopCarStorageTitle", canvas);
             storageUI.itemStorageDescriptionText = Build.Text("ShopCarStorageDescription", canvas);

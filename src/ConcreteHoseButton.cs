@@ -11,5 +11,6 @@ public class ConcreteHoseButton : MonoBehaviour {
 	
 	public void Click()
 	{
+		Farming.MainController.instance.GetController<Farming.PlayerController>().currentCar.GetComponent<PumpController>().OnHoseButtonClicked();
 	}
 }

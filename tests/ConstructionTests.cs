@@ -49,6 +49,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PumpHoseAndConcreteButtonsPourIntoTheZoneBelow()
+        {
+            StartMission(3);
+            Game.Run((Work + "click HoseButton;click ConcreteButton;wait 0.5").Split(';'));
+            Assert.Equal(1, Object.FindObjectOfType<TaskFillConcrete>().minAmount);
+        }
+
+        [Fact]
         public void DiggingKeepsTheScoopLoadedUntilItIsOverTheTruck()
         {
             StartMission(2);

@@ -58,6 +58,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HarvesterIsLeftInWorkModeAndBackInDriveMode()
+        {
+            Vehicle harvester = FreePlayIn(CarType.Harvester);
+            Game.Run("click WorkModeButton", "click ExitButton");
+            Assert.True(players.currentCar == null);
+            Vector3 p = harvester.transform.position;
+            Game.Run($"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton", "click WorkModeButton", "click WorkModeButton", "click ExitButton");
+            Assert.True(players.currentCar == null);
+        }
+
+        [Fact]
         public void ResetToRoadAndRestoreAfterFall()
         {
             Vehicle tractor = FreePlayIn(CarType.John_Deere);

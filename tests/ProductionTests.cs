@@ -145,6 +145,18 @@ namespace Game.Tests
             Assert.True(Storage("EggFarmInput").GetProducts().Single().percents < 1f);
             Assert.True(PlayerPrefs.HasKey("eggFarm0timer"));
         }
+
+        // The pig farm's feeder mixes its first-run fodder and silage into feed, on which the pigs
+        // multiply.
+        [Fact]
+        public void PigsMultiplyOnTheFeedTheFeederMixes()
+        {
+            FreePlay();
+            Assert.Equal(ProductType.PigsFoodComplete, Storage("PigFarmInput").GetProducts().Single().productType);
+            Assert.Equal(2, Storage("PigFarmOutput").GetProductCountByType(ProductType.Pig));
+            Game.Run("wait 5");
+            Assert.Equal(3, Storage("PigFarmOutput").GetProductCountByType(ProductType.Pig));
+        }
     
 
         // The loader's crushed mass is unloaded at the pit's zone, the leveler levels it, 5 s later it

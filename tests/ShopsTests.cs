@@ -39,6 +39,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GasolineBoughtIntoTheGasTankSlotFillsTheTank()
+        {
+            InTractor();
+            GasTank tank = Game.Controller<PlayerController>().currentCar.GetComponentInChildren<GasTank>();
+            tank.currentAmount = 50f;
+            Game.Run("wait 1", "move Tractor(Clone) 30 0 0", "frames 5", "click NextShopCarStorageButton", "drag BuyGasoline ShopCarSlot0", "click YesButton");
+            Assert.Equal(100f, tank.currentAmount);
+        }
+
+        [Fact]
         public void ShopRefusesPastMaxLockedRankAndWithoutGold()
         {
             ItemStorage car = InTractor();
