@@ -1,8 +1,8 @@
 // The Farm scene's part for the wholesale market and production: the WholesaleController with the
 // price ranges of three products, its chart screen and info button, the market's zone and sell
 // dialog; a winery with one recipe and its upload zone, a milk farm with its zone, an egg farm and
-// a pig farm with its feeder's zone, each stocked at the first run; the harvester starts with a grape box and wheat; a silo pit with a
-// leveler and a silage loader for the tractor.
+// a pig farm with its feeder's zone, each stocked at the first run; the harvester starts with a
+// grape box and wheat; a silo pit with a leveler and a silage loader for the tractor.
 using System.Collections.Generic;
 using System.Linq;
 using Farming;
