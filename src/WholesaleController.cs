@@ -217,7 +217,7 @@ public class WholesaleController : Controller
     {
         if (data.minSellCost != 0 && data.maxSellcost != 0)
         {
-            if (isNeedRandomSetStartValue)
+            if (isNeedRandomSetStartValue || pastSteps >= stepsCount)
             {
                 data.startValue = UnityEngine.Random.Range(data.minSellCost, data.maxSellcost);
             }

@@ -96,6 +96,18 @@ namespace Game.Tests
             Assert.Equal(after.Skip(1), Prices(ProductType.Milk).GetKeys().Select(k => k.value).Take(199));
         }
 
+        // Past the 200 steps the walk holds, it starts anew from a price inside each range.
+        [Fact]
+        public void PricesAfterALongAbsenceRestartInsideTheRange()
+        {
+            string data = FreePlay();
+            DateTimeSaver.SetDateTime(TimeKey, DateTime.Now.AddHours(-60));
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 10");
+            foreach (WholesaleProductData prices in Game.Controller<WholesaleController>().GetWholesaleProductDatas())
+                Assert.InRange(prices.GetSteps()[0].valueBefore, prices.minSellCost, prices.maxSellcost);
+        }
+
         // Below the minimum the walk turns upward, above the maximum downward.
         [Theory]
         [InlineData(-1, true)]

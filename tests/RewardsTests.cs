@@ -127,6 +127,24 @@ namespace Game.Tests
             Assert.Equal(1, DailyRewardScript.rewardDaysCount);
         }
 
+        // The streak restarts at day 1 after the handler's Start has read day 4.
+        [Fact]
+        public void GetMoreAfterAMissedDayPaysTheRestartedDaysExtra()
+        {
+            Daily(3, true, 4);
+            Assert.Equal(("100", "50"), (Game.Text("DailyCount"), Game.Text("GetMoreText")));
+            Game.Run("frames 40", "click GetMoreButton");
+            Assert.Equal(2550, Game.Controller<GoldController>().gold);
+        }
+
+        [Fact]
+        public void DailyPanelClosedAtOncePaysNoExtraForALaterVideo()
+        {
+            FreePlay();
+            Game.Run("click DailyCloseButton", "frames 40", "click EarnButton", "frames 2");
+            Assert.Equal(2500 + 100 + 200, Game.Controller<GoldController>().gold);
+        }
+
         [Fact]
         public void WheelDiscountAppliesAndEarnButtonPaysOnlyItsOwnVideo()
         {

@@ -146,8 +146,9 @@ namespace VALRABEX.Plugins.DailyReward
 			{
 				panel.SetActive(true);
 				audioSource.Play();
-				// Starts polling; the coroutine stops after its first subscription.
+				// Starts polling; the coroutine stops after its first subscription or once the panel is closed.
 				StartCoroutine(cr_CheckMoreButton());
+				countDay = DailyRewardScript.rewardDaysCount;
 				GetMoreText.text = $"{DailyRewardScript.instance.GetRewardCount(countDay, DailyRewardValueType.extra)}";
 			}
 			else
@@ -169,6 +170,7 @@ namespace VALRABEX.Plugins.DailyReward
 				// Availability is read before the wait and applied to the button after it.
 				isAvailable = GMHZ_Show.IncentivizedAvailable;
 				yield return new WaitForSeconds(0.5f);
+				if (!panel.activeSelf) yield break;
 
 				GetMoreButton.interactable = isAvailable;
 
