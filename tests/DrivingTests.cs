@@ -105,6 +105,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GettingBackInWithinTheIntervalDrainsOnceAndLeavingStopsIt()
+        {
+            Vehicle harvester = FreePlayIn(CarType.Harvester);
+            Vector3 p = harvester.transform.position;
+            Game.Run("click ExitButton", $"move Player {p.x} 0 {p.z - 5}", "frames 40", "click EnterButton");
+            Assert.Equal(harvester, players.currentCar);
+            Game.Run("wait 5", "frames 5", "click ExitButton", "wait 3");
+            Assert.InRange(Tank(harvester).currentAmount, 94f, 96f);
+        }
+
+        [Fact]
         public void FuelTextComesBackAfterACarWithInfiniteFuel()
         {
             Vehicle harvester = FreePlayIn(CarType.Harvester);

@@ -139,6 +139,7 @@ namespace Farming
             if (car.Equals(thisCar))
             {
                 playerInCar = false;                
+                StopAllCoroutines();
             }
            
             Save();
