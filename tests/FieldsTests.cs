@@ -56,6 +56,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RejectedSeederPassesLeaveTheCellToBeSownLater()
+        {
+            FreePlay(Game.NewData());
+            Game.Run("move Tractor(Clone) 5 0 53", "frames 10", "move Tractor(Clone) 0 0 8", "frames 3", "click ThrowButton", "move Tractor(Clone) 0 0 0",
+                "frames 3", "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 5 0 53", "frames 10");
+            Assert.Equal("This field is under crop already", Object.FindObjectOfType<ScreenMessages>().textMsg.text);
+            Game.Run("move Tractor(Clone) 11 0 53", "frames 10");
+            Assert.Equal("Wrong equipment", Object.FindObjectOfType<ScreenMessages>().textMsg.text);
+            Assert.All(Field0.fieldCell, c => Assert.Null(c.cellPlant));
+            Game.Run("move Tractor(Clone) 0 0 0", "frames 3", "click ThrowButton", "move Tractor(Clone) 0 0 8", "frames 3", "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+                "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
+        }
+
+        [Fact]
         public void HiredWorkerSowsTheRestOfTheField()
         {
             FreePlay(Game.NewData());

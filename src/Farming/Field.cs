@@ -581,6 +581,7 @@ namespace Farming
 		{
 			bool isWrongEquip = false;//для метода ShowMSG
 			bool isUnderCultivation = false;//для метода ShowMSG, покрыто
+			Plant oldCellPlant = cell.cellPlant;//a rejected pass leaves the cell's plant as it was
 
 			Stage.stageType newNextStage = Stage.stageType.None; //начала
 
@@ -825,6 +826,7 @@ namespace Farming
 						}
 						else
 						{
+							cell.cellPlant = oldCellPlant;
 							if (fieldRayCaster.currentRayCaster == FieldRayCaster.FieldRayCasterType.Seeder)
 							{
 								if (newNextStage != Stage.stageType.None)
@@ -856,6 +858,7 @@ namespace Farming
 				return true; //вохвращяет что валидно
 			}
 			#endregion
+			cell.cellPlant = oldCellPlant;
 			switch (fieldType)
 			{
 				case FieldType.Default:
