@@ -96,6 +96,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HiredWorkerHarvestsIntoTheHarvester()
+        {
+            FreePlay(Game.NewData());
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+                "click PickUpButton");
+            Activate();
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 61", "click ExitButton", "frames 2", "move Player 8 0 15", "frames 40",
+                "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 10 0 54", "frames 10", "click EmployeeButton",
+                "click YesButton", "frames 2", "wait 11");
+            Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.None, c.currentStage));
+            Assert.Contains(Object.FindObjectOfType<Harvester>().GetStorage().GetProducts(), p => p.productType == ProductType.Wheat && p.percents == 0.75f);
+        }
+
+        [Fact]
         public void SeederWithoutSeedsAndFullHarvesterLeaveTheCells()
         {
             FreePlay(Game.NewData());
