@@ -509,6 +509,8 @@ namespace Farming
 		{
 			yield return new WaitForSeconds(10);
 			isTestSave = true;
+			Vehicle car = fieldRayCasterTest.GetComponentInParent<Vehicle>(); //the worker's car: its storage takes what the fill works, as with the player in it
+			foreach (var storage in car.GetComponentsInChildren<ItemStorageWithFieldInteraction>()) storage.OnEnterHarvester(car);
 			foreach (var cell in fieldCell)
 			{
 				for (int i = 0; i < 5; i++)
@@ -550,6 +552,7 @@ namespace Farming
 					}
 				}
 			}
+			foreach (var storage in car.GetComponentsInChildren<ItemStorageWithFieldInteraction>()) storage.OnExitHarvester(car);
 			isTestSave = false;
 			Save();
 			FieldEvents.CellWasTuched += CellWasChanged;
@@ -581,6 +584,7 @@ namespace Farming
 		{
 			bool isWrongEquip = false;//для метода ShowMSG
 			bool isUnderCultivation = false;//для метода ShowMSG, покрыто
+			Plant oldCellPlant = cell.cellPlant;//a rejected pass leaves the cell's plant as it was
 
 			Stage.stageType newNextStage = Stage.stageType.None; //начала
 
@@ -825,6 +829,7 @@ namespace Farming
 						}
 						else
 						{
+							cell.cellPlant = oldCellPlant;
 							if (fieldRayCaster.currentRayCaster == FieldRayCaster.FieldRayCasterType.Seeder)
 							{
 								if (newNextStage != Stage.stageType.None)
@@ -856,6 +861,7 @@ namespace Farming
 				return true; //вохвращяет что валидно
 			}
 			#endregion
+			cell.cellPlant = oldCellPlant;
 			switch (fieldType)
 			{
 				case FieldType.Default:
