@@ -91,17 +91,29 @@ namespace Example
             attach.putItemWhenAttached = false;
             if (field != null)
             {
+                // The field takes part in the tutorial: once the whole of it has left the preset
+                // start stage, it raises StageComplite with that stage.
+                Build.Set(field, "isNeedAtTutorial", true);
                 TaskProcessField work = Task<TaskProcessField>(second);
                 work.field = field;
                 work.fieldToStartStage = Stage.stageType.None;
-                work.stageToCompliteTask = Stage.stageType.LoosenSoil;
+                work.stageToCompliteTask = Stage.stageType.None;
+                work.fieldFinishProgress = 1f;
             }
             missions.missions.Add(second);
 
             // Mission 3: the shop and market tasks.
             MultiMission third = Mission(root, "TRADE", "Buy seeds, move them to the barn and sell the harvest.");
+            // The plough for the hired worker waits at the start, with the gold for his wage; the barn
+            // gets the wheat to move and to sell.
+            third.addonStartPosition = Build.Object("AddonStart", third.transform).transform;
+            third.addonStartPosition.position = new Vector3(10f, 0f, -6f);
+            third.moneyGrand = 100;
             Task<TaskBuyItem>(third).itemToCompliteTask = ProductType.SeedsWheat;
-            Task<TaskReplaceItem>(third).itemToCompliteTask = ProductType.SeedsWheat;
+            TaskReplaceItem moveSeeds = Task<TaskReplaceItem>(third);
+            moveSeeds.itemToCompliteTask = ProductType.SeedsWheat;
+            moveSeeds.containerToInitialize = storageData.itemStorageDatas[0].storage;
+            moveSeeds.startItems = new List<ProductType> { ProductType.Wheat, ProductType.Wheat };
             TaskReplaceProduct replace = Task<TaskReplaceProduct>(third);
             replace.itemToCompliteTask = ProductType.Wheat;
             replace.countToComplete = 1;
@@ -252,6 +264,8 @@ namespace Example
             selectButton.buttonTextUI = Build.Text("MissionButtonText", selectPrefab.transform);
             selectButton.image = selectPrefab.AddComponent<Image>();
             selectButton.lockImage = Build.Add<Image>("Lock", selectPrefab.transform);
+            selectPrefab.AddComponent<Button>();
+            selectPrefab.AddComponent<Restart>();
             select.buttonPrefub = selectButton;
             select.controller = gui;
 
@@ -263,7 +277,18 @@ namespace Example
             chapters.controller = gui;
             Build.Button("ChaptersButton", menu.transform, () =>
             {
-                if (select.parentContainer.childCount == 0) select.Init();
+                if (select.parentContainer.childCount == 0)
+                {
+                    select.Init();
+                    // The prefab's button selects its mission and loads the Farm, as its inspector
+                    // listeners would in each copy; the copies get typable names.
+                    foreach (MissionButton b in select.parentContainer.GetComponentsInChildren<MissionButton>(true))
+                    {
+                        b.name = "MissionButton" + (b.missionToLoad + 1);
+                        b.GetComponent<Button>().onClick.AddListener(b.loadMission);
+                        b.GetComponent<Button>().onClick.AddListener(b.GetComponent<Restart>().Click);
+                    }
+                }
                 gui.showScreen(chapters);
             });
         }

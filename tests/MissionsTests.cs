@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Farming;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FuelAndPloughIsWonOnlyWhenTheWholeFieldIsPloughed()
+        {
+            StartMission(1);
+            EnterTractor();
+            Game.Run("move Tractor(Clone) 30 0 40", "frames 3", "click RefillButton", "click YesButton", "frames 5",
+                "move Tractor(Clone) 10 0 -10", "frames 3", "click PickUpButton", "click activateAddon", "move Tractor(Clone) 8 0 53", "frames 10", "wait 2");
+            Assert.IsType<TaskProcessField>(Current);
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
+            Assert.All(Object.FindObjectOfType<Field>().fieldCell, c => Assert.Equal(Stage.stageType.LoosenSoil, c.currentStage));
+            Assert.True(Game.Shown<ScreenVictory>());
+        }
+
+        [Fact]
+        public void TradeIsPlayedToVictory()
+        {
+            StartMission(2);
+            EnterTractor();
+            Game.Run("move Tractor(Clone) 30 0 0", "frames 5", "drag BuySeedsWheat ShopCarSlot0", "click YesButton", "click CloseShopButton",
+                "move Tractor(Clone) -30 0 0", "frames 5", "drag CarSlot0Item BarnSlot5", "drag BarnSlot0Item CarSlot0", "drag BarnSlot0Item CarSlot1",
+                "click NextBarnStorageButton", "drag CarSlot0Item BarnSlot0", "click CloseWindowButton");
+            Assert.IsType<TaskHireEmployee>(Current);
+            Game.Run("move Tractor(Clone) 10 0 -10", "frames 3", "click PickUpButton", "click activateAddon", "move Tractor(Clone) 8 0 53", "frames 10", "wait 2",
+                "click EmployeeButton", "click YesButton", "wait 11", "move Player 11 0 56", "wait 1", "click EnterButton", "move Tractor(Clone) 120 0 0", "frames 5",
+                "click SellButton");
+            Assert.True(Game.Shown<ScreenVictory>());
+        }
+
+        [Fact]
         public void TasksProgressOnlyWhenCurrentAndAfterTheirRepeatCount()
         {
             StartMission(0);
@@ -107,6 +136,18 @@ namespace Game.Tests
             Object.FindObjectOfType<DataController>().currentMission = Missions.missions.Count - 1;
             Missions.currentMission.Victory();
             Assert.Equal(1, PlayerPrefs.GetInt("isTutorialComplete"));
+        }
+
+        [Fact]
+        public void ChaptersMissionSelectShowsLocksAndStartsTheChosenMission()
+        {
+            string data = Game.NewData();
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tUNLOCKED_LEVEL\t1\ni\tisHasStartedBefore\t1\n");
+            Game.Start(data);
+            Game.Run("click ChaptersButton", "click ChapterButton");
+            Assert.Equal(new[] { false, false, true }, Object.FindObjectsOfType<MissionButton>().OrderBy(b => b.missionToLoad).Select(b => b.lockImage.enabled));
+            Game.Run("click MissionButton2", "frames 10");
+            Assert.Equal("FUEL AND PLOUGH", Missions.currentMission.missionName);
         }
 
         [Fact]

@@ -44,9 +44,9 @@ namespace Farming
             }
         }
 
-        private Text _buttonTextUI;
-        private Image _image;
-        private Image _lockImage;
+        [SerializeField] private Text _buttonTextUI;
+        [SerializeField] private Image _image;
+        [SerializeField] private Image _lockImage;
         public int missionToLoad;
 
         public void loadMission()
