@@ -177,64 +177,58 @@ namespace Example
             zone.storageToUpload = output;
         }
 
-        // The hens eat 0.1 of the feed every other second; each 0.2 eaten lays half a box of eggs.
-        static void EggFarmBuilding()
+        // A farm fed through incrementers: the input's food is eaten 0.1 every other second, and each
+        // 0.2 eaten adds amount of the product to the output.
+        static T FeedFarm<T>(string name, Vector3 position, ProductType food, ProductType product, float amount,
+            out ItemStorage input, out ItemStorage output) where T : CraftPlaceUsageInrementers
         {
-            GameObject go = CraftBuilding("EggFarm", new Vector3(150f, 0f, 40f), out ItemStorage input, out ItemStorage output);
-            FillAtFirstRun(input.gameObject, ProductType.ChichensFood, 1);
+            GameObject go = CraftBuilding(name, position, out input, out output);
             ProductIncrementer eat = input.gameObject.AddComponent<ProductIncrementer>();
-            eat.workType = ProductType.ChichensFood;
+            eat.workType = food;
             eat.timeToMoveProduct = 1f;
             eat.moveProductAmount = -0.1f;
-            ProductIncrementer lay = output.gameObject.AddComponent<ProductIncrementer>();
-            lay.workType = ProductType.ChickenEggs;
-            lay.timeToMoveProduct = 1f;
-            lay.moveProductAmount = 0.5f;
+            ProductIncrementer add = output.gameObject.AddComponent<ProductIncrementer>();
+            add.workType = product;
+            add.moveProductAmount = amount;
             CraftStorageData feed = new CraftStorageData();
             Build.Set(feed, "incrementer", eat);
             Build.Set(feed, "enoughForCraft", -0.2f);
-            EggFarm farm = go.AddComponent<EggFarm>();
-            farm.prefsKey = "eggFarm";
+            T farm = go.AddComponent<T>();
             farm.decrementers = new[] { feed };
-            farm.increment = lay;
+            farm.increment = add;
             Build.Set(farm, "inputStorages", new[] { input });
             Build.Set(farm, "outputStorage", output);
             Build.Set(farm, "recipes", new Recipe[0]);
+            return farm;
+        }
+
+        // The hens lay half a box of eggs on each 0.2 of feed eaten.
+        static void EggFarmBuilding()
+        {
+            EggFarm farm = FeedFarm<EggFarm>("EggFarm", new Vector3(150f, 0f, 40f), ProductType.ChichensFood, ProductType.ChickenEggs, 0.5f,
+                out ItemStorage input, out ItemStorage _);
+            farm.prefsKey = "eggFarm";
+            farm.increment.timeToMoveProduct = 1f;
+            FillAtFirstRun(input.gameObject, ProductType.ChichensFood, 1);
         }
 
         // The pigs' feeder mixes fodder and silage (stocked at the first run, or brought by a car into
-        // its zone) into feed; two or more pigs eat 0.1 of it every other second, and each 0.2 eaten
-        // brings one more pig.
+        // its zone) into feed; while there are two or more pigs, each 0.2 of it eaten brings one more.
         static void PigFarmBuilding()
         {
-            GameObject go = CraftBuilding("PigFarm", new Vector3(150f, 0f, 80f), out ItemStorage input, out ItemStorage output);
+            PigFarm farm = FeedFarm<PigFarm>("PigFarm", new Vector3(150f, 0f, 80f), ProductType.PigsFoodComplete, ProductType.Pig, 1f,
+                out ItemStorage input, out ItemStorage output);
+            farm.prefsKey = "pigFarm";
             output.maxProductCount = 6;
-            go.AddComponent<FoodMaker>().storage = input;
+            farm.gameObject.AddComponent<FoodMaker>().storage = input;
             FillAtFirstRun(input.gameObject, ProductType.PigsFood, 1);
             FillAtFirstRun(input.gameObject, ProductType.Silos, 1);
             FillAtFirstRun(output.gameObject, ProductType.Pig, 2);
-            ProductIncrementer eat = input.gameObject.AddComponent<ProductIncrementer>();
-            eat.workType = ProductType.PigsFoodComplete;
-            eat.timeToMoveProduct = 1f;
-            eat.moveProductAmount = -0.1f;
-            ProductIncrementer breed = output.gameObject.AddComponent<ProductIncrementer>();
-            breed.workType = ProductType.Pig;
-            breed.moveProductAmount = 1f;
-            CraftStorageData feed = new CraftStorageData();
-            Build.Set(feed, "incrementer", eat);
-            Build.Set(feed, "enoughForCraft", -0.2f);
-            PigFarm farm = go.AddComponent<PigFarm>();
-            farm.prefsKey = "pigFarm";
-            farm.decrementers = new[] { feed };
-            farm.increment = breed;
-            Build.Set(farm, "inputStorages", new[] { input });
-            Build.Set(farm, "outputStorage", output);
-            Build.Set(farm, "recipes", new Recipe[0]);
 
-            BoxCollider box = go.AddComponent<BoxCollider>();
+            BoxCollider box = farm.gameObject.AddComponent<BoxCollider>();
             box.isTrigger = true;
             box.size = new Vector3(8f, 3f, 8f);
-            AutoUploadZone zone = go.AddComponent<AutoUploadZone>();
+            AutoUploadZone zone = farm.gameObject.AddComponent<AutoUploadZone>();
             zone.uploadZoneType = UploadZoneType.ToUploadStorage;
             zone.typeToAutoLoad = new[] { ProductType.PigsFood, ProductType.Silos };
             zone.storageToUpload = input;

@@ -26,6 +26,14 @@ namespace Game.Tests
             if (!Game.Controller<PlayerController>().currentCar.GetComponent<SomeOwner>().isAddonActive) Game.Run("click activateAddon");
         }
 
+        // Ploughs Field0 with the hitched plough, then swaps it for the seeder.
+        static void PloughThenHitchSeeder()
+        {
+            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
+                "click PickUpButton");
+            Activate();
+        }
+
         [Fact]
         public void BuyPloughWrongImplementSowHarvestAndReload()
         {
@@ -69,9 +77,7 @@ namespace Game.Tests
             Assert.All(Field0.fieldCell, c => Assert.Null(c.cellPlant));
             Game.Run("move Tractor(Clone) 0 0 0", "frames 3", "click ThrowButton", "move Tractor(Clone) 0 0 8", "frames 3", "click PickUpButton");
             Activate();
-            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
-                "click PickUpButton");
-            Activate();
+            PloughThenHitchSeeder();
             Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
         }
@@ -80,9 +86,7 @@ namespace Game.Tests
         public void HiredWorkerSowsTheRestOfTheField()
         {
             FreePlay(Game.NewData());
-            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
-                "click PickUpButton");
-            Activate();
+            PloughThenHitchSeeder();
             Game.Run("move Tractor(Clone) 8 0 53", "frames 10");
             Assert.Equal("Sow the field", Object.FindObjectOfType<ScreenControl>().employeeActionText.text);
             bool ended = false;
@@ -99,9 +103,7 @@ namespace Game.Tests
         public void HiredWorkerHarvestsIntoTheHarvester()
         {
             FreePlay(Game.NewData());
-            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
-                "click PickUpButton");
-            Activate();
+            PloughThenHitchSeeder();
             Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 61", "click ExitButton", "frames 2", "move Player 8 0 15", "frames 40",
                 "click EnterButton", "frames 2", "click activateAddon", "move Harvester(Clone) 10 0 54", "frames 10", "click EmployeeButton",
                 "click YesButton", "frames 2", "wait 11");
@@ -113,9 +115,7 @@ namespace Game.Tests
         public void SeederWithoutSeedsAndFullHarvesterLeaveTheCells()
         {
             FreePlay(Game.NewData());
-            Game.Run("move Tractor(Clone) 9 0 53", "frames 10", "wait 6", "frames 10", "click ThrowButton", "move Tractor(Clone) 0 0 0", "frames 3",
-                "click PickUpButton");
-            Activate();
+            PloughThenHitchSeeder();
             ItemStorage seeds = Object.FindObjectOfType<Seeder>().itemStorage;
             seeds.RemoveAllProducts();
             Game.Run("move Tractor(Clone) 9 0 53", "frames 10");
