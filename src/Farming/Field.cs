@@ -510,7 +510,8 @@ namespace Farming
 			yield return new WaitForSeconds(10);
 			isTestSave = true;
 			Vehicle car = fieldRayCasterTest.GetComponentInParent<Vehicle>(); //the worker's car: its storage takes what the fill works, as with the player in it
-			foreach (var storage in car.GetComponentsInChildren<ItemStorageWithFieldInteraction>()) storage.OnEnterHarvester(car);
+			ItemStorageWithFieldInteraction[] carStorages = car.GetComponentsInChildren<ItemStorageWithFieldInteraction>();
+			foreach (var storage in carStorages) storage.OnEnterHarvester(car);
 			foreach (var cell in fieldCell)
 			{
 				for (int i = 0; i < 5; i++)
@@ -552,7 +553,7 @@ namespace Farming
 					}
 				}
 			}
-			foreach (var storage in car.GetComponentsInChildren<ItemStorageWithFieldInteraction>()) storage.OnExitHarvester(car);
+			foreach (var storage in carStorages) storage.OnExitHarvester(car);
 			isTestSave = false;
 			Save();
 			FieldEvents.CellWasTuched += CellWasChanged;
