@@ -184,14 +184,11 @@ namespace Example
 
         static GameObject Pump(Button enter)
         {
-            MachineScreens(PumpType, enter, "PumpArmScrollbar");
-            ScreenControl screen = null;
-            foreach (ScreenControl s in Object.FindObjectsOfType<ScreenControl>())
-                if (s.type == PumpType && s.ScreenMode == ScreenControl.DrivingMode.WORKMODE) screen = s;
-            Scrollbar armBar = screen.GetComponentInChildren<Scrollbar>(true);
-            ConcreteHoseButton hoseButton = Build.Button("HoseButton", Build.Canvas(screen), null).gameObject.AddComponent<ConcreteHoseButton>();
+            Scrollbar armBar = MachineScreens(PumpType, enter, "PumpArmScrollbar")[0];
+            Transform work = armBar.transform.parent;
+            ConcreteHoseButton hoseButton = Build.Button("HoseButton", work, null).gameObject.AddComponent<ConcreteHoseButton>();
             hoseButton.GetComponent<Button>().onClick.AddListener(hoseButton.Click);
-            ConcreteSprayButton sprayButton = Build.Button("ConcreteButton", Build.Canvas(screen), null).gameObject.AddComponent<ConcreteSprayButton>();
+            ConcreteSprayButton sprayButton = Build.Button("ConcreteButton", work, null).gameObject.AddComponent<ConcreteSprayButton>();
             sprayButton.GetComponent<Button>().onClick.AddListener(sprayButton.Click);
 
             GameObject go = Car("Pump", PumpType);
