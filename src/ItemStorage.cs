@@ -136,7 +136,7 @@ public class ItemStorage : MonoBehaviour
             OnAddToProductList();
     }
 
-    private void AddNewProduct(ProductType productType, float percents, out float remainder)
+    public void AddNewProduct(ProductType productType, float percents, out float remainder)
     {
         if (products.Count < maxProductCount)
         {

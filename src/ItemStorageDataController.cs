@@ -63,12 +63,16 @@ public class ItemStorageDataController : Controller
                 if (PlayerPrefs.HasKey(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType") && productType >= 0)
                 {
                     float procent = PlayerPrefs.GetFloat(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "percents");
-                    itemStorageDatas[stotageIndex].storage.AddProduct((ProductType)productType, procent);
+                    // each saved product gets its own slot, as AddProduct would top up an earlier part-used one
+                    float remainder;
+                    itemStorageDatas[stotageIndex].storage.AddNewProduct((ProductType)productType, procent, out remainder);
                     itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).productType = (ProductType)PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType");
                     itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).count = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "count");
                     itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).isCanMultyStorage = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "isCanMultyStorage") == 1 ? true : false;
                 }
             }
+            if (itemStorageDatas[stotageIndex].storage.OnProductListChange != null)
+                itemStorageDatas[stotageIndex].storage.OnProductListChange(itemStorageDatas[stotageIndex].storage.GetProducts());
         }
     }
 

@@ -11,6 +11,8 @@ public class PigFarm : CraftPlaceUsageInrementers
     protected override IEnumerator cr_Process()
     {
         WaitForSeconds sec = new WaitForSeconds(1);
+        // StartCoroutine runs to the first yield: a process that ends before it would clear processCoroutine before it is stored
+        yield return null;
         while (CheckDecrementers() && increment.GetStorage().GetProductCountByType(ProductType.Pig) > 0)
         {
             bool isCanIncrementPigs = increment.GetPossibleToMove() && increment.GetStorage().GetProductCountByType(ProductType.Pig) > 1;

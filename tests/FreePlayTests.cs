@@ -49,5 +49,26 @@ namespace Game.Tests
             Assert.Equal(new Vector3(3, 0, 3), GameObject.Find("Player").transform.position);
             Assert.Equal(2, Game.Controller<RankController>().GetCurrentRank());
         }
+
+        // Two part-used bags of one product, as sowing leaves them in the seeder, each come back in
+        // their own slot, and the rest of the game is loaded after them.
+        [Fact]
+        public void ContinueRestoresTwoPartUsedBagsOfOneProduct()
+        {
+            string data = Game.FreePlayData();
+            Game.Start(data);
+            Game.Run("click NewGameButton", "frames 5", "move Player 3 0 3");
+            ItemStorage seeder = GameObject.Find("Seeder(Clone)").GetComponentInChildren<ItemStorage>();
+            seeder.AddProduct(ProductType.SeedsWheat, 1f);
+            foreach (ProductAtStorage bag in seeder.GetProducts()) bag.percents = 0.25f;
+            Game.Run("quit");
+            PlayerPrefs.Save();
+
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 5");
+            seeder = GameObject.Find("Seeder(Clone)").GetComponentInChildren<ItemStorage>();
+            Assert.Equal(new[] { 0.25f, 0.25f }, seeder.GetProducts().Select(p => p.percents));
+            Assert.Equal(new Vector3(3, 0, 3), GameObject.Find("Player").transform.position);
+        }
     }
 }

@@ -169,6 +169,25 @@ namespace Game.Tests
             Game.Run("wait 5");
             Assert.Equal(3, Storage("PigFarmOutput").GetProductCountByType(ProductType.Pig));
         }
+
+        // A pig farm left with an empty feeder eats the fodder and then the silage brought to it
+        // after a Continue, and the pigs multiply on it.
+        [Fact]
+        public void PigFarmLeftWithAnEmptyFeederEatsFeedBroughtAfterContinue()
+        {
+            string data = FreePlay();
+            Storage("PigFarmInput").RemoveAllProducts();
+            Game.Run("wait 2", "quit");
+            PlayerPrefs.Save();
+
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 10");
+            Storage("PigFarmInput").AddProduct(ProductType.PigsFood, 1f);
+            Game.Run("frames 2");
+            Storage("PigFarmInput").AddProduct(ProductType.Silos, 1f);
+            Game.Run("wait 5");
+            Assert.Equal(3, Storage("PigFarmOutput").GetProductCountByType(ProductType.Pig));
+        }
     
 
         // The loader's crushed mass is unloaded at the pit's zone, the leveler levels it, 5 s later it
