@@ -171,7 +171,9 @@ namespace Example
             scoop.gameObject.AddComponent<Scoop>().collider = scoop;
             GameObject ground = ConHidden(Build.Object("Ground", scoop.transform));
             ScoopController scoopController = go.AddComponent<ScoopController>();
-            ConFill(scoopController, ("scoop", scoop.gameObject), ("excavator", go.transform), ("ground", ground));
+            // The scoop digs pointing down (its right axis 110..180 degrees from up) and empties held level or tipped up.
+            ConFill(scoopController, ("scoop", scoop.gameObject), ("excavator", go.transform), ("ground", ground),
+                ("minAngleToStartDigging", 110f), ("maxAngleToStartDigging", 180f), ("maxAngleToEmptyScoop", 100f));
             Build.Set(scoop.gameObject.AddComponent<ScoopTrigger>(), "scoopController", scoopController);
             Deformer deformer = go.AddComponent<Deformer>();
             Build.Set(deformer, "tool", scoop.transform);

@@ -89,6 +89,7 @@ public class CraneController : VehicleControl
         if (!(guiControler.activeScreen is ScreenControl) || (guiControler.activeScreen as ScreenControl).ScreenMode != ScreenControl.DrivingMode.WORKMODE)
         {
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;
         }
 

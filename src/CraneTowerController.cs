@@ -130,15 +130,16 @@ public class CraneTowerController : VehicleControl
 
     private void HydraulicSound(bool enable)
     {
-        if (enable)
+        if (enable && !currentHydraulicStatus)
         {
             hydraulicSound.Play();
         }
-        else
+        else if (!enable && currentHydraulicStatus)
         {
             hydraulicSound.Stop();
         }
 
+        currentHydraulicStatus = enable;
         playHydraulicSound = false;
     }
 }

@@ -65,9 +65,9 @@ public class ExcavatorController : VehicleControl
         // Update dereferences guiController every frame.
         guiController = MainController.instance.GetController<GUIController>();
 
-        initialHoleArmAngle = holeArm.rotation.z;
-        initialSmallArmAngle = smallArm.rotation.z;
-        initialScoopAngle = scoop.rotation.z;
+        initialHoleArmAngle = Mathf.DeltaAngle(0f, holeArm.localEulerAngles.z);
+        initialSmallArmAngle = Mathf.DeltaAngle(0f, smallArm.localEulerAngles.z);
+        initialScoopAngle = Mathf.DeltaAngle(0f, scoop.localEulerAngles.z);
         currentHydraulicStatus = false;
     }
 
@@ -82,6 +82,7 @@ public class ExcavatorController : VehicleControl
             // it returns before any arm input is read.
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;
         }
 
@@ -169,7 +170,9 @@ public class ExcavatorController : VehicleControl
     }
 
     /// <summary>
-    /// While the body moves forward or faster than 0.03, both track materials scroll by its speed.
+    /// While the forward input is pushed or the body moves forward faster than 0.03, both track
+    /// materials scroll forward by its speed; while the input is pulled back or the body moves
+    /// backward that fast, they scroll the other way.
     /// The horizontal axis then adds opposite offsets to the two tracks: moveH 1 over a 0.02 s
     /// frame shifts the left track by -0.06 and the right by +0.06.
     /// </summary>
@@ -178,13 +181,13 @@ public class ExcavatorController : VehicleControl
         float moveF = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("ExcavatorMovingVertical");
         float moveH = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("ExcavatorMovingHorizontal");
 
-        if (moveF>0 || GetComponent<Rigidbody>().velocity.magnitude > 0.03f)
+        if (moveF>0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) > 0.03f)
         {
             leftTrack.mainTextureOffset += new Vector2(0, - GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, - GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
         }
         else
-          if (moveF <0 || GetComponent<Rigidbody>().velocity.magnitude > 0.03f)
+          if (moveF <0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) < -0.03f)
         {
             leftTrack.mainTextureOffset -= new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset -= new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);

@@ -27,7 +27,7 @@ public class KostilBody : MonoBehaviour
 
     void OnEnable()
     {
-        currentVel = SelfRigidbody.velocity;
+        oldVelosVector3 = SelfRigidbody.velocity;
         StartCoroutine(updte());
     }
 
@@ -36,8 +36,7 @@ public class KostilBody : MonoBehaviour
     /// at the end of the last pass. If the change exceeds RangeLimitChange, velocity becomes the
     /// old value times downChange, or times downChange squared at twice the limit or more. For
     /// example, old (10,0,0) with sample (10.7,0,0) gives (9,0,0), and sample (11.2,0,0) gives
-    /// (8.1,0,0). The stored value starts at zero, so a starting speed above 0.5 is damped on the
-    /// first pass.
+    /// (8.1,0,0). The stored value starts at the velocity the body has when enabled.
     /// </summary>
     IEnumerator updte()
     {

@@ -106,13 +106,13 @@ public class MovingPart {
 				case axisOfRotation.axis_z:
 					if (part.localRotation.eulerAngles.z == 0)
 					{
-						deltaAngleMin = Mathf.DeltaAngle (part.localRotation.eulerAngles.y, minAngle);
-						deltaAngleMAX = Mathf.DeltaAngle (part.localRotation.eulerAngles.y, maxAngle);
+						deltaAngleMin = Mathf.DeltaAngle (part.localRotation.eulerAngles.z, minAngle);
+						deltaAngleMAX = Mathf.DeltaAngle (part.localRotation.eulerAngles.z, maxAngle);
 						if ((axisValue > 0) && isLimited && (deltaAngleMAX < limitCondition) && (deltaAngleMAX > -limitCondition))
 						{	
-							if (part.localEulerAngles.y != maxAngle)
+							if (part.localEulerAngles.z != maxAngle)
 							{
-								part.localEulerAngles = new Vector3 (part.localRotation.eulerAngles.x, maxAngle, part.localRotation.eulerAngles.z);
+								part.localEulerAngles = new Vector3 (part.localRotation.eulerAngles.x, part.localRotation.eulerAngles.y, maxAngle);
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = true;
@@ -122,9 +122,9 @@ public class MovingPart {
 						}
 						else if ((axisValue < 0) && isLimited && (deltaAngleMin < limitCondition) && (deltaAngleMin > -limitCondition)) 
 						{
-							if (part.localEulerAngles.y != minAngle)
+							if (part.localEulerAngles.z != minAngle)
 							{
-								part.localEulerAngles = new Vector3 (part.localRotation.eulerAngles.x, minAngle, part.localRotation.eulerAngles.z); 
+								part.localEulerAngles = new Vector3 (part.localRotation.eulerAngles.x, part.localRotation.eulerAngles.y, minAngle); 
 								if(!PartName.Equals(string.Empty))
 								{
 									VehicleController.movingPartStates[PartName] = false;

@@ -116,6 +116,7 @@ public class PileDriverController : Farming.VehicleControl
             ApllyTrackOffset();
             GetComponent<Rigidbody>().isKinematic = false;
             HydraulicSound(false);
+            currentHydraulicStatus = false;
             return;
         }
 
@@ -285,12 +286,12 @@ public class PileDriverController : Farming.VehicleControl
         float steerCar        = CnControls.CnInputManager.GetAxis("Horizontal");
         float currentVelocity = GetComponent<Rigidbody>().velocity.magnitude;
 
-        if (spin > 0 || currentVelocity > 0.03f)
+        if (spin > 0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) > 0.03f)
         {
             leftTrack.mainTextureOffset  += new Vector2(0, -currentVelocity * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, -currentVelocity * Time.deltaTime);
         }
-        else if (spin < 0 || currentVelocity > 0.03f)
+        else if (spin < 0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) < -0.03f)
         {
             leftTrack.mainTextureOffset  -= new Vector2(0, -currentVelocity * Time.deltaTime);
             rightTrack.mainTextureOffset -= new Vector2(0, -currentVelocity * Time.deltaTime);

@@ -279,14 +279,14 @@ public class PumpController : Farming.VehicleControl
         }
         speed1*= Time.deltaTime;
         Vector3 oldAngle = rotator.localEulerAngles;
-        rotator.Rotate(Vector3.right,speed1);
+        rotator.Rotate(Xaxes,speed1);
         float AngleToVerti = DirectionAngle(armInput.parent.up, rotator.up,
                                             Vector3.Cross(armInput.parent.right, armInput.parent.up));
 
         if (AngleToVerti < minAngle || AngleToVerti > maxAngle)
         {
             playHydraulicSound = false;
-            rotator.Rotate(Vector3.right,-1f*speed1);
+            rotator.Rotate(Xaxes,-1f*speed1);
         } 
 
         return input;

@@ -105,7 +105,7 @@ public class ScoopController : MonoBehaviour
 
     void Dig(float angleFromNormal)
     {
-        canDig = true;
+        canDig = angleFromNormal >= minAngleToStartDigging && angleFromNormal <= maxAngleToStartDigging;
 
         if (canDig && correctZone && inScoop == null && underGround)
         {
@@ -123,7 +123,7 @@ public class ScoopController : MonoBehaviour
 
     void EmptyScoop(float angleFromNormal)
     {
-        if (inScoop == null || !scoopOverTruck)
+        if (inScoop == null || !scoopOverTruck || angleFromNormal < minAngleToEmptyScoop || angleFromNormal > maxAngleToEmptyScoop)
         {
             return;
         }

@@ -38,7 +38,7 @@ public class TracksVisualizer : MonoBehaviour {
 
     private void ApllyTrackOffset()
     {
-        float f = 0f;
+        float f = Vector3.Dot(m_rigidbody.velocity, transform.forward);
         if (!rcc.canControl)
             return;
 
@@ -47,14 +47,14 @@ public class TracksVisualizer : MonoBehaviour {
         Vector3 speed = m_rigidbody.velocity;
         float speedMagnitude = speed.magnitude;
 
-        if (f > 0 || speedMagnitude > 0.03f)
+        if (f > 0 && speedMagnitude > 0.03f)
         {
             tempF = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
 
             leftTrack.mainTextureOffset += (offsetDirection * tempF);
             rightTrack.mainTextureOffset += (offsetDirection * tempF);
         }
-        else if (f < 0 || speedMagnitude > 0.03f)
+        else if (f < 0 && speedMagnitude > 0.03f)
         {
             tempF = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
             leftTrack.mainTextureOffset -= (offsetDirection * tempF);

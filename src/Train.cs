@@ -40,7 +40,7 @@ public class Train : MonoBehaviour {
             }
             counter++;
 
-            if (counter >= 10)
+            if (counter > 10)
                 counter = 0;
         }
     }

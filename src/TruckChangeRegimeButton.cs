@@ -27,7 +27,7 @@ public class TruckChangeRegimeButton : MonoBehaviour {
 			break;
 		}
 			
-		if (currentAngle == allowedAngle) 
+		if (Mathf.Abs(Mathf.DeltaAngle(currentAngle, allowedAngle)) < 0.01f) 
 		{
 			GetComponent<Button>().interactable = true;
 			GetComponent<Image> ().color = new Color (GetComponent<Image> ().color.r, GetComponent<Image> ().color.g, GetComponent<Image> ().color.b, 1f);
