@@ -159,7 +159,8 @@ namespace Example
             Camera third = Build.Add<Camera>("ThirdPersonCamera");
             third.tag = "MainCamera";
             third.gameObject.AddComponent<RCCCarCamera>();
-            third.gameObject.AddComponent<RCCCameraOrbit>();
+            // The orbit camera stays off until CameraButton turns to it and runs its Init.
+            third.gameObject.AddComponent<RCCCameraOrbit>().enabled = false;
             third.gameObject.SetActive(false);
             players.FirstPersonCamera = first;
             players.ThirdPersonCamera = third;

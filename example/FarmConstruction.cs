@@ -35,7 +35,7 @@ namespace Example
             if (missions.missions == null) missions.missions = new List<MultiMission>();
             if (main.GetController<NavigationArrow>() == null) Controller<NavigationArrow>(main);
             // TaskLookAt drives the walking camera (Camera.main in mission mode) with the car camera.
-            if (!players.FirstPersonCamera.GetComponent<RCCCameraOrbit>()) players.FirstPersonCamera.gameObject.AddComponent<RCCCameraOrbit>();
+            if (!players.FirstPersonCamera.GetComponent<RCCCameraOrbit>()) players.FirstPersonCamera.gameObject.AddComponent<RCCCameraOrbit>().enabled = false;
             if (!players.FirstPersonCamera.GetComponent<RCCCarCamera>()) players.FirstPersonCamera.gameObject.AddComponent<RCCCarCamera>().enabled = false;
             constructionFirstMission = missions.missions.Count;
             Vector3 at = new Vector3(200f, 0f, -300f), step = new Vector3(0f, 0f, 60f);

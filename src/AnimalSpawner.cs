@@ -315,6 +315,7 @@ public class AnimalSpawner : MonoBehaviour, ILimitedObject {
 
 		listAnimals.Clear();
 		listObj = new List<GameObject>();
+		countAnimals = 0;
 	}
 	#endregion
 

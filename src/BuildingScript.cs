@@ -111,7 +111,7 @@ public class BuildingScript : MonoBehaviour
                     }
                 }
             }
-            else
+            // Runs for stage 0 too, so the stages above it are reverted
             {
                 if (currentStage < _stage)
                 {

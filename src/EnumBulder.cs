@@ -34,11 +34,11 @@ public class EnumBulder : MonoBehaviour
     {
         foreach (string str in collection)
         {
-            // The string is split at each underscore. The first piece must equal
-            // typeof(T).ToString() and the second is parsed as the member name, so "Enum2_Val"
-            // gives Enum2.Val; null comes back when nothing matches.
-            string[] valAndKey = str.Split(new char[] { '_' });
-            if (valAndKey[0].Equals(typeof(T).ToString()))
+            // The string equal to needKey is split at its first underscore. The first piece must
+            // equal typeof(T).ToString() and the rest is parsed as the member name, so
+            // "Enum2_Val_Biba" gives Enum2.Val_Biba; null comes back when nothing matches.
+            string[] valAndKey = str.Split(new char[] { '_' }, 2);
+            if (str.Equals(needKey) && valAndKey[0].Equals(typeof(T).ToString()))
             {
                 return Enum.Parse(typeof(T), valAndKey[1]) as Enum;
             }

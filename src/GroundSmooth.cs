@@ -17,7 +17,7 @@ public class GroundSmooth : MonoBehaviour
     {
         var time = new WaitForSeconds(0.5f);
 
-        while (!isSmooth)
+        while (true)
         {
             yield return time;
             if (m_mesh.sharedMesh.vertices[45].y < 0
@@ -37,6 +37,7 @@ public class GroundSmooth : MonoBehaviour
                 currerntTask.Progress();
                 ((Farming.TaskSmooth)currerntTask).groundToSmooth.Remove(this);
                 correctZone.gameObject.SetActive(false);
+                yield break;
             }
         }
     }

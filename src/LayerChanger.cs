@@ -24,9 +24,10 @@ public class LayerChanger : MonoBehaviour
 	void Change (Transform[] childs)
     {
 	    int targetLayerOrder = 0;
-	    // Finds the bit index of a single-layer mask, so mask 256 gives layer 8; targetLayer must
-	    // contain exactly one layer.
-	    while (1 << targetLayerOrder != this.targetLayer)
+	    // Finds the lowest layer in the mask, so mask 256 (or 768) gives layer 8; an empty mask
+	    // changes nothing.
+	    if (this.targetLayer.value == 0) return;
+	    while ((1 << targetLayerOrder & this.targetLayer.value) == 0)
 		{
 				targetLayerOrder ++;
 		}

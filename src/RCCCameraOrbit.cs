@@ -36,7 +36,7 @@ public class RCCCameraOrbit : MonoBehaviour
 
     private bool isFirstTap = true;
     private bool isCanSetPosition = true;
-    private bool isSetPositionNow = true;
+    private bool isSetPositionNow = false;
     private Transform startPosition;
 
     public float k = 1f;
@@ -168,6 +168,7 @@ public class RCCCameraOrbit : MonoBehaviour
                 isSetPositionNow = false;
                 isCanSetPosition = true;
             }
+            SetPosition();
 
             rotation = Quaternion.Euler(y, x, 0);
             // Places the camera `distance` behind the target along the view direction and raises

@@ -29,8 +29,9 @@ public class ScaleObject : MonoBehaviour
             endScale *= k;
         }
 
-        if (isSacleOnStart)
+        if (isSacleOnStart && !isScaling)
         {
+            origScale = sclaebleTransform.localScale;
             tween = sclaebleTransform.DOScale(endScale, duration).SetLoops(-1, type).SetUpdate(true);
             isScaling = true;
         }

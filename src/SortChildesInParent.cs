@@ -139,15 +139,15 @@ public class SortChildesInParent : MonoBehaviour
 
 			int cleanedInt = Int32.Parse(cleaninedname);
 
-			// Moving the child to the front and then to index cleanedInt puts it at the position
-			// its name gives, and the child is then read again at that index.
+			// Moving the child to the front and then to index cleanedInt - 1 puts it at the position
+			// its name gives (names count from 1), and the child is then read again at that index.
 			child.SetAsFirstSibling();
 
-			child.SetSiblingIndex(cleanedInt);
+			child.SetSiblingIndex(cleanedInt - 1);
 
 			child.gameObject.name = "[" + cleaninedname + "]";
 
-			child = transform.GetChild(cleanedInt);
+			child = transform.GetChild(cleanedInt - 1);
 
             // Old WayPoint and Farming.MultiMission components on the child and its descendants
             // are removed, so each checkpoint ends up with exactly one fresh WayPoint.

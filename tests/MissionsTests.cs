@@ -161,5 +161,19 @@ namespace Game.Tests
             Assert.Equal("FIRST DRIVE", Missions.currentMission.missionName);
             Assert.Same(Missions.missions[0], Game.Controller<TutorialController>().GetPartBuyId(0).GetAllMissions()[0]);
         }
+
+        [Fact]
+        public void GroundSmoothedBeforeItsTaskCountsWhenTheTaskStarts()
+        {
+            StartMission(7);
+            GroundSmooth piece = Missions.currentMission.tasks.OfType<TaskSmooth>().First().groundToSmooth[0];
+            piece.gameObject.SetActive(true);
+            Mesh mesh = piece.GetComponent<MeshFilter>().sharedMesh;
+            Vector3[] vertices = mesh.vertices;
+            vertices[45].y = vertices[60].y = vertices[85].y = -0.5f;
+            mesh.vertices = vertices;
+            Game.Run("wait 1", "click EnterButton", "wait 1");
+            Assert.True(Game.Shown<ScreenVictory>());
+        }
     }
 }

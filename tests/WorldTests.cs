@@ -102,9 +102,84 @@ namespace Game.Tests
                 Assert.Empty(UnityEngine.Object.FindObjectsOfType<TraffickCar>());
                 Assert.Equal(3, corral.listAnimals.Count);
                 Assert.Contains(corral.listAnimals, a => a.transform.position != start[corral.listAnimals.IndexOf(a)]);
+                corral.ClearSpawn();
+                Game.Run("frames 3");
+                Assert.Empty(corral.listAnimals);
             }
             finally { Console.SetOut(console); }
             Assert.DoesNotContain("Exception", output.ToString());
+        }
+
+        [Fact]
+        public void OrbitCameraEasesBackToItsStartViewWhenLeftIdle()
+        {
+            FreePlay();
+            Game.Run("move Player 0 0 15", "frames 40", "click EnterButton", "frames 2", "click CameraButton", "wait 2");
+            Transform camera = GameObject.Find("ThirdPersonCamera").transform;
+            Transform start = GameObject.Find("CamStartPosition").transform;
+            Input.SetMouse(Vector3.zero, true);
+            Game.Run("axis HorizontalTouch 1", "frames 10", "axis HorizontalTouch 0");
+            Input.SetMouse(Vector3.zero, false);
+            Assert.True(Vector3.Angle(camera.forward, start.forward) > 30f);
+            Game.Run("wait 12");
+            Assert.True(Vector3.Angle(camera.forward, start.forward) < 5f);
+        }
+
+        [Fact]
+        public void BuildingSetBackToStageZeroRevertsTheHigherStages()
+        {
+            Game.Start();
+            BuildingScript building = new GameObject("Building").AddComponent<BuildingScript>();
+            GameObject walls = new GameObject("Walls"), roof = new GameObject("Roof"), scaffold = new GameObject("Scaffold");
+            building.stages = new[]
+            {
+                new BuildingScript.Stage { objectsToActivate = new[] { walls }, objectsToDeactivate = new GameObject[0] },
+                new BuildingScript.Stage { objectsToActivate = new[] { roof }, objectsToDeactivate = new[] { scaffold } },
+            };
+            building.FullStage();
+            Assert.False(scaffold.activeSelf);
+            building.PreviousStage();
+            Assert.True(walls.activeSelf && scaffold.activeSelf);
+            Assert.False(roof.activeSelf);
+        }
+
+        [Fact]
+        public void CheckpointSortPutsEachNumberedChildAtItsPlace()
+        {
+            Game.Start();
+            SortChildesInParent path = new GameObject("Path").AddComponent<SortChildesInParent>();
+            foreach (string name in new[] { "[2]", "[3]", "[1]" }) new GameObject(name).transform.SetParent(path.transform);
+            path.SortAndAddCheckPointsInChildren();
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal($"[{i + 1}]", path.transform.GetChild(i).name);
+                Assert.Equal(i + 1, path.transform.GetChild(i).GetComponent<WayPoint>().id);
+            }
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task LayerChangerUsesTheLowestLayerOfItsMask()
+        {
+            Game.Start();
+            LayerChanger changer = new GameObject("Props").AddComponent<LayerChanger>();
+            GameObject prop = new GameObject("Prop");
+            prop.transform.SetParent(changer.transform);
+            changer.targetLayer = (1 << 8) | (1 << 9);
+            System.Reflection.MethodInfo change = typeof(LayerChanger).GetMethod("ChangeInAllChild", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            await System.Threading.Tasks.Task.Run(() => change.Invoke(changer, null)).WaitAsync(TimeSpan.FromSeconds(5));
+            Assert.Equal(8, prop.layer);
+            changer.targetLayer = 0;
+            await System.Threading.Tasks.Task.Run(() => change.Invoke(changer, null)).WaitAsync(TimeSpan.FromSeconds(5));
+            Assert.Equal(8, prop.layer);
+        }
+
+        [Fact]
+        public void EnumBuilderReadsBackTheRequestedValue()
+        {
+            Game.Start();
+            EnumBulder builder = new GameObject("Enums").AddComponent<EnumBulder>();
+            Assert.Equal(Enum1.Val3, builder.GetEnumValueFromString<Enum1>("Enum1_Val3", builder.getCombinedEnum()));
+            Assert.Equal(Enum2.Val_Boba, builder.GetEnumValueFromString<Enum2>("Enum2_Val_Boba", builder.getCombinedEnum()));
         }
     }
 }
