@@ -152,6 +152,7 @@ public class AudioManager : Controller
                         distancedAudios[j].audioSource.PlayOneShot(clips[i]);
                         distancedAudios[j].audioSource.volume = distancedAudios[j].volume;
                         isFind = true;
+                        break;
                     }
                 }
 

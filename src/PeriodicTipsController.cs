@@ -53,7 +53,8 @@ public class PeriodicTipsController : Controller {
     public void ShowRandomMessageByType(PeriodicTipMessageType targetTipMessageType)
     {
         var tipMessage = GetRandomTipMessageByType(targetTipMessageType);
-        ShowMessage(tipMessage);
+        if (tipMessage != null)
+            ShowMessage(tipMessage);
     }
 
     //Здесь решается что надо сделать в зависимости от поля ActionType

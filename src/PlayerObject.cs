@@ -22,7 +22,7 @@ public class PlayerObject : MonoBehaviour
                 if(po.multyInWorldMark.someObjectInWorldMarker.IsSetData())
                     po.multyInWorldMark.someObjectInWorldMarker.gameObject.SetActive(value);
             
-                isUse = !value;
+                po.isUse = !value;
 
                 po.multyInWorldMark.Sort();
             }

@@ -26,6 +26,7 @@ public class SomeObjectInWorldMark : InWorldSortableObject
         }
         else
         {
+            this.data = null;
             gameObject.SetActive(false);
         }
     }
