@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Farming;
 using TalroDor.VSRATE;
@@ -163,6 +164,49 @@ namespace Game.Tests
             Assert.Contains(won, RewardSpinScript.instance.spinWheelSetup.rewardsList.Select(r => r.count));
             Assert.True(won > 0 ? Game.Text("WheelWinCount") == won + "%" : wheel.popupLose.activeSelf);
             Assert.Equal(1000 - 10 * won, wheel.GetCostWithDiscount(1000));
+            // An id past the last slot reads the last slot.
+            Assert.Equal(50, RewardSpinScript.instance.spinWheelSetup.GetReward(4));
+        }
+
+        // Videos skipped at the earn button and at the wheel leave nothing for later videos.
+        [Fact]
+        public void SkippedVideosPayAndSpinNothingLater()
+        {
+            FreePlay();
+            RewardSpinUIHandler wheel = RewardSpinUIHandler.Instance;
+            GMHZ_Show.testSkipped = true;
+            try { Game.Run("click EarnButton", "frames 40"); }
+            finally { GMHZ_Show.testSkipped = false; }
+            Game.Run("click GetMoreButton", "frames 2");
+            Assert.Equal(2550, Game.Controller<GoldController>().gold);
+
+            Game.Run("click DailyCloseButton", "click WheelButton", "frames 70");
+            GMHZ_Show.testSkipped = true;
+            try { Game.Run("click SpinButton", "frames 70", "click SpinButton", "frames 70", "click SpinButton", "frames 70"); }
+            finally { GMHZ_Show.testSkipped = false; }
+            Game.Run("click SpinButton", "frames 320", "click CloseWheelButton", "click CloseWheelButton", "click EarnButton", "frames 2");
+            Assert.True(wheel.closeButton.interactable);
+            Assert.Equal(2850, Game.Controller<GoldController>().gold);
+        }
+
+        // The wheel script alone in the scene, its panel not set.
+        [Fact]
+        public void WheelScriptWithNoPanelSetStartsAndLetsTheEarnButtonPay()
+        {
+            FreePlay();
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                RewardSpinScript spin = RewardSpinScript.instance;
+                UnityEngine.Object.Instantiate(spin).rewardSpinUIHandler = null;
+                UnityEngine.Object.Destroy(spin.gameObject);
+                Game.Run("click DailyCloseButton", "frames 70", "click EarnButton", "frames 2");
+            }
+            finally { Console.SetOut(console); }
+            Assert.DoesNotContain("Exception", output.ToString());
+            Assert.Equal(2800, Game.Controller<GoldController>().gold);
         }
 
         [Fact]
@@ -194,6 +238,18 @@ namespace Game.Tests
             Game.Run("click Star4", "click ButtonRateUs");
             Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
             Assert.False(RateUsManager.RateUsIsVisible());
+        }
+
+        [Fact]
+        public void RateUsKeepsTheStoreIdAndMailSetOnIt()
+        {
+            Game.Start();
+            RateUsManager rate = UnityEngine.Object.Instantiate(UnityEngine.Object.FindObjectOfType<RateUsManager>());
+            rate.bundleIdAndroid = "com.example.farm";
+            rate.email = "help@farm.example";
+            Game.Run("frames 1");
+            Assert.Equal("https://play.google.com/store/apps/details?id=com.example.farm", rate.URL_STORE);
+            Assert.Equal("help@farm.example", rate.email);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the ads service (GMHZ_Show / MIBEVO_Show): ads print a line; a rewarded video always completes.
+// Stand-in for the ads service (GMHZ_Show / MIBEVO_Show): ads print a line; a rewarded video completes
+// (a test may have the player skip it: it is then reported incomplete).
 using System;
 using UnityEngine;
 
@@ -13,6 +14,8 @@ public class GMHZ_Show
     public static event Action IncentivizedComplited;
     public static event Action IncentivizedIncomplited;
 
+    public static bool testSkipped;
+
     public void ShowNow()
     {
         Debug.Log("Ads: interstitial shown");
@@ -21,7 +24,8 @@ public class GMHZ_Show
     public void ShowIncentivized()
     {
         Debug.Log("Ads: rewarded video shown");
-        IncentivizedComplited?.Invoke();
+        if (testSkipped) IncentivizedIncomplited?.Invoke();
+        else IncentivizedComplited?.Invoke();
     }
 }
 

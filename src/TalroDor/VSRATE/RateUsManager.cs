@@ -5,7 +5,7 @@ namespace TalroDor.VSRATE {
 	public class RateUsManager : MonoBehaviour
 	{
 		public bool isAmazon ;
-		public string iD_iOS= "YOUR_IOS_APP_ID";
+		public string iD_iOS= "123";
 		public string bundleIdAndroid ="YOUR_ANDROID_BUNDLE_ID";
 
 		public string amazonID = "YOUR_AMAZON_APP_ID";
@@ -16,7 +16,7 @@ namespace TalroDor.VSRATE {
 		public GameObject panel;
 
 		public float numberOfStarsToAcceptReview = 3.5f;
-		public string email = "me@example.com";
+		public string email = "support@studio.example";
 		public string subject = "My Subject";
 		public string body = "My Body\r\nFull of non-escaped chars";
 
@@ -99,9 +99,10 @@ namespace TalroDor.VSRATE {
 			buttonRateUs.SetActive(false);
 			buttonWriteUs.SetActive(false);
 			panel.SetActive(false);
-			email = "support@studio.example";
-			bundleIdAndroid = "YOUR_ANDROID_BUNDLE_ID";
-			iD_iOS = "123";
+		}
+
+		void OnDestroy() {
+			StarsManager.onNewratingEvent -= onNewratingEvent;
 		}
 
 		void onNewratingEvent(int num) {

@@ -1,8 +1,8 @@
 /*
  * Grants a fixed gold reward for watching a rewarded ad. A click requests an ad and listens for
- * the static ad-completed event until it fires once. When that event fires, the grant waits
- * one frame and then goes through RewardSpinScript.Money. The same event also drives the spin
- * wheel, so the grant is skipped while the wheel UI is active.
+ * the static ad-completed event until it fires once or the ad is skipped. When that event fires,
+ * the grant waits one frame and then goes through RewardSpinScript.Money. The same event also
+ * drives the spin wheel, so the grant is skipped while the wheel UI is active.
  */
 using Farming;
 using System.Collections;
@@ -45,7 +45,7 @@ namespace VALRABEX.Plugins.Rewards
             yield return null;
             // This skips the payout when the wheel panel is open, because ActivateSpin is
             // subscribed to the same completed event and that ad pays for a spin instead.
-            if (!RewardSpinScript.instance.rewardSpinUIHandler.gameObject.activeInHierarchy)
+            if (!RewardSpinScript.instance.rewardSpinUIHandler || !RewardSpinScript.instance.rewardSpinUIHandler.gameObject.activeInHierarchy)
             {
                 // The Money setter adds to the balance instead of replacing it, so with 100 gold
                 // and reward 50 the player ends with 150.
@@ -65,9 +65,10 @@ namespace VALRABEX.Plugins.Rewards
 
         public void Subscribe()
         {
-            // Subscribe runs on click and Unsubscribe on the reward or on disable, so only the
-            // button's own ad pays out.
+            // Subscribe runs on click and Unsubscribe on the reward, a skipped ad or on disable, so
+            // only the button's own ad pays out.
             GMHZ_Show.IncentivizedComplited += GiveReward;
+            GMHZ_Show.IncentivizedIncomplited += Unsubscribe;
         }
 
         void OnDisable()
@@ -78,6 +79,7 @@ namespace VALRABEX.Plugins.Rewards
         public void Unsubscribe()
         {
             GMHZ_Show.IncentivizedComplited -= GiveReward;
+            GMHZ_Show.IncentivizedIncomplited -= Unsubscribe;
         }
 
         public void EarnButtonHandler()

@@ -72,8 +72,8 @@ namespace VALRABEX.Plugins.Rewards
                 // This makes RewardSpinUIHandler.Instance the inspector-assigned handler instead
                 // of whichever one its own scene search would find.
                 RewardSpinUIHandler.Instance = rewardSpinUIHandler;
+                rewardSpinUIHandler.Init();
             }
-            rewardSpinUIHandler.Init();
             StartCheckAds();
         }
 

@@ -1,7 +1,8 @@
 /*
  * Runs the prize-wheel panel and its popups. Init wires the buttons. A spin press subscribes to
  * the ad events and shows a rewarded ad. A completed ad triggers ActivateSpin, which starts
- * SpinWheel, and a skipped ad calls InitSpin, which keeps the panel open and restarts ad polling.
+ * SpinWheel, and a skipped ad calls InitSpin, which drops both subscriptions, keeps the panel open
+ * and restarts ad polling.
  * When the wheel stops, SpinCompleted shows a win or lose popup and drops both subscriptions, and
  * AddMoney stores the prize as curDiscount for GetCostWithDiscount to apply to prices.
  */
@@ -101,11 +102,13 @@ namespace VALRABEX.Plugins.Rewards
         }
 
         /// <summary>
-        /// This is also the ad-incomplete callback, so a skipped ad leaves the panel open, resets
-        /// the slot to 0 and waits for the next ad to load.
+        /// This is also the ad-incomplete callback, so a skipped ad ends its spin cycle, leaves the
+        /// panel open, resets the slot to 0 and waits for the next ad to load.
         /// </summary>
         void InitSpin()
         {
+            GMHZ_Show.IncentivizedComplited -= ActivateSpin;
+            GMHZ_Show.IncentivizedIncomplited -= InitSpin;
             SetActive(true);
             RewardSpinScript.instance.StartCheckAds();
             RewardSpinScript.instance.itemNumber = 0;
@@ -116,8 +119,8 @@ namespace VALRABEX.Plugins.Rewards
             // The button stays off until CheckAds sees the next ad, so a second ad request cannot
             // start while this one plays.
             spinBtn.interactable = false;
-            // These subscriptions last for one spin cycle and are removed in SpinCompleted or
-            // OnCloseClick.
+            // These subscriptions last for one spin cycle and are removed in SpinCompleted, InitSpin
+            // (a skipped ad) or OnCloseClick.
             GMHZ_Show.IncentivizedComplited += ActivateSpin;
             GMHZ_Show.IncentivizedIncomplited += InitSpin;
             GMHZ_Show.Instance.ShowIncentivized();

@@ -20,7 +20,7 @@ namespace VALRABEX.Plugins.Rewards
 
         public int GetReward(int id)
         {
-            return rewardsList[Mathf.Clamp(id, 0, rewardsList.Length)].count;
+            return rewardsList[Mathf.Clamp(id, 0, rewardsList.Length - 1)].count;
         }
 
         public int GetRandItem()
