@@ -124,7 +124,7 @@ public class ItemStorage : MonoBehaviour
             }
             else
             {
-                remainder = percents;
+                remainder = 0;
             }
         }
         #endregion
