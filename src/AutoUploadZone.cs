@@ -27,16 +27,25 @@ public class AutoUploadZone : MonoBehaviour
     //хранит коллайдеры машины, появившиеся в зоне
     private List<Collider> innerColliders = new List<Collider>();
 
-    private Coroutine upload;
-    private ItemStorage uploadedStorage;
+    // One upload per product type of typeToAutoLoad, at the same index.
+    private Coroutine[] upload;
+    private ItemStorage[] uploadedStorage;
+
+    private void Start()
+    {
+        upload = new Coroutine[typeToAutoLoad.Length];
+        uploadedStorage = new ItemStorage[typeToAutoLoad.Length];
+    }
 
     private void OnTriggerEnter(Collider other)
     {
         if (!other.isTrigger && other.GetComponentInParent<SomeOwner>())
         {
+            // The car is already in the zone if another of its colliders is.
+            bool isCarInside = innerColliders.Exists(x => x && x.GetComponentInParent<SomeOwner>() == other.GetComponentInParent<SomeOwner>());
             innerColliders.Add(other);
 
-            if (MainController.instance.GetController<PlayerController>().currentCar != null)
+            if (!isCarInside && MainController.instance.GetController<PlayerController>().currentCar != null)
             {
                 for (int i = 0; i < typeToAutoLoad.Length; i++)
                 {
@@ -71,12 +80,12 @@ public class AutoUploadZone : MonoBehaviour
                                 }
                                 else
                                 {
-                                    if (upload != null)
+                                    if (upload[i] != null)
                                     {
-                                        StopCoroutine(upload);
+                                        StopCoroutine(upload[i]);
                                     }
-                                    uploadedStorage = productStorage;
-                                    upload = StartCoroutine(UploadProduct(productStorage, storageToUpload, typeToAutoLoad[i]));
+                                    uploadedStorage[i] = productStorage;
+                                    upload[i] = StartCoroutine(UploadProduct(productStorage, storageToUpload, typeToAutoLoad[i]));
                                 }
                             }
 
@@ -117,12 +126,12 @@ public class AutoUploadZone : MonoBehaviour
                                     }
                                     else
                                     {
-                                        if (upload != null)
+                                        if (upload[i] != null)
                                         {
-                                            StopCoroutine(upload);
+                                            StopCoroutine(upload[i]);
                                         }
-                                        uploadedStorage = productStorage;
-                                        upload = StartCoroutine(UploadProduct(storageToUpload, productStorage, typeToAutoLoad[i]));
+                                        uploadedStorage[i] = productStorage;
+                                        upload[i] = StartCoroutine(UploadProduct(storageToUpload, productStorage, typeToAutoLoad[i]));
                                     }
                                 }
                                 else
@@ -152,10 +161,10 @@ public class AutoUploadZone : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-        if (!isMomentalUploadZone && !other.isTrigger && other.GetComponentInParent<SomeOwner>())
+        if (!other.isTrigger && other.GetComponentInParent<SomeOwner>())
         {
             innerColliders.Remove(other);
-            if (innerColliders.Count == 0 && MainController.instance.GetController<PlayerController>().currentCar != null)
+            if (!isMomentalUploadZone && innerColliders.Count == 0 && MainController.instance.GetController<PlayerController>().currentCar != null)
             {
                 for (int i = 0; i < typeToAutoLoad.Length; i++)
                 {
@@ -168,19 +177,19 @@ public class AutoUploadZone : MonoBehaviour
 
                             if (productStorage != null)
                             {
-                                if (productStorage == uploadedStorage)
+                                if (productStorage == uploadedStorage[i])
                                 {
-                                    if (upload != null)
+                                    if (upload[i] != null)
                                     {
-                                        StopCoroutine(upload);
+                                        StopCoroutine(upload[i]);
                                     }
                                 }
                             }
                             break;
                         case UploadZoneType.ToTemporaryStorage:
-                            if (upload != null)
+                            if (upload[i] != null)
                             {
-                                StopCoroutine(upload);
+                                StopCoroutine(upload[i]);
                             }
                             break;
                     }
