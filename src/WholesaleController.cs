@@ -143,6 +143,7 @@ public class WholesaleController : Controller
                 catch (SerializationException exp)
                 {
                     Debug.Log(exp.Message);
+                    file.Close();
                     LoadDefault();
                     return;
                 }
@@ -313,7 +314,8 @@ public class WholesaleController : Controller
                 }
             }
 
-            NotificationNotifier.instance.SendNotificationByType(NotificationType.priceAreRise, (i - GetMiddle()) * oneStepTime  , ProductData.instance.GetProductByType(wholesaleProductDatas[maxDeltaId].type).name);
+            if (maxDeltaCost > 0)
+                NotificationNotifier.instance.SendNotificationByType(NotificationType.priceAreRise, (i - GetMiddle()) * oneStepTime  , ProductData.instance.GetProductByType(wholesaleProductDatas[maxDeltaId].type).name);
             yield return new WaitForSeconds(1);
         }
     }

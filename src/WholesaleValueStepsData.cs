@@ -22,7 +22,7 @@ public class WholesaleValueStepsData
 
     public WholesaleValueStep GetFirstStep()
     {
-        if(steps != null && steps.Length > 1)
+        if(steps != null && steps.Length > 0)
         {
             return steps[0];
         }

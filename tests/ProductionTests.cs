@@ -214,5 +214,19 @@ namespace Game.Tests
             Assert.Empty(Storage("SiloPitOutput").GetProducts());
             Assert.Equal(1f, GameObject.Find("SilageLoader(Clone)").GetComponentInChildren<ItemStorage>().GetProducts().Single(p => p.productType == ProductType.Silos).percents);
         }
+
+        // A price file that cannot be read is replaced by a fresh walk, which the next start reads.
+        [Fact]
+        public void UnreadablePriceFileIsReplacedAndReadNextStart()
+        {
+            string data = Game.FreePlayData();
+            File.WriteAllText(data + "/WholesalesData_v1_0.dat", "garbage");
+            Game.Start(data);
+            Game.Run("click NewGameButton", "frames 10");
+            int[] first = Prices(ProductType.Wheat).GetKeys().Select(k => k.value).ToArray();
+            Game.Start(data);
+            Game.Run("click ContinueButton", "frames 10");
+            Assert.Equal(first, Prices(ProductType.Wheat).GetKeys().Select(k => k.value));
+        }
     }
 }
