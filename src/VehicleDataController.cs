@@ -244,11 +244,6 @@ public class VehicleDataController : Farming.Controller
                 {
                     vehicleBought(V[i]);
                 }
-
-                if (allVehiclesBought != null)
-                {
-                    allVehiclesBought();
-                }
             }
         }
 
@@ -398,6 +393,7 @@ public class VehicleDataController : Farming.Controller
     void ClearVehicleData()
     {
         vehicles.Clear();
+        vehicleItems.Clear();
         // DeleteAll wipes every PlayerPrefs key of the game, not just vehicle data, before the
         // counts are written back.
         PlayerPrefs.DeleteAll();
