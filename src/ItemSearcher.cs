@@ -66,12 +66,12 @@ public class ItemSearcher : MonoBehaviour
 					
             if (item.itemRuleType == ItemRuleType.BackwardItem)
             {
-                if (someOwner is TrailerOwner)
+                if (someOwner is TrailerOwner && someOwner.GetFirstItem() == null)
                 {                   
                     sc.HideAddTrailerButton();
                 }
             }
-            else if (item.itemRuleType == ItemRuleType.ForwardItem && someOwner is ItemOwner)
+            else if (item.itemRuleType == ItemRuleType.ForwardItem && someOwner is ItemOwner && someOwner.GetFirstItem() == null)
             {               
                 sc.HidePickUpButton();
             }

@@ -190,5 +190,15 @@ namespace Game.Tests
             Assert.Equal("Resources expended", Game.Text("textMsg"));
             Assert.False(Game.Button("activateAddon").interactable);
         }
+
+        // With the plough and the seeder by the tractor's front, the seeder taken away leaves the
+        // pick-up button for the plough.
+        [Fact]
+        public void PickUpStaysWhileAnotherImplementIsInReach()
+        {
+            FreePlayIn(CarType.John_Deere);
+            Game.Run("move Seeder(Clone) 2 0 12", "move Tractor(Clone) 0 0 8", "frames 3", "move Seeder(Clone) 20 0 12", "frames 3");
+            Assert.True(Game.Button("PickUpButton").gameObject.activeInHierarchy);
+        }
     }
 }
