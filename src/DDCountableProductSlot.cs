@@ -11,6 +11,9 @@ public class DDCountableProductSlot : DDProductSlot
 
     public override void OnDrop(PointerEventData eventData)
     {
+        isEmpty = item == null;
+        if (!isEmpty)
+            productType = item.productAtStorage.productType;
         if (isEmpty == true || (DDItem.currentActiveItem.shopItem as ProductShopItem).productType == productType)
         {
             base.OnDrop(eventData);

@@ -23,7 +23,7 @@ public class ItemShop : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         dragingItem = null;
         GetComponent<CanvasGroup> ().blocksRaycasts = true;
 
-        if (transform.parent != startParent) {
+        if (transform.parent == startParent) {
             transform.position = startPosition;
         }
 
