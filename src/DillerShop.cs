@@ -14,6 +14,7 @@ public class DillerShop : Shop
     protected override void OnBuyItemActions(ShopItem item)
     {
         Debug.Log("onbuy");
+        MainController.instance.GetController<AudioManager>().PlayBuySound();
         SpawnBoughtObject(item);
     }
 
@@ -72,7 +73,6 @@ public class DillerShop : Shop
                 dillerShopItem.shop = this;
             }
         }
-        MainController.instance.GetController<AudioManager>().PlayBuySound();
     }
     #endregion
 

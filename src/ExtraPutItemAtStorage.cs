@@ -37,6 +37,8 @@ public class ExtraPutItemAtStorage : MonoBehaviour
                 {
                     concreteItemStroage.AddProduct(productType, 1);
                 }
+                if (count > countToInt)
+                    concreteItemStroage.AddProduct(productType, count - countToInt);
             }
             else
             {

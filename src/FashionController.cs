@@ -116,11 +116,10 @@ public class EmployesController : Controller
 
     public void BuyEmployee()
     {
-        buyEmployer++;
-
         MainController.instance.GetController<GoldController>().TryBuy(GetDataByType(_stage).cost,
             () =>
             {                
+                buyEmployer++;
                 _field.FullField();
                 _field.Navigator.SetActive(true);
                 screenControl.ShowEmployeeButton(false);

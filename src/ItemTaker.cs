@@ -32,9 +32,9 @@ public class ItemTaker : MonoBehaviour
                 selectCar.currentEnteredObject = null;
             }
 
-            if (selectCar != null && selectCar.currentItemTaker != null && selectCar.currentItemTaker.Equals(other))
+            if (selectCar != null && selectCar.currentItemTaker != null && selectCar.currentItemTaker.Equals(this))
             {
-                selectCar.currentItemTaker = this;
+                selectCar.currentItemTaker = null;
             }
 
             screen.HideLookButton();
