@@ -105,6 +105,22 @@ namespace Game.Tests
             Assert.Equal("250", Game.Button("BuyTractor").transform.parent.Find("Cost").GetComponent<UnityEngine.UI.Text>().text);
         }
 
+        // With the two starting types and two more, "all vehicles bought" comes with the second of them.
+        [Fact]
+        public void AllVehiclesBoughtComesOnceEveryTypeIsOwned()
+        {
+            InTractor();
+            VehicleDataController vehicles = Game.Controller<VehicleDataController>();
+            vehicles.vehiclesPrefabs = vehicles.vehiclesPrefabs.Take(2).Append(Example.Scenes.Car("Kirovec", CarType.Kirovec))
+                .Append(Example.Scenes.Car("Quadtrac", CarType.Case_Qudtrac)).ToArray();
+            int raised = 0;
+            vehicles.allVehiclesBought += () => raised++;
+            vehicles.SpawnVehicleByType(CarType.Kirovec, new Vector3(15f, 0f, -40f), Vector3.zero);
+            Assert.Equal(0, raised);
+            vehicles.SpawnVehicleByType(CarType.Case_Qudtrac, new Vector3(25f, 0f, -40f), Vector3.zero);
+            Assert.Equal(1, raised);
+        }
+
         [Fact]
         public void UploadZoneTakesTheCarsLoadAndMilkZoneGivesFullTanksOnly()
         {
@@ -123,6 +139,29 @@ namespace Game.Tests
             Game.Run("move Tractor(Clone) 0 0 0", "frames 3", "move Tractor(Clone) -30 0 -80", "frames 3");
             Assert.Empty(milk.GetProducts());
             Assert.Equal(1, car.GetProductCountByType(ProductType.Milk));
+        }
+
+        // The harvester's body and header both enter the zone; it gives one load per visit.
+        [Fact]
+        public void UploadZoneTakesOneLoadFromACarWithTwoColliders()
+        {
+            Game.Start(Game.FreePlayData());
+            Game.Run("click NewGameButton", "frames 10", "move Player 8 0 15", "frames 40", "click EnterButton", "frames 2",
+                "move Harvester(Clone) 0 0 -80", "frames 3");
+            Assert.Single(Storage("UploadZoneStorage").GetProducts());
+        }
+
+        // A zone that uploads step by step takes each of its product types from the car.
+        [Fact]
+        public void StepByStepUploadZoneTakesEveryProductType()
+        {
+            ItemStorage car = InTractor();
+            GameObject.Find("UploadZone").GetComponent<AutoUploadZone>().isMomentalUploadZone = false;
+            car.AddProduct(ProductType.Wheat, 1f);
+            car.AddProduct(ProductType.SeedsWheat, 1f);
+            Game.Run("move Tractor(Clone) 0 0 -80", "wait 4");
+            Assert.Empty(car.GetProducts());
+            Assert.Equal(new[] { ProductType.Wheat, ProductType.SeedsWheat }, Storage("UploadZoneStorage").GetProducts().Select(p => p.productType));
         }
 
         [Fact]
@@ -170,6 +209,17 @@ namespace Game.Tests
 
             Game.Run("drag BuySeedsWheat ShopCarSlot3", "frames 2");
             Assert.Equal(start - 50, gold.gold);
+        }
+
+        // Moving a product the start storage lacks moves nothing back from the end storage.
+        [Fact]
+        public void StorageMovesNothingOfAProductItLacks()
+        {
+            ItemStorage car = InTractor();
+            ItemStorage barn = Game.Controller<ItemStorageDataController>().itemStorageDatas[0].storage;
+            Assert.False(ItemStorage.MoveProduct(car, barn, ProductType.SeedsWheat, 1f));
+            Assert.Equal(3, barn.GetProductCountByType(ProductType.SeedsWheat));
+            Assert.Empty(car.GetProducts());
         }
     }
 }
