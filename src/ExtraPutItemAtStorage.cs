@@ -31,7 +31,7 @@ public class ExtraPutItemAtStorage : MonoBehaviour
         if (isNeedPutAtConcreteStorage)
         {
             int countToInt = (int)count;
-            if (countToInt > 1)
+            if (count > 1)
             {
                 for (int i = 0; i <  countToInt; i++)
                 {
