@@ -31,12 +31,14 @@ public class ExtraPutItemAtStorage : MonoBehaviour
         if (isNeedPutAtConcreteStorage)
         {
             int countToInt = (int)count;
-            if (countToInt > 1)
+            if (count > 1)
             {
                 for (int i = 0; i <  countToInt; i++)
                 {
                     concreteItemStroage.AddProduct(productType, 1);
                 }
+                if (count > countToInt)
+                    concreteItemStroage.AddProduct(productType, count - countToInt);
             }
             else
             {
