@@ -171,6 +171,8 @@ namespace Example
             Player player = go.AddComponent<Player>();
             player.movementForce = 4f;
             player.rotationSpeed = 90f;
+            player.groundLayer = 1 << TerrainLayer;
+            player.raycastLength = 0.2f;
             player.interructZone = go.AddComponent<SphereCollider>();
             player.interructZone.isTrigger = true;
             player.interructZone.radius = 3f;

@@ -58,6 +58,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WalkingPlayerIsOnGroundOnlyWithTheGroundBelow()
+        {
+            FreePlay();
+            Game.Run("click NewGameButton", "frames 10");
+            Assert.True(players.player_walking.OnGround);
+            Game.Run("move Player 0 0.5 5", "frames 2");
+            Assert.False(players.player_walking.OnGround);
+        }
+
+        [Fact]
         public void HarvesterIsLeftInWorkModeAndBackInDriveMode()
         {
             Vehicle harvester = FreePlayIn(CarType.Harvester);
@@ -189,6 +199,41 @@ namespace Game.Tests
             back.CheckActivateButton();
             Assert.Equal("Resources expended", Game.Text("textMsg"));
             Assert.False(Game.Button("activateAddon").interactable);
+        }
+
+        [Fact]
+        public void ActivatedImplementRunsItsMovingPartsForward()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Item plough = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Plugs0);
+            VehicleController parts = plough.gameObject.AddComponent<VehicleController>();
+            parts.parts = new(); parts.pistons = new(); parts.oneDirectionParts = new(); parts.blades = new(); parts.movingParts = new(); parts.pinpongMovingParts = new();
+            Game.Run($"move {tractor.name} {plough.transform.position.x} 0 {plough.transform.position.z - 4}", "frames 3", "click PickUpButton", "click activateAddon");
+            Assert.Equal(1f, parts.virtualInputValue);
+            Game.Run("click activateAddon");
+            Assert.Equal(-1f, parts.virtualInputValue);
+        }
+
+        // A harvester that takes its storage from elsewhere on the car (isPermanentStorage off) has
+        // no storage of its own; the addon button stays usable for a field implement.
+        [Fact]
+        public void AddonButtonWithAHarvesterThatHasNoStorageOfItsOwn()
+        {
+            Vehicle tractor = FreePlayIn(CarType.John_Deere);
+            Item plough = Object.FindObjectsOfType<Item>().First(i => i.itemType == ItemType.Plugs0);
+            Game.Run($"move {tractor.name} {plough.transform.position.x} 0 {plough.transform.position.z - 4}", "frames 3", "click PickUpButton");
+            ItemOwner front = tractor.GetComponentInChildren<ItemOwner>();
+            front.gameObject.AddComponent<Harvester>().isPermanentStorage = false;
+            front.SimpleCheckActivateButton();
+            Assert.True(Game.Button("activateAddon").interactable);
+
+            Vehicle harvester = Car(CarType.Harvester);
+            harvester.gameObject.AddComponent<Harvester>().isPermanentStorage = false;
+            SomeOwner owner = harvester.GetComponent<SomeOwner>();
+            owner.currentItem = plough;
+            Game.Run("click ExitButton", $"move Player {harvester.transform.position.x} 0 {harvester.transform.position.z - 5}", "frames 40", "click EnterButton", "frames 2");
+            owner.CheckActivateButton();
+            Assert.True(Game.Button("activateAddon").interactable);
         }
     }
 }

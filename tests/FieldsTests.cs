@@ -128,5 +128,21 @@ namespace Game.Tests
             Game.Run("move Harvester(Clone) 9 0 54", "frames 10");
             Assert.All(Field0.fieldCell, c => Assert.Equal(Stage.stageType.plantWheat, c.currentStage));
         }
+
+        [Fact]
+        public void StageLookupPassesOverCulturesWithoutTheCurrentStageAndStartsOverAfterTheLast()
+        {
+            Game.Start(Game.FreePlayData());
+            Game.Run("click NewGameButton", "frames 10");
+            FieldsController fields = Game.Controller<FieldsController>();
+            ExtendedStageLibrary meadow = fields.stageLibrarys.OfType<ExtendedStageLibrary>().First();
+            meadow.cultures.Insert(0, new ExtendedCulture { stages = new System.Collections.Generic.List<CultureStageData> {
+                new CultureStageData { stage = Stage.stageType.plantGrass }, new CultureStageData { stage = Stage.stageType.makeBales } } });
+            Assert.True(fields.isLibraryContainsStages(Stage.stageType.harvestingGrass, Stage.stageType.makeBales, FieldType.Grass, out FieldObject bale));
+            Assert.Equal(FieldObject.FieldObjectType.bale, bale.fieldObjectType);
+            Assert.True(fields.isLibraryContainsStages(Stage.stageType.harvestingGrass, Stage.stageType.None, FieldType.Grass, out FieldObject cut));
+            Assert.Same(meadow.cultures[1].stages[1].obj, cut);
+            Assert.Equal(Stage.stageType.LoosenSoil, fields.GetMostLikelyNextStage(Stage.stageType.harvestingWheat, FieldType.Default).stageType);
+        }
     }
 }

@@ -161,5 +161,38 @@ namespace Game.Tests
             Assert.Equal("FIRST DRIVE", Missions.currentMission.missionName);
             Assert.Same(Missions.missions[0], Game.Controller<TutorialController>().GetPartBuyId(0).GetAllMissions()[0]);
         }
+
+        [Fact]
+        public void RoutesLeaveTheStoredPathsInTheirDirection()
+        {
+            StartMission(0);
+            NavigationController nav = Game.Controller<NavigationController>();
+            KeyWayPoint yard = nav.paths.paths[0].startKeyPoint, field = nav.paths.paths[0].finishKeyPoint;
+            Assert.Equal("KeyPointField,WayPoint2,WayPoint1,KeyPointYard", string.Join(",", nav.GetLongPathFromAToB(field, yard).Select(w => w.name)));
+            Assert.Equal("WayPoint1,WayPoint2", string.Join(",", nav.paths.paths[0].waypoints.Select(w => w.name)));
+            Assert.Equal("KeyPointYard,WayPoint1,WayPoint2,KeyPointField", string.Join(",", nav.GetLongPathFromAToB(yard, field).Select(w => w.name)));
+        }
+
+        [Fact]
+        public void AWrapTaskThatIsNotCurrentLeavesTheMissionAlone()
+        {
+            string data = Game.NewData();
+            File.WriteAllText(System.IO.Path.Combine(data, "PlayerPrefs.txt"), "i\tisHasStartedBefore\t1\ni\tUNLOCKED_LEVEL\t13\n");
+            Game.Start(data);
+            Game.Run("click Level1");
+            while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Farm") Game.Run("frames 1");
+            DataController.Instance.currentMission = Example.Scenes.constructionFirstMission + 9;
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Farm");
+            Game.Run("frames 30");
+            GameObject other = new GameObject("TaskOnWrapBladeUp");
+            other.transform.SetParent(Missions.currentMission.transform, false);
+            TaskOnWrap up = other.AddComponent<TaskOnWrap>();
+            up.condition = "BladeDown";
+            Game.Run("click EnterButton", "click WorkModeButton", "frames 5");
+            Assert.IsType<TaskOnWrap>(Current);
+            Assert.False(Game.Shown<ScreenVictory>());
+            Game.Run("axis BladeVertical 1", "wait 1.5", "axis BladeVertical 0");
+            Assert.True(Game.Shown<ScreenVictory>());
+        }
     }
 }

@@ -167,7 +167,7 @@ namespace Farming
 		public bool isGround()
 		{
 			isJumping = false;
-			return Physics.Raycast (transform.position, Vector3.down, 1 << (int)groundLayer); 
+			return Physics.Raycast (transform.position, Vector3.down, raycastLength, groundLayer); 
 		}
 		
         /// <summary>

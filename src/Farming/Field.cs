@@ -1199,7 +1199,7 @@ namespace Farming
 			{
 				if (isNeedAtTutorial)
 				{
-					summaryProgress = getSummaryProgressForPresets(); //расчет процента заполненных ячеек поля
+					summaryProgress = this.summaryProgress = getSummaryProgressForPresets(); //расчет процента заполненных ячеек поля
 					if (isNeedShowMessageAtTutorial)
 					{
 						ShowPercentsMessage(presetAutoFillProcent);
@@ -1216,7 +1216,7 @@ namespace Farming
 		}
 		private void ShowPercentsMessage(float autoFillProcent)
 		{
-			if ((summaryProgress / (autoFillProcent * 2)) > nextTipProcentShow * 100)
+			if ((summaryProgress / autoFillProcent) > nextTipProcentShow)
 			{
 				MainController controllerMain = MainController.instance;
 				GUIController controllerGUI = null;

@@ -113,7 +113,7 @@ namespace Farming
                             return true;
                         }
                     }
-                    else
+                    else if (c.stages.Any(x => x.stage == currentStage))
                     {
                         if (nextStage == Stage.stageType.None)
                         {

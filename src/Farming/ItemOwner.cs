@@ -98,7 +98,7 @@ public class ItemOwner : SomeOwner, MoveblePart
 				if (GetComponentInChildren<Harvester>())
 				{
 					itemStorage = GetComponentInChildren<Harvester>().GetComponent<ItemStorage>();
-                    sc.SetActivateButtonInteractable(itemStorage.GetProductCount() != itemStorage.maxProductCount || itemStorage.isHaveNotFullProducts());                    
+                    sc.SetActivateButtonInteractable(!itemStorage || itemStorage.GetProductCount() != itemStorage.maxProductCount || itemStorage.isHaveNotFullProducts());                    
 
                     if (itemStorage)
                     if (itemStorage.GetProductCount() == itemStorage.maxProductCount && !itemStorage.isHaveNotFullProducts())
@@ -187,6 +187,7 @@ public class ItemOwner : SomeOwner, MoveblePart
     IEnumerator cr_DropPart(Rigidbody rb, Collider[] cols)
     {
 		yield return new WaitForSeconds(3);
+		if (rb == null) yield break; // attached again: Attach removed the body
 		Destroy(rb);
 		foreach (Collider col in cols)
 		{

@@ -40,7 +40,7 @@ namespace Farming
             foreach (var p in paths.paths)
             {
                 p.startKeyPoint.gameObject.SetActive(true);
-                p.finishKeyPoint.gameObject.SetActive(false);
+                p.finishKeyPoint.gameObject.SetActive(true);
 
                 foreach (var wp in p.waypoints)
                 {
@@ -262,7 +262,7 @@ namespace Farming
                 }
                 else if (b.Equals(p.startKeyPoint) && a.Equals(p.finishKeyPoint))
                 {
-                    var arr = p.waypoints;
+                    var arr = new List<WayPoint>(p.waypoints);
                     arr.Reverse();
 
                     return arr;
@@ -277,7 +277,7 @@ namespace Farming
         {
             foreach (var p in paths.paths)
             {
-                if (p.waypoints.Count != 0 && p.waypoints[0].id != 0)
+                if (p.waypoints.Count != 0 && Vector3.Distance(p.waypoints[0].transform.position, p.startKeyPoint.transform.position) > Vector3.Distance(p.waypoints[p.waypoints.Count - 1].transform.position, p.startKeyPoint.transform.position))
                 {
                     p.waypoints.Reverse();
                     Debug.Log(p.name);

@@ -94,8 +94,6 @@ namespace Farming
 		    float horAxisMobile = CnInputManager.GetAxis("Horizontal");
 			float verAxisMobile = CnInputManager.GetAxis("Vertical");
 
-            footsteps.speedByPlayer = verAxisMobile * movementForce;
-            swayer.speedFromPlayer = verAxisMobile * movementForce;
             float horAxisDesktop = Input.GetAxis("Horizontal");
 			float verAxisDesktop = Input.GetAxis("Vertical");
 			float jumpDesktop = Input.GetAxis("Jump");
@@ -126,6 +124,8 @@ namespace Farming
 			{
 				verAxis = 0.0f;
 			}
+            footsteps.speedByPlayer = verAxis * movementForce;
+            swayer.speedFromPlayer = verAxis * movementForce;
 
 			if (jumpDesktop != 0)
 			{

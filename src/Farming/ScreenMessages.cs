@@ -39,12 +39,13 @@ namespace Farming
 		public void Show_MSG(string msg, Color color)
 		{
 			Show_MSG(msg);
-			textMsg.color = color;
+			if (textMsg != null)
+				textMsg.color = color;
 		}
 		
 		IEnumerator cr_HideMsg(string msg)
 		{
-			yield return new WaitForSeconds(msg.Length/2);
+			yield return new WaitForSeconds(msg.Length/2f);
 			textMsg.gameObject.SetActive(false);
 			Hide();
 		}

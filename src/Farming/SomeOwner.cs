@@ -99,7 +99,7 @@ namespace Farming
             if (movingParts != null)
             {
                 movingParts.StartAllBlades();
-                movingParts.virtualInputValue = -1;
+                movingParts.virtualInputValue = 1;
             }
 
         }
@@ -158,10 +158,11 @@ namespace Farming
                         if (GetComponentInChildren<Harvester>())
                         {
                             storage = GetComponentInChildren<Harvester>().GetComponent<ItemStorage>();
-                            sc.SetActivateButtonInteractable(storage.GetProductCount() != storage.maxProductCount || storage.isHaveNotFullProducts());
+                            sc.SetActivateButtonInteractable(!storage || storage.GetProductCount() != storage.maxProductCount || storage.isHaveNotFullProducts());
                             if (storage && storage.GetProductCount() == storage.maxProductCount && !storage.isHaveNotFullProducts())
                             {
-                                AddonDeactivate();
+                                if (!isAlwaysActive)
+                                    AddonDeactivate();
                                 (MainController.instance.GetController<GUIController>().FindScreen<ScreenMessages>() as ScreenMessages).Show_MSG("Storage full");
                             }
                         }

@@ -1,5 +1,5 @@
 /*
- * Polls every frame and calls Progress while the current task is a TaskOnWrap and
+ * Polls every frame and calls Progress while this task is the current one and
  * VehicleController's entry for condition equals state.
  */
 using UnityEngine;
@@ -17,7 +17,7 @@ namespace Farming
 
         public void Update()
         {
-            if (MainController.instance.GetController<MissionController>().currentMission.currentTask is TaskOnWrap && VehicleController.conditions[condition] == state)
+            if (MainController.instance.GetController<MissionController>().currentMission.currentTask == this && VehicleController.conditions[condition] == state)
             {
                 Progress();
             }
