@@ -180,14 +180,15 @@ public class ExcavatorController : VehicleControl
     {
         float moveF = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("ExcavatorMovingVertical");
         float moveH = UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis("ExcavatorMovingHorizontal");
+        float moveSpeed = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward);
 
-        if (moveF>0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) > 0.03f)
+        if (moveF>0 || moveSpeed > 0.03f)
         {
             leftTrack.mainTextureOffset += new Vector2(0, - GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, - GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
         }
         else
-          if (moveF <0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) < -0.03f)
+          if (moveF <0 || moveSpeed < -0.03f)
         {
             leftTrack.mainTextureOffset -= new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);
             rightTrack.mainTextureOffset -= new Vector2(0, -GetComponent<Rigidbody>().velocity.magnitude * Time.deltaTime);

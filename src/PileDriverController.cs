@@ -285,13 +285,14 @@ public class PileDriverController : Farming.VehicleControl
         float spin            = CnControls.CnInputManager.GetAxis("Vertical");
         float steerCar        = CnControls.CnInputManager.GetAxis("Horizontal");
         float currentVelocity = GetComponent<Rigidbody>().velocity.magnitude;
+        float forwardVelocity = Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward);
 
-        if (spin > 0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) > 0.03f)
+        if (spin > 0 || forwardVelocity > 0.03f)
         {
             leftTrack.mainTextureOffset  += new Vector2(0, -currentVelocity * Time.deltaTime);
             rightTrack.mainTextureOffset += new Vector2(0, -currentVelocity * Time.deltaTime);
         }
-        else if (spin < 0 || Vector3.Dot(GetComponent<Rigidbody>().velocity, transform.forward) < -0.03f)
+        else if (spin < 0 || forwardVelocity < -0.03f)
         {
             leftTrack.mainTextureOffset  -= new Vector2(0, -currentVelocity * Time.deltaTime);
             rightTrack.mainTextureOffset -= new Vector2(0, -currentVelocity * Time.deltaTime);
