@@ -42,7 +42,7 @@ namespace Farming
 		private Vector3 xRotation;
 		private bool isJumping;
 		private bool canMove;
-		private Vector3 lastPosition;
+		private Vector3 lastDirection;
 		private RaycastHit hit;
 	
 
@@ -84,7 +84,7 @@ namespace Farming
         {		
 			if (canMove) 
 				StartCoroutine(cr_move(dir));
-			lastPosition = dir;
+			lastDirection = dir;
         }
 
         IEnumerator cr_move(Vector3 dir)
@@ -143,7 +143,7 @@ namespace Farming
 				{
 					Debug.Log ("Stop sound player");	
 				}
-				lastPosition = Vector3.zero;
+				lastDirection = Vector3.zero;
 			}
 		}
 #endregion

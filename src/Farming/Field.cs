@@ -350,7 +350,7 @@ namespace Farming
 
 						int TextureXPos;
 						int TextureYPos;
-						bool prepare = CheckIsAllowedToChange(cell, type, harvesterType, out TextureXPos, out TextureYPos);
+						bool isAllowedToChange = CheckIsAllowedToChange(cell, type, harvesterType, out TextureXPos, out TextureYPos);
 
 						if (position.z/cellSizeCoef > defaultFieldSize.x - 1)
 						{
@@ -360,7 +360,7 @@ namespace Farming
 						{
 							position.x = (defaultFieldSize.y - 1)*cellSizeCoef;
 						}
-						if (prepare && meshUV.ChangeFace(TextureXPos, TextureYPos,
+						if (isAllowedToChange && meshUV.ChangeFace(TextureXPos, TextureYPos,
 							(int) Math.Abs(position.z/cellSizeCoef), (int) Math.Abs(position.x/cellSizeCoef)))
 						{
 							if (OnCellChange != null)

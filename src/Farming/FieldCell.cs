@@ -19,8 +19,8 @@ namespace Farming
 
         public float getSummaryProgress()
         {
-            ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-            summaryProgress = (float)parentField.cellsUpdated / (parentField.FIELD_WIDTH * parentField.FIELD_HEIGHT);
+            ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+            summaryProgress = (float)meshUV.cellsUpdated / (meshUV.FIELD_WIDTH * meshUV.FIELD_HEIGHT);
 
             return summaryProgress;
         }
@@ -33,8 +33,8 @@ namespace Farming
 
         public virtual void ResetProgress(int textureX, int textureY)
         {
-            ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-            parentField.AutoFillField(textureX, textureY);
+            ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+            meshUV.AutoFillField(textureX, textureY);
 
             summaryProgress = 0f;
 
@@ -66,8 +66,8 @@ namespace Farming
                 newPlantPosition = new Vector3();
                 Plant newPlant = null;
 
-                ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-                parentField.plantCount = 0;
+                ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+                meshUV.plantCount = 0;
 
                 int plantStepX = 1;
                 int plantStepY = 1;
@@ -86,25 +86,25 @@ namespace Farming
                 int stepX = 0;
                 int stepY;
 
-                for (float fieldX = 0; fieldX < parentField.FIELD_WIDTH; fieldX++)
+                for (float fieldX = 0; fieldX < meshUV.FIELD_WIDTH; fieldX++)
                 {
                     stepX++;
                     stepY = 0;
 
-                    for (float fieldY = 0; fieldY < parentField.FIELD_HEIGHT; fieldY++)
+                    for (float fieldY = 0; fieldY < meshUV.FIELD_HEIGHT; fieldY++)
                     {
                         stepY++;
 
                         if (stepX >= plantStepX && stepY >= plantStepY)
                         {
-                            newPlantPosition.x = parentField.transform.position.x + fieldX * cellSizeCoef + cellSizeCoef * 0.5f;
-                            newPlantPosition.y = parentField.transform.position.y - cellSizeCoef;
-                            newPlantPosition.z = parentField.transform.position.z + fieldY * cellSizeCoef + cellSizeCoef * 0.5f;
+                            newPlantPosition.x = meshUV.transform.position.x + fieldX * cellSizeCoef + cellSizeCoef * 0.5f;
+                            newPlantPosition.y = meshUV.transform.position.y - cellSizeCoef;
+                            newPlantPosition.z = meshUV.transform.position.z + fieldY * cellSizeCoef + cellSizeCoef * 0.5f;
 
                             newPlant = Instantiate(plant, newPlantPosition, plant.transform.rotation);
-                            newPlant.transform.parent = parentField.transform;
-                            parentField.plants[(int)fieldX, (int)fieldY] = newPlant;
-                            parentField.plantCount++;
+                            newPlant.transform.parent = meshUV.transform;
+                            meshUV.plants[(int)fieldX, (int)fieldY] = newPlant;
+                            meshUV.plantCount++;
                         }
 
                         if (stepY >= plantStepY)
@@ -120,7 +120,7 @@ namespace Farming
                 }
 
 
-                parentField.StartGrowingPlants(1f, plant.growingSpeed, cellSizeCoef);
+                meshUV.StartGrowingPlants(1f, plant.growingSpeed, cellSizeCoef);
             }
             else
             {
@@ -130,31 +130,31 @@ namespace Farming
 
         public void FillField(int IMGx, int IMGy)
         {            
-            ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
+            ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
             texturePos = new Vector2(IMGx, IMGy);
-            parentField.offsetX = IMGx;
-            parentField.offsetY = IMGy;
+            meshUV.offsetX = IMGx;
+            meshUV.offsetY = IMGy;
 
-            parentField.AutoFillField();
+            meshUV.AutoFillField();
         }
 
         protected void RemoveAllPlants()
         {
             cellPlant = null;
 
-            ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-            for (int i = 0; i < parentField.plants.GetLength(0); i++)
+            ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+            for (int i = 0; i < meshUV.plants.GetLength(0); i++)
             {
-                for (int j = 0; j < parentField.plants.GetLength(1); j++)
+                for (int j = 0; j < meshUV.plants.GetLength(1); j++)
                 {
-                    if (parentField.plants[i, j] != null)
+                    if (meshUV.plants[i, j] != null)
                     {
-                        Destroy(parentField.plants[i, j].gameObject);
+                        Destroy(meshUV.plants[i, j].gameObject);
                     }
                 }
             }
 
-            parentField.plantCount = 0;
+            meshUV.plantCount = 0;
         }
 
         public virtual void ActionsToDo()

@@ -211,12 +211,12 @@ namespace Farming
         {
             List<FieldCounter_ForFindLikelyStage> counters = new List<FieldCounter_ForFindLikelyStage>();
 
-            var stages = (Stage.stageType[])System.Enum.GetValues(typeof(Stage.stageType)).Cast<Stage.stageType>().ToArray();
-            FieldObject fO_empty = new FieldObject();
+            var stages = System.Enum.GetValues(typeof(Stage.stageType)).Cast<Stage.stageType>().ToArray();
+            FieldObject ignoredFieldObject = new FieldObject();
 
             for (int i = 0; i < stages.Length; i++)
             {
-                if (isLibraryContainsStages(currentStage, stages[i], fieldType, out fO_empty))
+                if (isLibraryContainsStages(currentStage, stages[i], fieldType, out ignoredFieldObject))
                 {
                     if (stages[i] == Stage.stageType.None)
                     {
@@ -259,9 +259,7 @@ namespace Farming
 
         public FieldStageData GetDataToNextStage(Field field)
         {
-            var fieldData = GetMostLikelyNextStage(field.nextStage, field.fieldType);
-
-            return fieldData;
+            return GetMostLikelyNextStage(field.nextStage, field.fieldType);
         }
 
         void OnApplicationFocus(bool hasFocus)
