@@ -156,8 +156,7 @@ namespace Farming
             // pay twice per click.
             achievementButton.onClick.RemoveAllListeners();
             achievementButton.onClick.AddListener(() => {
-                Achievement a = achievement;
-                a.GetAchievement();
+                achievement.GetAchievement();
                 // The rebuild destroys this row and recreates all rows, so the claimed achievement
                 // moves below the ones still waiting.
                 menu.SetupAchievementsContainer();

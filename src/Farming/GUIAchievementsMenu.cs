@@ -63,8 +63,8 @@ namespace Farming
             Achievement[] achievements = achievementsData.achievements;
             // Sorting bools descending puts true first: reward waiting, then completed and
             // claimed, then in progress. LINQ ordering is stable, so ties keep asset order.
-            var achievementsDataachievements = achievements.OrderByDescending(g => g.info.GiveRewardToPlayer).ThenByDescending(c => c.info.Completed);
-            foreach (Achievement achievement in achievementsDataachievements)
+            var sortedAchievements = achievements.OrderByDescending(g => g.info.GiveRewardToPlayer).ThenByDescending(c => c.info.Completed);
+            foreach (Achievement achievement in sortedAchievements)
             {
                 GameObject go = Instantiate(achievementEntryPrefab, achievementsContainer, false);
                 GUIAchievementEntry achievementEntry = go.GetComponent<GUIAchievementEntry>();

@@ -12,8 +12,8 @@ namespace Farming
 
         private void Awake()
         {
-            List<Screen> temp = FindObjectsOfType<Screen>().OfType<Screen>().ToList();
-            foreach (var item in temp)
+            List<Screen> sceneScreens = FindObjectsOfType<Screen>().OfType<Screen>().ToList();
+            foreach (var item in sceneScreens)
             {
                 if (!screens.Contains(item))
                 {
@@ -33,8 +33,7 @@ namespace Farming
                 }
             }
 
-            Type t = typeof(T);
-            Debug.LogError("Not found screen " + t.Name + " to show");
+            Debug.LogError("Not found screen " + typeof(T).Name + " to show");
         }
 
         public void showScreen(Screen screen)

@@ -236,14 +236,12 @@ namespace Farming
 
         public string GetFuelFillingString()
         {
-            float value = GetFuelFilling();
-            return StringParser.GetPercentString(value);            
+            return StringParser.GetPercentString(GetFuelFilling());            
         }
 
         public string GetFuelFillingString(int stringLength)
         {            
-            float value = GetFuelFilling();
-            return StringParser.GetPercentString(stringLength, value);
+            return StringParser.GetPercentString(stringLength, GetFuelFilling());
         }
     }
 }

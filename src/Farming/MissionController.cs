@@ -23,13 +23,11 @@ namespace Farming
 
                     if(DataController.Instance.currentMission == 0)
                     {
-                        TextTutorual temp = MainController.instance.GetController<TuturialInfoController>().GetTextTutorialById(DataController.Instance.targetTutorialTypeId);
-                        SendAnalitics("start first mission in tutorial", temp);
+                        SendAnalitics("start first mission in tutorial", MainController.instance.GetController<TuturialInfoController>().GetTextTutorialById(DataController.Instance.targetTutorialTypeId));
                     }
                     else if(DataController.Instance.currentMission == missions.Count - 1)
                     {
-                        TextTutorual temp = MainController.instance.GetController<TuturialInfoController>().GetTextTutorialById(DataController.Instance.targetTutorialTypeId);
-                        SendAnalitics("start last mission in tutorial", temp);
+                        SendAnalitics("start last mission in tutorial", MainController.instance.GetController<TuturialInfoController>().GetTextTutorialById(DataController.Instance.targetTutorialTypeId));
                     }
                 }
 

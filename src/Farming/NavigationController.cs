@@ -67,22 +67,22 @@ namespace Farming
             List<WayPoint> correctPath = new List<WayPoint>();
             List<WayPoint> ignorePath = new List<WayPoint>();
 
-            var pp = GetShortPathFormAToB(a, b, ignorePath, correctPath); // search short path whith WayPoints
+            var keyPointPath = GetShortPathFormAToB(a, b, ignorePath, correctPath); // search short path whith WayPoints
 
-            for (int i = 0; i < pp.Count - 1; i++)
+            for (int i = 0; i < keyPointPath.Count - 1; i++)
             {
-                var p = FindPathWithPoints(pp[i], pp[i + 1]);
+                var segmentWaypoints = FindPathWithPoints(keyPointPath[i], keyPointPath[i + 1]);
 
-                path.Add(pp[i]);
+                path.Add(keyPointPath[i]);
 
-                if (p.Count > 0)
+                if (segmentWaypoints.Count > 0)
                 {
-                    path.AddRange(p);
+                    path.AddRange(segmentWaypoints);
                 }
 
-                if (i == pp.Count - 2)
+                if (i == keyPointPath.Count - 2)
                 {
-                    path.Add(pp[pp.Count - 1]);
+                    path.Add(keyPointPath[keyPointPath.Count - 1]);
                 }
             }
             

@@ -17,15 +17,15 @@ namespace Farming
 
             int count = 0;
 
-            foreach (var p in keyPoints)
+            foreach (var keyPoint in keyPoints)
             {
                 int haveCount = 0;
 
                 count++;
 
-                foreach (var pp in paths)
+                foreach (var path in paths)
                 {
-                    if (pp.startKeyPoint.Equals(p) || pp.finishKeyPoint.Equals(p))
+                    if (path.startKeyPoint.Equals(keyPoint) || path.finishKeyPoint.Equals(keyPoint))
                     {
                         haveCount++;
                         break;
@@ -34,11 +34,11 @@ namespace Farming
 
                 if (haveCount == 0)
                 {
-                    Debug.LogError(count + ") " + p.gameObject.name + " not have path!!!");
+                    Debug.LogError(count + ") " + keyPoint.gameObject.name + " not have path!!!");
                 }
                 else
                 {
-                    Debug.Log(count + ") " + p.gameObject.name + " is correct!!!");
+                    Debug.Log(count + ") " + keyPoint.gameObject.name + " is correct!!!");
                 }
             }
 

@@ -376,9 +376,9 @@ namespace Farming
                     var tries = 200;
                     for (int i = 0; (rch.point == Vector3.zero); i++)
                     {
-                        Ray tmp = new Ray((UnityEngine.Random.insideUnitSphere * (8 + i)) + currentVehicle.transform.position + new Vector3(0f, 50f, 0f), Vector3.down);
-                        Debug.DrawRay(tmp.origin,tmp.direction*1000f,Color.red,10f);
-                        if (Physics.Raycast(tmp, out rch, 1000))
+                        Ray ray = new Ray((UnityEngine.Random.insideUnitSphere * (8 + i)) + currentVehicle.transform.position + new Vector3(0f, 50f, 0f), Vector3.down);
+                        Debug.DrawRay(ray.origin,ray.direction*1000f,Color.red,10f);
+                        if (Physics.Raycast(ray, out rch, 1000))
                         {
                             if (rch.collider.gameObject.layer != LayerMask.NameToLayer("Terrain") &&
                                 rch.collider.gameObject.layer != LayerMask.NameToLayer("Field") &&
@@ -443,9 +443,9 @@ namespace Farming
                     var tries = 200;
                     for (int i = 0; (rch.point == Vector3.zero); i++)
                     {
-                        Ray tmp = new Ray((UnityEngine.Random.insideUnitSphere * (8 + i)) + currentVehicle.transform.position + new Vector3(0f, 50f, 0f), Vector3.down);
-                        Debug.DrawRay(tmp.origin, tmp.direction * 1000f, Color.red, 10f);
-                        if (Physics.Raycast(tmp, out rch, 1000))
+                        Ray ray = new Ray((UnityEngine.Random.insideUnitSphere * (8 + i)) + currentVehicle.transform.position + new Vector3(0f, 50f, 0f), Vector3.down);
+                        Debug.DrawRay(ray.origin, ray.direction * 1000f, Color.red, 10f);
+                        if (Physics.Raycast(ray, out rch, 1000))
                         {
                             if (rch.collider.gameObject.layer != LayerMask.NameToLayer("Terrain") &&
                                 rch.collider.gameObject.layer != LayerMask.NameToLayer("Field") &&
@@ -491,9 +491,9 @@ namespace Farming
 
                     controller.isEmployee = true;
                     StartCoroutine(cr_Eployee(currentVehicle.gameObject));
-                    EmployesController conr = MainController.instance.GetController<EmployesController>();
-                    if (conr.ExitCarAction != null)
-                        conr.ExitCarAction(currentVehicle.gameObject);
+                    EmployesController employesController = MainController.instance.GetController<EmployesController>();
+                    if (employesController.ExitCarAction != null)
+                        employesController.ExitCarAction(currentVehicle.gameObject);
                     
                     PlayerPrefs.DeleteKey("playerSittingVehicleId");
                 }

@@ -62,7 +62,7 @@ namespace Farming
             this.SetValueToSlider(countOfPoints);
         }
 
-        private int tempRank = 1;
+        private int previousRank = 1;
 
         public void UpdateSlider(int countOfPoints, Slider slider, Text valueOfRank, Text rankText)
         {
@@ -95,7 +95,7 @@ namespace Farming
                 this.countOfPoints = PlayerPrefs.GetInt(this.keyForRankSaving, this.goldController.defaultGold);
             }
             this.currentRank = PlayerPrefs.GetInt(this.keyForCurrentRankSaving, 1);
-            this.tempRank = currentRank;
+            this.previousRank = currentRank;
             this.CheckRank();
             this.UpdateSlider(this.countOfPoints);
         }
@@ -158,9 +158,9 @@ namespace Farming
                 }
             }
 
-            if (this.tempRank < this.currentRank)
+            if (this.previousRank < this.currentRank)
             {
-                this.tempRank = this.currentRank;
+                this.previousRank = this.currentRank;
                 MIBEVO_Show.Instance.ShowNow();
             }
         }

@@ -22,13 +22,13 @@ namespace Farming
         private void GenerateButtonGrid()
         {
             DataController dc = MainController.instance.GetController<DataController>();
-            int start = 1;
+            int missionNumber = 1;
 
             for (int i = startMission; i < endMission; i++)
             {
                 MissionButton missionButton = Instantiate(buttonPrefub.transform, parentContainer.transform).GetComponent<MissionButton>();
                 missionButton.missionToLoad = i;
-                missionButton.buttonTextUI.text = prefix + start.ToString();
+                missionButton.buttonTextUI.text = prefix + missionNumber.ToString();
 
                 if (!unlockAllLevels)
                 {
@@ -51,7 +51,7 @@ namespace Farming
                     }
                 }
 
-                start++;
+                missionNumber++;
             }
         }
     }

@@ -20,11 +20,11 @@ namespace Farming
             VehicleEvents.EnterCar -= QuestDone;
 
         }
-        public void QuestDone(Vehicle carType)
+        public void QuestDone(Vehicle vehicle)
         {
             // Progress needs three things: a running mission, a matching vehicle type and this
             // task being the current one, so entering a vehicle earlier or later does nothing.
-            if ((bool)MainController.instance.GetController<MissionController>().currentMission && carType.carType.Equals(carToCompliteQuest) && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
+            if (MainController.instance.GetController<MissionController>().currentMission && vehicle.carType.Equals(carToCompliteQuest) && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
             {
                 Progress();
             }

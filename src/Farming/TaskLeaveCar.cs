@@ -19,11 +19,11 @@ namespace Farming
         {
             VehicleEvents.LeaveCar -= QuestDone;
         }
-        public void QuestDone(Vehicle carType)
+        public void QuestDone(Vehicle vehicle)
         {
             // Progress requires a running mission, a vehicle whose type equals
             // carToCompliteQuest and this task being the current one.
-            if ((bool)MainController.instance.GetController<MissionController>().currentMission && carType.carType.Equals(carToCompliteQuest) && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
+            if (MainController.instance.GetController<MissionController>().currentMission && vehicle.carType.Equals(carToCompliteQuest) && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
             {
                 Progress();
             }

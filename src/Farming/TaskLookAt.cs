@@ -78,8 +78,8 @@ namespace Farming
             }
             else
             {
-                Task _task = MainController.instance.GetController<MissionController>().currentMission.currentTask;
-                if (_task.Equals(this)) _task.Progress();
+                Task currentTask = MainController.instance.GetController<MissionController>().currentMission.currentTask;
+                if (currentTask.Equals(this)) currentTask.Progress();
             }
 
         }

@@ -16,9 +16,9 @@ namespace Farming
         {
             repeatAmount = 1;
             correctZone.gameObject.SetActive(true);
-            foreach(var elemnt in rocks)
+            foreach(var rock in rocks)
             {
-                elemnt.gameObject.SetActive(true);
+                rock.gameObject.SetActive(true);
             }
             if(minAmount == 0)
             {

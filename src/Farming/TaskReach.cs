@@ -35,23 +35,23 @@ namespace Farming
 
             currentId = 0;
 
-			NavigationArrow NavigationArrow = MainController.instance.GetController<NavigationArrow>();
+			NavigationArrow navigationArrow = MainController.instance.GetController<NavigationArrow>();
 			PlayerController playerController = MainController.instance.GetController<PlayerController>();
 
 			// The arrow's local offset is saved and restored, so it sits at the same spot relative
 			// to whichever camera becomes its parent.
-			Vector3 localPosition = NavigationArrow.transform.localPosition;
+			Vector3 localPosition = navigationArrow.transform.localPosition;
 			if (playerController.currentCar != null)
 			{
-				NavigationArrow.transform.parent = playerController.ThirdPersonCamera.transform;
+				navigationArrow.transform.parent = playerController.ThirdPersonCamera.transform;
 			}
 			else
 			{
-				NavigationArrow.transform.parent = playerController.FirstPersonCamera.transform;
+				navigationArrow.transform.parent = playerController.FirstPersonCamera.transform;
 			}
-			NavigationArrow.transform.localPosition = localPosition;
+			navigationArrow.transform.localPosition = localPosition;
 			// The path must hold at least one waypoint, since index 0 is read here.
-			NavigationArrow.StartArrow(wayPoints[currentId].transform);
+			navigationArrow.StartArrow(wayPoints[currentId].transform);
 
             if (MainController.instance.GetController<PlayerController>() && wayPoints.Count > 1)
             {

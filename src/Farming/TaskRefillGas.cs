@@ -19,7 +19,7 @@ namespace Farming
 
         private void QuestDone()
         {
-            if ((bool)MainController.instance.GetController<MissionController>().currentMission && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
+            if (MainController.instance.GetController<MissionController>().currentMission && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
             {
                 Progress();
             }

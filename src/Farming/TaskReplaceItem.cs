@@ -44,7 +44,7 @@ namespace Farming
 
         void QuestComplite(ShopItem shopItem)
         {
-            if ((bool)MainController.instance.GetController<MissionController>().currentMission && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
+            if (MainController.instance.GetController<MissionController>().currentMission && MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))
             {
                 // Dealer items are matched by the vehicle type on their prefab and product items
                 // by product type. Other kinds of shop item never progress.

@@ -67,7 +67,7 @@ namespace Farming
 
 		void QuestComplite(List<ProductAtStorage> products)
 		{
-			if ((bool)MainController.instance.GetController<MissionController>().currentMission)
+			if (MainController.instance.GetController<MissionController>().currentMission)
 			{
 				Debug.Log("1");
 				if (MainController.instance.GetController<MissionController>().currentMission.currentTask.Equals(this))

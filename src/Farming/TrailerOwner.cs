@@ -141,13 +141,13 @@ public class TrailerOwner : SomeOwner, MoveblePart {
     // Рекурсивный поиск компонента сверху
     T GetComponentInParent<T> (Transform child) where T: Item {
 
-        Transform _parent = child.transform.parent;
+        Transform parent = child.transform.parent;
 
-        if (_parent != null) {
-            if (_parent.GetComponent<T> ()) {
-                return (_parent.GetComponent<T> ());
+        if (parent != null) {
+            if (parent.GetComponent<T> ()) {
+                return (parent.GetComponent<T> ());
             } else {
-                return (GetComponentInParent<T> (_parent));
+                return (GetComponentInParent<T> (parent));
             }
         }
 
@@ -156,13 +156,13 @@ public class TrailerOwner : SomeOwner, MoveblePart {
 
     T GetComponentInParentInVehicle<T> (Transform child) where T : Vehicle {
 
-        Transform _parent = child.transform.parent;
+        Transform parent = child.transform.parent;
 
-        if (_parent != null) {
-            if (_parent.GetComponent<T> ()) {
-                return (_parent.GetComponent<T> ());
+        if (parent != null) {
+            if (parent.GetComponent<T> ()) {
+                return (parent.GetComponent<T> ());
             } else {
-                return (GetComponentInParentInVehicle<T> (_parent));
+                return (GetComponentInParentInVehicle<T> (parent));
             }
         }
 
@@ -186,8 +186,8 @@ public class TrailerOwner : SomeOwner, MoveblePart {
     }
 
     public bool isAllKeysDifferent (Dictionary<string, bool> oldParts, Dictionary<string, bool> newParts) {
-        foreach (var keyNewPart in oldParts) {
-            if (newParts[keyNewPart.Key].Equals (keyNewPart.Value)) {
+        foreach (var oldPart in oldParts) {
+            if (newParts[oldPart.Key].Equals (oldPart.Value)) {
                 return false;
             }
         }
