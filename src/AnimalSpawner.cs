@@ -247,7 +247,7 @@ public class AnimalSpawner : MonoBehaviour, ILimitedObject {
 	}
 	public void Spawn(int _count) {
 		AnimalData animalData;
-		GameObject spawnerObj;
+		GameObject animalObj;
 		Vector2 radiusX = new Vector2(0.1f, spawnRadius.x);
 		Vector2 radiusZ = new Vector2(0.1f, spawnRadius.y);
 
@@ -264,13 +264,13 @@ public class AnimalSpawner : MonoBehaviour, ILimitedObject {
 					if (count < _count) {
 						count++;
 
-                        spawnerObj = Instantiate(animalData.prefab, spawnPoint.position, Quaternion.identity);
+                        animalObj = Instantiate(animalData.prefab, spawnPoint.position, Quaternion.identity);
 						
-						spawnerObj.transform.eulerAngles = GetRandomRotation(spawnerObj.transform.eulerAngles);
-						spawnerObj.transform.position = GetRandomDestination(spawnerObj.transform.position, radiusX, radiusZ);
-						spawnerObj.transform.parent = spawnPoint;
+						animalObj.transform.eulerAngles = GetRandomRotation(animalObj.transform.eulerAngles);
+						animalObj.transform.position = GetRandomDestination(animalObj.transform.position, radiusX, radiusZ);
+						animalObj.transform.parent = spawnPoint;
 
-						listAnimals.Add (new Animal (spawnerObj.transform, spawnerObj.GetComponent<NavMeshAgent> (), spawnerObj.GetComponent<Animator> ()));
+						listAnimals.Add (new Animal (animalObj.transform, animalObj.GetComponent<NavMeshAgent> (), animalObj.GetComponent<Animator> ()));
 					}
 				}
 			}
@@ -291,8 +291,7 @@ public class AnimalSpawner : MonoBehaviour, ILimitedObject {
 		return GetRandomDestination(_start, _radius, _radius);
 	}
 	public static Vector3 GetRandomDestination(Vector3 _start, Vector2 _radiusX, Vector2 _radiusZ) {
-		Vector3 point = new Vector3(_start.x + Mathf.Sign(Random.Range(-1f, 1f)) * GetRandom(_radiusX), _start.y, _start.z + Mathf.Sign(Random.Range(-1f, 1f)) * GetRandom(_radiusZ));
-		return point;
+		return new Vector3(_start.x + Mathf.Sign(Random.Range(-1f, 1f)) * GetRandom(_radiusX), _start.y, _start.z + Mathf.Sign(Random.Range(-1f, 1f)) * GetRandom(_radiusZ));
 	}
 	public static float GetRandom(Vector2 _value) {
 		return Random.Range(_value.x, _value.y);

@@ -49,23 +49,23 @@ public class AudioManager : Controller
         PlayIngameBackgroundSound();
     }
 
-    float tempF;
+    float nearestDistance;
     void LateUpdate()
     {
         for (int i = 0; i < permanentAuidoSources.Length; i++)
         {
             if (permanentAuidoSources[i].distances.Count > 0)
             {
-                tempF = permanentAuidoSources[i].maxDistance;
+                nearestDistance = permanentAuidoSources[i].maxDistance;
                 for (int j = 0; j < permanentAuidoSources[i].distances.Count; j++)
                 {
-                    if (permanentAuidoSources[i].distances[j] < tempF)
+                    if (permanentAuidoSources[i].distances[j] < nearestDistance)
                     {
-                        tempF = permanentAuidoSources[i].distances[j];
+                        nearestDistance = permanentAuidoSources[i].distances[j];
                     }
                 }
 
-                permanentAuidoSources[i].audioSource.volume = (1f - tempF / permanentAuidoSources[i].maxDistance) * permanentAuidoSources[i].maxVolume;
+                permanentAuidoSources[i].audioSource.volume = (1f - nearestDistance / permanentAuidoSources[i].maxDistance) * permanentAuidoSources[i].maxVolume;
             }
             else
             {

@@ -60,12 +60,12 @@ public class AutoUploadZone : MonoBehaviour
                             {
                                 if (isMomentalUploadZone)
                                 {
-                                    bool checkTypeRan = true;
+                                    bool canUpload = true;
                                     if(GetComponentInParent<FoodMaker>())
                                     {
-                                        checkTypeRan = GetComponentInParent<FoodMaker>().IsCanUploadToStorage(typeToAutoLoad[i]);
+                                        canUpload = GetComponentInParent<FoodMaker>().IsCanUploadToStorage(typeToAutoLoad[i]);
                                     }
-                                    if (checkTypeRan)
+                                    if (canUpload)
                                     {
                                         if (!isWithoutRemainder)
                                         {
@@ -99,13 +99,13 @@ public class AutoUploadZone : MonoBehaviour
                                 {
                                     if (isMomentalUploadZone)
                                     {
-                                        bool check = false;
+                                        bool canMove = false;
                                         if (isNeedFullObject)
                                         {
                                             if (storageToUpload.Contains(x => x.productType == typeToAutoLoad[i])
                                                 && storageToUpload.Contains(x => x.percents == 1) && ItemStorage.GetPossibilityToTake(productStorage, typeToAutoLoad[i]))
                                             {
-                                                check = true;
+                                                canMove = true;
                                             }
                                             else
                                             {
@@ -117,9 +117,9 @@ public class AutoUploadZone : MonoBehaviour
                                         }
                                         else
                                         {
-                                            check = true;
+                                            canMove = true;
                                         }
-                                        if (check)
+                                        if (canMove)
                                         {
                                             ItemStorage.MoveProduct(storageToUpload, productStorage, typeToAutoLoad[i], 1);
                                         }

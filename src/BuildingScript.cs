@@ -26,14 +26,14 @@ public class BuildingScript : MonoBehaviour
     //Увеличить на одну стадию
     public void NextStage()
     {
-        int currentStage = Mathf.Clamp(this.currentStage + 1, 0, stages.Length - 1);
-        SetStage(currentStage);
+        int targetStage = Mathf.Clamp(this.currentStage + 1, 0, stages.Length - 1);
+        SetStage(targetStage);
     }
     //Уменьшить на одну стадию
     public void PreviousStage()
     {
-        int currentStage = Mathf.Clamp(this.currentStage - 1, 0, stages.Length - 1);
-        SetStage(currentStage);
+        int targetStage = Mathf.Clamp(this.currentStage - 1, 0, stages.Length - 1);
+        SetStage(targetStage);
     }
     //Сбросить до начальной стадии
     public void ResetStage()

@@ -26,8 +26,8 @@ public class CameraAdjuster : MonoBehaviour
 
     private void OnEnable()
     {
-        var containerCached = Farming.MainController.instance.GetController<Farming.PlayerController>().currentCar.GetComponentInChildren<CamerasContainer>();
-        if (containerCached != camerasContainer)
+        var currentContainer = Farming.MainController.instance.GetController<Farming.PlayerController>().currentCar.GetComponentInChildren<CamerasContainer>();
+        if (currentContainer != camerasContainer)
         {
             Init();
             SetNextCamera();

@@ -25,10 +25,10 @@ public class CategoryUIElement : MonoBehaviour {
 
     public void Fill(ShopCategoryData shopCategoryData)
     {
-        DillerShopCategoryData asd = (DillerShopCategoryData)shopCategoryData;
-        if (asd.categorySprite != null)
+        DillerShopCategoryData dillerCategoryData = (DillerShopCategoryData)shopCategoryData;
+        if (dillerCategoryData.categorySprite != null)
         {
-            Fill(asd.categorySprite, shopCategoryData.categoryName);
+            Fill(dillerCategoryData.categorySprite, shopCategoryData.categoryName);
         }
         else
         {

@@ -11,7 +11,7 @@ public class ChangeMeshUV : MonoBehaviour {
     public float offsetY;
 	public int cellX;
 	public int cellY;
-	Vector2[] CONRE = new Vector2[4];
+	Vector2[] cellCorners = new Vector2[4];
 	Vector2[] uvs;
 	public int FIELD_WIDTH = 64;
 	public int FIELD_HEIGHT = 64;
@@ -38,18 +38,18 @@ public class ChangeMeshUV : MonoBehaviour {
 
 	[ContextMenu("Change face")]
 	public void ChangeFace() {
-		CONRE[0] = new Vector2 (0, 0);
-		CONRE[1] = new Vector2 (0, TEXTURE_CELL_WIDTH);
-		CONRE[2] = new Vector2 (TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
-		CONRE[3] = new Vector2 (TEXTURE_CELL_WIDTH, 0);
+		cellCorners[0] = new Vector2 (0, 0);
+		cellCorners[1] = new Vector2 (0, TEXTURE_CELL_WIDTH);
+		cellCorners[2] = new Vector2 (TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
+		cellCorners[3] = new Vector2 (TEXTURE_CELL_WIDTH, 0);
 
 		Mesh mesh = GetComponent<MeshFilter> ().mesh;
 		uvs = mesh.uv;
 		int startPos = (cellY * FIELD_WIDTH + cellX) * 4;
 		for (int i = 0; i < 4; ++i)
 		{
-			uvs[startPos + i].x = CONRE[i].x + offsetX*TEXTURE_CELL_WIDTH;
-			uvs[startPos + i].y = CONRE[i].y + offsetY*TEXTURE_CELL_WIDTH;
+			uvs[startPos + i].x = cellCorners[i].x + offsetX*TEXTURE_CELL_WIDTH;
+			uvs[startPos + i].y = cellCorners[i].y + offsetY*TEXTURE_CELL_WIDTH;
 		}
 			
 		mesh.uv = uvs;
@@ -124,10 +124,10 @@ public class ChangeMeshUV : MonoBehaviour {
 	}
 
 	public bool ChangeFace(int TextureX, int TextureY, int CellX, int CellY) {
-		CONRE[0] = new Vector2 (0, 0);
-		CONRE[1] = new Vector2 (0, TEXTURE_CELL_WIDTH);
-		CONRE[2] = new Vector2 (TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
-		CONRE[3] = new Vector2 (TEXTURE_CELL_WIDTH, 0);
+		cellCorners[0] = new Vector2 (0, 0);
+		cellCorners[1] = new Vector2 (0, TEXTURE_CELL_WIDTH);
+		cellCorners[2] = new Vector2 (TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
+		cellCorners[3] = new Vector2 (TEXTURE_CELL_WIDTH, 0);
 
 		int startPos = (CellY * FIELD_WIDTH + CellX) * 4;
 		Mesh mesh = GetComponent<MeshFilter> ().mesh;
@@ -135,15 +135,15 @@ public class ChangeMeshUV : MonoBehaviour {
 
 		try {
 			if (uvs.Length > 0) {
-				if (uvs [startPos].x == CONRE [0].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos].y == CONRE [0].y + TextureY * TEXTURE_CELL_WIDTH &&
-				   uvs [startPos + 1].x == CONRE [1].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 1].y == CONRE [1].y + TextureY * TEXTURE_CELL_WIDTH &&
-				   uvs [startPos + 2].x == CONRE [2].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 2].y == CONRE [2].y + TextureY * TEXTURE_CELL_WIDTH &&
-				   uvs [startPos + 3].x == CONRE [3].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 3].y == CONRE [3].y + TextureY * TEXTURE_CELL_WIDTH) {
+				if (uvs [startPos].x == cellCorners [0].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos].y == cellCorners [0].y + TextureY * TEXTURE_CELL_WIDTH &&
+				   uvs [startPos + 1].x == cellCorners [1].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 1].y == cellCorners [1].y + TextureY * TEXTURE_CELL_WIDTH &&
+				   uvs [startPos + 2].x == cellCorners [2].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 2].y == cellCorners [2].y + TextureY * TEXTURE_CELL_WIDTH &&
+				   uvs [startPos + 3].x == cellCorners [3].x + TextureX * TEXTURE_CELL_WIDTH && uvs [startPos + 3].y == cellCorners [3].y + TextureY * TEXTURE_CELL_WIDTH) {
 					return false;
 				}
 				for (int i = 0; i < 4; ++i) {
-					uvs [startPos + i].x = CONRE [i].x + TextureX * TEXTURE_CELL_WIDTH;
-					uvs [startPos + i].y = CONRE [i].y + TextureY * TEXTURE_CELL_WIDTH;
+					uvs [startPos + i].x = cellCorners [i].x + TextureX * TEXTURE_CELL_WIDTH;
+					uvs [startPos + i].y = cellCorners [i].y + TextureY * TEXTURE_CELL_WIDTH;
 				}
 			
 				mesh.uv = uvs;
@@ -177,10 +177,10 @@ public class ChangeMeshUV : MonoBehaviour {
 
 	private Mesh generateMesh(float cellSize)
 	{
-		CONRE[0] = new Vector2(0, 0);
-		CONRE[1] = new Vector2(0, TEXTURE_CELL_WIDTH);
-		CONRE[2] = new Vector2(TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
-		CONRE[3] = new Vector2(TEXTURE_CELL_WIDTH, 0);
+		cellCorners[0] = new Vector2(0, 0);
+		cellCorners[1] = new Vector2(0, TEXTURE_CELL_WIDTH);
+		cellCorners[2] = new Vector2(TEXTURE_CELL_WIDTH, TEXTURE_CELL_WIDTH);
+		cellCorners[3] = new Vector2(TEXTURE_CELL_WIDTH, 0);
 
 		Mesh mesh = new Mesh();
 		List<Vector3> verts = new List<Vector3>();
@@ -208,7 +208,7 @@ public class ChangeMeshUV : MonoBehaviour {
 		{
 			for (int j = 0; j < 4; ++j)
 			{
-				uv.Add(new Vector2(CONRE[j].x, CONRE[j].y));
+				uv.Add(new Vector2(cellCorners[j].x, cellCorners[j].y));
 			}
 		}
 			

@@ -16,16 +16,16 @@ public class ConcreteController : Farming.VehicleControl
     {
     }
 
-    void EnableConcrete(bool param)
+    void EnableConcrete(bool isEnabled)
     {
         if (correctZone)
         {
-            concreteParticle.SetActive(param);
+            concreteParticle.SetActive(isEnabled);
         }
     }
 
-    public void ReachCorrectZone(bool param)
+    public void ReachCorrectZone(bool isInCorrectZone)
     {
-        correctZone = param;
+        correctZone = isInCorrectZone;
     }
 }

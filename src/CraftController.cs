@@ -8,10 +8,10 @@ public class CraftController : Controller
     /// </summary>
     public void Init()
     {
-        CraftPlace[] allRecipes = GameObject.FindObjectsOfType<CraftPlace>();
-        for (int i = 0; i < allRecipes.Length; i++)
+        CraftPlace[] craftPlaces = GameObject.FindObjectsOfType<CraftPlace>();
+        for (int i = 0; i < craftPlaces.Length; i++)
         {
-            allRecipes[i].Init();
+            craftPlaces[i].Init();
         }
     }
 
