@@ -6,8 +6,8 @@ public class DDDropSlot : DDSlot {
     public override void OnDrop (PointerEventData eventData) {
         if (DDItem.currentActiveItem != null) {
             if (DDItem.currentActiveItem.slot.itemStorage != null) {
-                var nd = MainController.instance.GetController<GUIController> ().FindScreen<ScreenNewDialog> () as ScreenNewDialog;
-                nd.SetDialog (
+                var dialogScreen = MainController.instance.GetController<GUIController> ().FindScreen<ScreenNewDialog> () as ScreenNewDialog;
+                dialogScreen.SetDialog (
                     string.Empty,
                     "Really destroy it?",
                     () => {

@@ -2,10 +2,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 public class DDInfinitySlot : DDSlot {
-    GameObject tempItemGO;
+    GameObject itemTemplate;
     private void Awake () {
-        tempItemGO = item.gameObject;
-        tempItemGO.SetActive (false);
+        itemTemplate = item.gameObject;
+        itemTemplate.SetActive (false);
     }
 
     public override void OnDrop (PointerEventData eventData) {
@@ -18,9 +18,9 @@ public class DDInfinitySlot : DDSlot {
             Destroy (item.gameObject);
         }
 
-        var tempGO = Instantiate (tempItemGO, transform.position, transform.rotation, transform);
-        tempGO.SetActive (true);
-        var handler = tempGO.GetComponent<DDItemWithPercents>();
+        var newItem = Instantiate (itemTemplate, transform.position, transform.rotation, transform);
+        newItem.SetActive (true);
+        var handler = newItem.GetComponent<DDItemWithPercents>();
         handler.productAtStorage.productType = (handler.shopItem as ProductShopItem).productType;
         handler.SetCurPercents(1f);
     }

@@ -37,10 +37,10 @@ public class EnumBulder : MonoBehaviour
             // The string equal to needKey is split at its first underscore. The first piece must
             // equal typeof(T).ToString() and the rest is parsed as the member name, so
             // "Enum2_Val_Biba" gives Enum2.Val_Biba; null comes back when nothing matches.
-            string[] valAndKey = str.Split(new char[] { '_' }, 2);
-            if (str.Equals(needKey) && valAndKey[0].Equals(typeof(T).ToString()))
+            string[] typeAndValueName = str.Split(new char[] { '_' }, 2);
+            if (str.Equals(needKey) && typeAndValueName[0].Equals(typeof(T).ToString()))
             {
-                return Enum.Parse(typeof(T), valAndKey[1]) as Enum;
+                return Enum.Parse(typeof(T), typeAndValueName[1]) as Enum;
             }
         }
         return null;

@@ -1,6 +1,6 @@
 /*
  * Drives an excavator from on-screen controls, choosing one of two modes each frame from the GUI
- * controller's active screen. When that screen is a ScreenControl in onlyMoving mode, only the
+ * controller's active screen. When that screen is a ScreenControl in DRIVEMODE, only the
  * track textures scroll, the body's physics is turned on and the hydraulic sound stops. Otherwise
  * the tower yaws from a joystick axis, and the hole arm, small arm and scoop each rotate from
  * their scrollbars within ranges set around their start values. A per-frame flag records whether
@@ -73,7 +73,7 @@ public class ExcavatorController : VehicleControl
 
     private void Update()
     {
-        // The cast yields null for any other screen type, so only a ScreenControl in onlyMoving
+        // The cast yields null for any other screen type, so only a ScreenControl in DRIVEMODE
         // mode enters the driving branch.
         if (guiController.activeScreen as ScreenControl!= null && (guiController.activeScreen as ScreenControl).ScreenMode==ScreenControl.DrivingMode.DRIVEMODE)
         {
@@ -96,13 +96,13 @@ public class ExcavatorController : VehicleControl
         // Reset every frame; the tower and any arm that moves set it back to true.
         playHydraulicSound = false;
 
-        float controlCross = CnInputManager.GetAxis("ExcavatorHorizontal");
-        if (controlCross != 0)
+        float towerInput = CnInputManager.GetAxis("ExcavatorHorizontal");
+        if (towerInput != 0)
         {
             // Rewrites the whole world rotation with only the yaw changed, which zeroes any pitch
             // or roll. For example, axis 0.5 at 10 degrees per second over a 0.02 s frame adds 0.1
             // degree.
-            tower.transform.eulerAngles = new Vector3(0, tower.transform.eulerAngles.y + speedOfExcavator * controlCross * Time.deltaTime, 0);
+            tower.transform.eulerAngles = new Vector3(0, tower.transform.eulerAngles.y + speedOfExcavator * towerInput * Time.deltaTime, 0);
             playHydraulicSound = true;
         }
 

@@ -68,9 +68,9 @@ public class EmployesController : Controller
 
         if (MainController.instance.GetController<DataController>().mode == DataController.GameMode.FREEPLAY)
         {
-            foreach (var t in employeeActionData)
+            foreach (var actionData in employeeActionData)
             {
-                t.cost = 0;
+                actionData.cost = 0;
             }
         }
     }
@@ -112,14 +112,14 @@ public class EmployesController : Controller
         if (onEndFieldProcess != null) onEndFieldProcess();
     }
 
-    int buyEmployer = 0;
+    int boughtEmployeesCount = 0;
 
     public void BuyEmployee()
     {
         MainController.instance.GetController<GoldController>().TryBuy(GetDataByType(_stage).cost,
             () =>
             {                
-                buyEmployer++;
+                boughtEmployeesCount++;
                 _field.FullField();
                 _field.Navigator.SetActive(true);
                 screenControl.ShowEmployeeButton(false);
@@ -137,7 +137,7 @@ public class EmployesController : Controller
 
                 string eventName2 = "employer bought";
                 Dictionary<string, object> parameters2 = new Dictionary<string, object>();
-                parameters2.Add("count of bought employers", buyEmployer);
+                parameters2.Add("count of bought employers", boughtEmployeesCount);
                 UnityEngine.Analytics.Analytics.CustomEvent(eventName2, parameters2);
             },
             () =>

@@ -17,7 +17,7 @@ public class FoodMaker : MonoBehaviour
     /// <summary>
     /// при изменении состава корзины
     /// </summary>
-    private void OnProductListChange(List<ProductAtStorage> obj)
+    private void OnProductListChange(List<ProductAtStorage> products)
     {
         //если в корзине есть силос и 2 с.бала, то заменям их на еду
         if (storage.Contains(x => x.productType == ProductType.Silos) && storage.GetProductCountByType(ProductType.Bale) == 2)
