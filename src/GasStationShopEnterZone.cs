@@ -14,16 +14,16 @@ public class GasStationShopEnterZone : ResoursesShopEnterZone
                 {
                     sc.ShowToInventoryButton();
                     sc.ShowRefillFuelButton();
-                    SelectImportantCar soc = sc.GetComponent<SelectImportantCar>();
-                    soc.onToInventoryClick = null;
-                    soc.onToInventoryClick += () =>
+                    SelectImportantCar selectCar = sc.GetComponent<SelectImportantCar>();
+                    selectCar.onToInventoryClick = null;
+                    selectCar.onToInventoryClick += () =>
                     {
                         base.OnTriggerEnter(other);
                         sc.HideToInventoryButton();
                         sc.HideRefillFuelButton();
                     };
-                    soc.onRefillClick = null;
-                    soc.onRefillClick += () =>
+                    selectCar.onRefillClick = null;
+                    selectCar.onRefillClick += () =>
                     {
                         BuyFuel(pc.currentCar);
                         sc.HideToInventoryButton();

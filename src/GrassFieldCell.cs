@@ -57,8 +57,8 @@ public class GrassFieldCell : Farming.FieldCell
         {
             newFieldObjPosition = new Vector3();            
 
-            ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-            parentField.fieldObjectCount = 0;
+            ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+            meshUV.fieldObjectCount = 0;
 
             int StepX = 1;
             int StepY = 1;
@@ -77,12 +77,12 @@ public class GrassFieldCell : Farming.FieldCell
             int stepX = 0;
             int stepY;
 
-            for (float fieldX = 0; fieldX < parentField.FIELD_WIDTH; fieldX++)
+            for (float fieldX = 0; fieldX < meshUV.FIELD_WIDTH; fieldX++)
             {
                 stepX++;
                 stepY = 0;
 
-                for (float fieldY = 0; fieldY < parentField.FIELD_HEIGHT; fieldY++)
+                for (float fieldY = 0; fieldY < meshUV.FIELD_HEIGHT; fieldY++)
                 {
                     stepY++;
 
@@ -103,7 +103,7 @@ public class GrassFieldCell : Farming.FieldCell
                 }
             }
 
-            parentField.StartCreateObjects(cellSizeCoef);
+            meshUV.StartCreateObjects(cellSizeCoef);
         }
         else
         {
@@ -115,10 +115,10 @@ public class GrassFieldCell : Farming.FieldCell
     {
         FieldObject newFieldObj = null;
 
-        ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
+        ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
 
         newFieldObj = Instantiate(fieldObj, newFieldObjPosition, fieldObj.transform.rotation);
-        newFieldObj.transform.parent = parentField.transform;
+        newFieldObj.transform.parent = meshUV.transform;
         newFieldObj.transform.localEulerAngles = Vector3.zero;
 
         newFieldObjPosition.x = x * cellSizeCoef + cellSizeCoef * 0.5f;
@@ -126,25 +126,25 @@ public class GrassFieldCell : Farming.FieldCell
         newFieldObjPosition.z = y * cellSizeCoef + cellSizeCoef * 0.5f;
         newFieldObj.transform.localPosition = newFieldObjPosition;
 
-        parentField.fieldObjects[(int)x, (int)y] = newFieldObj;
-        parentField.fieldObjectCount++;
+        meshUV.fieldObjects[(int)x, (int)y] = newFieldObj;
+        meshUV.fieldObjectCount++;
     }
 
     protected void RemoveAllFieldObjects()
     {
-        ChangeMeshUV parentField = GetComponent<ChangeMeshUV>();
-        for (int i = 0; i < parentField.fieldObjects.GetLength(0); i++)
+        ChangeMeshUV meshUV = GetComponent<ChangeMeshUV>();
+        for (int i = 0; i < meshUV.fieldObjects.GetLength(0); i++)
         {
-            for (int j = 0; j < parentField.fieldObjects.GetLength(1); j++)
+            for (int j = 0; j < meshUV.fieldObjects.GetLength(1); j++)
             {
-                if (parentField.fieldObjects[i, j] != null)
+                if (meshUV.fieldObjects[i, j] != null)
                 {
-                    Destroy(parentField.fieldObjects[i, j].gameObject);
+                    Destroy(meshUV.fieldObjects[i, j].gameObject);
                 }
             }
         }
 
-        parentField.fieldObjectCount = 0;
+        meshUV.fieldObjectCount = 0;
     }
 
     public void Save(int cellId)

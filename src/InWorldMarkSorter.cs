@@ -9,20 +9,20 @@ public class InWorldMarkSorter : MonoBehaviour
     private void Sort(bool isUse = false)
     {
         float startLenth = 0;
-        int activeLenth = 0;
+        int activeCount = 0;
         foreach (InWorldSortableObject mark in marks)
         {
             if (mark.gameObject.activeInHierarchy)
             { 
                 startLenth += mark.width;
-                activeLenth++;
+                activeCount++;
             }
         }
 
         if (isUse)
             startLenth = startLenth * 0.5f;
 
-        float lenth = startLenth / activeLenth;
+        float lenth = startLenth / activeCount;
 
         float curPos = startLenth * 0.5f - lenth * 0.5f;
         

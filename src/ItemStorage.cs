@@ -29,8 +29,8 @@ public class ItemStorage : MonoBehaviour
     #region Work with params
     public void AddProduct(ProductType productType, float percents)
     {
-        float temp;
-        AddProduct(ProductData.instance.GetProductByType(productType), percents, out temp);
+        float remainder;
+        AddProduct(ProductData.instance.GetProductByType(productType), percents, out remainder);
     }
 
     public void AddProduct(ProductType productType, float percents, out float remainder)
@@ -40,22 +40,22 @@ public class ItemStorage : MonoBehaviour
 
     private void AddProduct(Product product, float percents, out float remainder)
     {
-        List<ProductAtStorage> products = new List<ProductAtStorage>();
+        List<ProductAtStorage> sameTypeProducts = new List<ProductAtStorage>();
 
         foreach (var item in this.products)
         {
             if (item.productType == product.productType)
             {
-                products.Add(item);
+                sameTypeProducts.Add(item);
             }
         }
 
         if (percents > 0)
         {
-            if (products.Count > 0)
+            if (sameTypeProducts.Count > 0)
             {
                 ProductAtStorage productNotFull = null;
-                foreach (var item in products)
+                foreach (var item in sameTypeProducts)
                 {
                     if (item.percents < 1)
                     {
@@ -91,10 +91,10 @@ public class ItemStorage : MonoBehaviour
         #region минус проценты
         else
         {
-            if (products.Count > 0)
+            if (sameTypeProducts.Count > 0)
             {
                 ProductAtStorage productNotFull = null;
-                foreach (var item in products)
+                foreach (var item in sameTypeProducts)
                 {
                     if (item.percents <= 1)
                     {
@@ -205,17 +205,17 @@ public class ItemStorage : MonoBehaviour
 
     public bool isHaveNotFullProducts()
     {
-        bool isAddProductToNotFull = false;
+        bool hasNotFullProduct = false;
         for (int i = 0; i < products.Count; i++)
         {
             if (products[i].percents < 1)
             {
-                isAddProductToNotFull = true;
+                hasNotFullProduct = true;
                 break;
             }
         }
 
-        return isAddProductToNotFull;
+        return hasNotFullProduct;
     }
 
     public ProductAtStorage GetNotFullProducts()
@@ -233,18 +233,18 @@ public class ItemStorage : MonoBehaviour
 
     public ProductAtStorage GetOnOfNotFullProducts()
     {
-        List<ProductAtStorage> overProducts = new List<ProductAtStorage>();
+        List<ProductAtStorage> notFullProducts = new List<ProductAtStorage>();
         for (int i = 0; i < products.Count; i++)
         {
             if (products[i].percents < 1)
             {
-                overProducts.Add(products[i]);
+                notFullProducts.Add(products[i]);
             }
         }
 
-        if (overProducts.Count>0)
+        if (notFullProducts.Count>0)
         {
-            return overProducts[UnityEngine.Random.Range(0,overProducts.Count)];
+            return notFullProducts[UnityEngine.Random.Range(0,notFullProducts.Count)];
         }
 
         return null;

@@ -24,21 +24,21 @@ public class ItemStorageDataController : Controller
     {
         for (int stotageIndex = 0; stotageIndex < itemStorageDatas.Count; stotageIndex++)
         {
-            string keyprefab = itemStorageDatas[stotageIndex].extraKey + itemStorageDatas[stotageIndex].id;
+            string keyPrefix = itemStorageDatas[stotageIndex].extraKey + itemStorageDatas[stotageIndex].id;
 
-            PlayerPrefs.SetInt(keyprefab + "itemStorageDatasmaxProductCount", itemStorageDatas[stotageIndex].storage.maxProductCount);
+            PlayerPrefs.SetInt(keyPrefix + "itemStorageDatasmaxProductCount", itemStorageDatas[stotageIndex].storage.maxProductCount);
             for (int productIndex = 0; productIndex < itemStorageDatas[stotageIndex].storage.maxProductCount; productIndex++)
             {
                 if (itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex) != null)
                 {
-                    PlayerPrefs.SetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType", (int)itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).productType);
-                    PlayerPrefs.SetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "count", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).count);
-                    PlayerPrefs.SetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "isCanMultyStorage", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).isCanMultyStorage ? 1 : 0);
-                    PlayerPrefs.SetFloat(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "percents", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).percents);
+                    PlayerPrefs.SetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "productType", (int)itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).productType);
+                    PlayerPrefs.SetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "count", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).count);
+                    PlayerPrefs.SetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "isCanMultyStorage", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).isCanMultyStorage ? 1 : 0);
+                    PlayerPrefs.SetFloat(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "percents", itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).percents);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType", -1);
+                    PlayerPrefs.SetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "productType", -1);
                 }
             }
         }
@@ -50,25 +50,25 @@ public class ItemStorageDataController : Controller
     {
         for (int stotageIndex = 0; stotageIndex < itemStorageDatas.Count; stotageIndex++)
         {
-            string keyprefab = itemStorageDatas[stotageIndex].extraKey + itemStorageDatas[stotageIndex].id;
+            string keyPrefix = itemStorageDatas[stotageIndex].extraKey + itemStorageDatas[stotageIndex].id;
 
-            if (PlayerPrefs.HasKey(keyprefab + "itemStorageDatasmaxProductCount"))
+            if (PlayerPrefs.HasKey(keyPrefix + "itemStorageDatasmaxProductCount"))
             {
-                itemStorageDatas[stotageIndex].storage.maxProductCount = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasmaxProductCount");
+                itemStorageDatas[stotageIndex].storage.maxProductCount = PlayerPrefs.GetInt(keyPrefix + "itemStorageDatasmaxProductCount");
             }
 
             for (int productIndex = 0; productIndex < itemStorageDatas[stotageIndex].storage.maxProductCount; productIndex++)
             {
-                int productType = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType");
-                if (PlayerPrefs.HasKey(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType") && productType >= 0)
+                int productType = PlayerPrefs.GetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "productType");
+                if (PlayerPrefs.HasKey(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "productType") && productType >= 0)
                 {
-                    float procent = PlayerPrefs.GetFloat(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "percents");
+                    float procent = PlayerPrefs.GetFloat(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "percents");
                     // each saved product gets its own slot, as AddProduct would top up an earlier part-used one
                     float remainder;
                     itemStorageDatas[stotageIndex].storage.AddNewProduct((ProductType)productType, procent, out remainder);
-                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).productType = (ProductType)PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "productType");
-                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).count = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "count");
-                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).isCanMultyStorage = PlayerPrefs.GetInt(keyprefab + "itemStorageDatasproducts" + productIndex.ToString() + "isCanMultyStorage") == 1 ? true : false;
+                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).productType = (ProductType)PlayerPrefs.GetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "productType");
+                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).count = PlayerPrefs.GetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "count");
+                    itemStorageDatas[stotageIndex].storage.GetProductAtStorageById(productIndex).isCanMultyStorage = PlayerPrefs.GetInt(keyPrefix + "itemStorageDatasproducts" + productIndex.ToString() + "isCanMultyStorage") == 1 ? true : false;
                 }
             }
             if (itemStorageDatas[stotageIndex].storage.OnProductListChange != null)
@@ -100,13 +100,13 @@ public class ItemStorageDataController : Controller
         }
     }
 
-    private void AddStorage(ItemStorage tempitemStorage, int id, string extraKey)
+    private void AddStorage(ItemStorage itemStorage, int id, string extraKey)
     {
-        if (tempitemStorage != null)
+        if (itemStorage != null)
         {
             itemStorageDatas.Add(new ItemStorageSaveData
             {
-                storage = tempitemStorage,
+                storage = itemStorage,
                 id = id,
                 extraKey = extraKey
             });

@@ -141,13 +141,13 @@ public class ItemStorageUIElement : MonoBehaviour
         RefreshUI(parentStorageUI);
     }
 
-    private void Move(DDItem item, DDSlot slot)
+    private void Move(DDItem item, DDSlot sourceSlot)
     {
 
         Debug.Log("Move");
         //Удаляем продукт из хранилища, откуда мы берем этот продукт
-        slot.GetComponent<ItemStorageUIElement>().tempStorage.RemoveConcreteProduct(item.productAtStorage);
-        Debug.Log("storage to Remove " + slot.GetComponent<ItemStorageUIElement>().tempStorage);
+        sourceSlot.GetComponent<ItemStorageUIElement>().tempStorage.RemoveConcreteProduct(item.productAtStorage);
+        Debug.Log("storage to Remove " + sourceSlot.GetComponent<ItemStorageUIElement>().tempStorage);
 
         // И добавляем в наше хранилище этот же продукт
         float remainder;
@@ -157,7 +157,7 @@ public class ItemStorageUIElement : MonoBehaviour
         if (remainder > 0)
         {
             //произошло непредвиденное, но не страшное, просто оставим его в старом хранилище
-            slot.GetComponent<ItemStorageUIElement>().tempStorage.AddProduct(item.productAtStorage.productType, remainder);
+            sourceSlot.GetComponent<ItemStorageUIElement>().tempStorage.AddProduct(item.productAtStorage.productType, remainder);
         }
 
         if (isCanVisualizeGasTank)
@@ -166,7 +166,7 @@ public class ItemStorageUIElement : MonoBehaviour
         }
 
         RefreshUI(parentStorageUI);
-        RefreshUI(slot.GetComponent<ItemStorageUIElement>().parentStorageUI);
+        RefreshUI(sourceSlot.GetComponent<ItemStorageUIElement>().parentStorageUI);
     }
 
     private void RefreshUI(ItemStorageUI storageUI)

@@ -28,7 +28,7 @@ public class KostilBody : MonoBehaviour
     void OnEnable()
     {
         oldVelosVector3 = SelfRigidbody.velocity;
-        StartCoroutine(updte());
+        StartCoroutine(DampVelocity());
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ public class KostilBody : MonoBehaviour
     /// example, old (10,0,0) with sample (10.7,0,0) gives (9,0,0), and sample (11.2,0,0) gives
     /// (8.1,0,0). The stored value starts at the velocity the body has when enabled.
     /// </summary>
-    IEnumerator updte()
+    IEnumerator DampVelocity()
     {
 
         while (true)

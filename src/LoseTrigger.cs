@@ -8,9 +8,9 @@ public class LoseTrigger : MonoBehaviour
         {
             MainController.instance.GetController<GUIController>().showScreen<ScreenRestoreDialog>();
 
-            var _ScreenRestoreDialog = MainController.instance.GetController<GUIController>().FindScreen<ScreenRestoreDialog>() as ScreenRestoreDialog;
+            var restoreDialog = MainController.instance.GetController<GUIController>().FindScreen<ScreenRestoreDialog>() as ScreenRestoreDialog;
 
-            _ScreenRestoreDialog.SetData(string.Empty, "Restart?", () =>
+            restoreDialog.SetData(string.Empty, "Restart?", () =>
             {
                 MainController.instance.GetController<RestoreController>().Restore();
                 MainController.instance.GetController<GUIController>().showScreenForCurrentCar();
