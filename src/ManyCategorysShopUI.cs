@@ -38,8 +38,7 @@ public class ManyCategorysShopUI : ShopUI
 
 	public void FillDetailData(ShopCategoryData shopCategoryData)
 	{
-		ShopCategoryData[] args = new ShopCategoryData[] { shopCategoryData };
-		detailShopUI.ShowShopUI(args);
+		detailShopUI.ShowShopUI(new ShopCategoryData[] { shopCategoryData });
 	}
 	#endregion
 

@@ -46,8 +46,8 @@ public class MultyInWorldMark : MonoBehaviour
 
         for(int i = 0; i < targetStorage.maxProductCount; i++)
         {
-            GameObject prefab = Instantiate(percentMarkPrefab, transform);
-            InWorldMarkWithPercents inWorldMarkPercent = prefab.GetComponent<InWorldMarkWithPercents>();
+            GameObject markObject = Instantiate(percentMarkPrefab, transform);
+            InWorldMarkWithPercents inWorldMarkPercent = markObject.GetComponent<InWorldMarkWithPercents>();
             percentsMark.Add(inWorldMarkPercent);
 
             inWorldMarkPercent.SetMarkWithData(null);

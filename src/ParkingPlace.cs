@@ -5,7 +5,7 @@ public class ParkingPlace : MonoBehaviour
 {
     #region Fields/Properties Inspector
     public bool isEmpty = true;
-    private List<Collider> cls = new List<Collider>();
+    private List<Collider> collidersInside = new List<Collider>();
     #endregion
 
     public void AddObjectToParking(Transform objectT)
@@ -16,8 +16,8 @@ public class ParkingPlace : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        cls.Remove(other);
-        if (cls.Count == 0)
+        collidersInside.Remove(other);
+        if (collidersInside.Count == 0)
         {
             isEmpty = true;
         }
@@ -27,7 +27,7 @@ public class ParkingPlace : MonoBehaviour
     {
         if (other.isTrigger || other.GetComponentInParent<Farming.Player>() != null)
             return;
-        cls.Add(other);
+        collidersInside.Add(other);
         isEmpty = false;
     }
 }

@@ -216,16 +216,16 @@ public class PileDriverController : Farming.VehicleControl
                          float speedMovement,
                          bool deformator)
     {
-        float scrBarValue = obj.localPosition.y;
+        float currentPos = obj.localPosition.y;
 
-        if (control.value == 1 && scrBarValue < maxPos)
+        if (control.value == 1 && currentPos < maxPos)
         {
             obj.transform.localPosition += new Vector3(0,
                                                        speedMovement * Time.deltaTime,
                                                        0);
             playHydraulicSound          =  true;
         }
-        else if (control.value == 0 && scrBarValue > minPos)
+        else if (control.value == 0 && currentPos > minPos)
         {
             obj.transform.localPosition -= new Vector3(0,
                                                        speedMovement * Time.deltaTime,

@@ -52,23 +52,23 @@ public class PinpongMovingPart
 		if (this.axisValue >= 0) {
 			if ((this.axisValue >= axisFactor) || (this.axisValue <= -axisFactor)) {
 				for (int i = 0; i < this.parts.Length;i++) {
-					Vector3 lc_tempAngle = this.parts [i].localPosition;
-					float lc_tempVectorComponent = 0f;
+					Vector3 partPosition = this.parts [i].localPosition;
+					float axisPosition = 0f;
 				
 					switch (this.current_axis) {
 					case axisOfMove.axis_x:
-						lc_tempVectorComponent = lc_tempAngle.x;
+						axisPosition = partPosition.x;
 						break;
 					case axisOfMove.axis_y:
-						lc_tempVectorComponent = lc_tempAngle.y;
+						axisPosition = partPosition.y;
 						break;
 					case axisOfMove.axis_z:
-						lc_tempVectorComponent = lc_tempAngle.z;
+						axisPosition = partPosition.z;
 						break;
 					}
 					if (this.isUps [i]) {
-						lc_tempVectorComponent -= this.speed * Time.deltaTime;
-						if (lc_tempVectorComponent <= this.minPos) {
+						axisPosition -= this.speed * Time.deltaTime;
+						if (axisPosition <= this.minPos) {
 							this.isUps [i] = false;
 							if(!PartName.Equals(string.Empty))
 							{
@@ -78,8 +78,8 @@ public class PinpongMovingPart
 						}
 
 					} else {
-						lc_tempVectorComponent += this.speed * Time.deltaTime;
-						if (lc_tempVectorComponent >= this.maxPos) {
+						axisPosition += this.speed * Time.deltaTime;
+						if (axisPosition >= this.maxPos) {
 							this.isUps [i] = true;
 							if(!PartName.Equals(string.Empty))
 							{
@@ -91,16 +91,16 @@ public class PinpongMovingPart
 
 					switch (this.current_axis) {
 					case axisOfMove.axis_x:
-						lc_tempAngle.x = lc_tempVectorComponent;
+						partPosition.x = axisPosition;
 						break;
 					case axisOfMove.axis_y:
-						lc_tempAngle.y = lc_tempVectorComponent;
+						partPosition.y = axisPosition;
 						break;
 					case axisOfMove.axis_z:
-						lc_tempAngle.z = lc_tempVectorComponent;
+						partPosition.z = axisPosition;
 						break;
 					}
-					this.parts [i].localPosition = lc_tempAngle;
+					this.parts [i].localPosition = partPosition;
 				}
 			}
 		}

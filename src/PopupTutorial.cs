@@ -44,9 +44,9 @@ public class PopupTutorial : MonoBehaviour
 	{
 		if (missionContainer)
 		{
-			var childList = missionContainer.childCount;
+			var childCount = missionContainer.childCount;
 
-			for (int i = childList - 1; i >= 1; i--)
+			for (int i = childCount - 1; i >= 1; i--)
 			{
 				Destroy(missionContainer.GetChild(i).gameObject);
 			}

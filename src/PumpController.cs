@@ -243,50 +243,50 @@ public class PumpController : Farming.VehicleControl
                        float     maxAngle,
                        ArmInput  armInput)
     {
-        Vector3 Xaxes = Vector3.zero;
-        float   speed1        = speed;
+        Vector3 rotationAxis = Vector3.zero;
+        float   rotationStep        = speed;
         if (xAxis)
 
-            Xaxes = Vector3.right;
+            rotationAxis = Vector3.right;
 
         if (yAxis)
-            Xaxes = Vector3.up;
+            rotationAxis = Vector3.up;
 
         if (zAxis)
-            Xaxes = Vector3.forward;
+            rotationAxis = Vector3.forward;
         if (input == 1)
         {
             playHydraulicSound = true;
 
             if (!armInput.canMoveUp)
             {
-                speed1 = 0;
+                rotationStep = 0;
             }
         }
         else if (input == 0)
         {
-            speed1             *= -1;
+            rotationStep       *= -1;
             playHydraulicSound = true;
 
             if (!armInput.canMoveDown)
             {
-                speed1 = 0;
+                rotationStep = 0;
             }
         }
         else
         {
-            speed1 = 0;
+            rotationStep = 0;
         }
-        speed1*= Time.deltaTime;
+        rotationStep*= Time.deltaTime;
         Vector3 oldAngle = rotator.localEulerAngles;
-        rotator.Rotate(Xaxes,speed1);
-        float AngleToVerti = DirectionAngle(armInput.parent.up, rotator.up,
+        rotator.Rotate(rotationAxis,rotationStep);
+        float angleToVertical = DirectionAngle(armInput.parent.up, rotator.up,
                                             Vector3.Cross(armInput.parent.right, armInput.parent.up));
 
-        if (AngleToVerti < minAngle || AngleToVerti > maxAngle)
+        if (angleToVertical < minAngle || angleToVertical > maxAngle)
         {
             playHydraulicSound = false;
-            rotator.Rotate(Xaxes,-1f*speed1);
+            rotator.Rotate(rotationAxis,-1f*rotationStep);
         } 
 
         return input;
