@@ -63,17 +63,17 @@ public class RankInformation : MonoBehaviour
         this.nameOfRank.text = "Rank: " + rankController.nameOfRanks[index];
         this.priceForNextRank.text = rankController.goldForRanks[index].ToString();
 
-        int counter = this.listCarTypes.Count + this.listItemTypes.Count;
-        int counter1 = this.listProductTypes.Count;
+        int vehicleCount = this.listCarTypes.Count + this.listItemTypes.Count;
+        int productCount = this.listProductTypes.Count;
 
-        this.SetUI(counter + counter1);
+        this.SetUI(vehicleCount + productCount);
         for (int i = 0; i < this.listCarTypes.Count; i++)
         {
-            this.Settings(1, i);
+            this.AddVehicleOrEquipmentBlock(1, i);
         }
         for (int i = 0; i < this.listItemTypes.Count; i++)
         {
-            this.Settings(2, i);
+            this.AddVehicleOrEquipmentBlock(2, i);
         }
         // Set products
         for (int i = 0; i < this.listProductTypes.Count; i++)
@@ -85,7 +85,7 @@ public class RankInformation : MonoBehaviour
         }
     }
 
-    private void Settings(int indexOfData, int i)
+    private void AddVehicleOrEquipmentBlock(int indexOfData, int i)
     {
         this.tempObject = GameObject.Instantiate(this.prefabObject, this.bottom);
 

@@ -31,18 +31,18 @@ public class RankManager : MonoBehaviour
 
     }
 
-    bool falg = true;
+    bool needSetRanksText = true;
     public void SetText()
     {
         // Add text to instances
-        if (this.falg)
+        if (this.needSetRanksText)
         {
             for (int i = 0; i < this.ranks.Count; i++)
             {
                 this.ranks[i].SetText(i);
             }
         }
-        this.falg = false;
+        this.needSetRanksText = false;
         this.currentPage = 1;
         for (int i = 0; i < this.ranks.Count; i++)
         {

@@ -16,7 +16,7 @@ public class RenameMissions : MonoBehaviour
     public int startMission = 0;
 
     private LevelButton LevelButton;
-    private Button b;
+    private Button button;
     [ContextMenu("Rename Missions")]
     public void RenameMissionsInParent()
     {
@@ -35,7 +35,7 @@ public class RenameMissions : MonoBehaviour
             {
                 // With needChangeListners set, each child must also carry a Button, whose name is
                 // logged.
-                b = _transform.GetComponent<Button>();
+                button = _transform.GetComponent<Button>();
 
                 if (_transform.GetComponent<LevelButton>() == null)
                 {
@@ -43,8 +43,8 @@ public class RenameMissions : MonoBehaviour
                 }
                 LevelButton = _transform.GetComponent<LevelButton>();
 
-                Debug.Log(b.name);
-                int count = b.onClick.GetPersistentEventCount();
+                Debug.Log(button.name);
+                int count = button.onClick.GetPersistentEventCount();
             }
 
             if (isNeedAddMultimission && !_transform.GetComponent<Farming.MultiMission>())

@@ -11,30 +11,30 @@ public class RestoreController : Farming.Controller {
 
     void ConcreteRestore()
     {
-        Transform carPosition;
+        Transform playerTransform;
         if (MainController.instance.GetController<PlayerController>().currentCar)
         {
-            carPosition = MainController.instance.GetController<PlayerController>().currentCar.transform;
+            playerTransform = MainController.instance.GetController<PlayerController>().currentCar.transform;
         }
         else
         {
-            carPosition = MainController.instance.GetController<PlayerController>().player_walking.transform;
+            playerTransform = MainController.instance.GetController<PlayerController>().player_walking.transform;
         }
 
         float distance = 9999999f;
         int index = -1;
         for (int i = 0; i < restorePoints.Length; i++)
         {
-            float currDistance = (restorePoints[i].position - carPosition.position).sqrMagnitude;
+            float currDistance = (restorePoints[i].position - playerTransform.position).sqrMagnitude;
             if (currDistance < distance)
             {
                 distance = currDistance;
                 index = i;
             }
         }
-        carPosition.position = restorePoints[index].position;
-        carPosition.rotation = restorePoints[index].rotation;
+        playerTransform.position = restorePoints[index].position;
+        playerTransform.rotation = restorePoints[index].rotation;
 
-        carPosition.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        playerTransform.GetComponent<Rigidbody>().velocity = Vector3.zero;
     }
 }

@@ -54,9 +54,9 @@ public class ScreenWholesaleInfo : ScreenGoldVisualizer
             if (data.maxSellcost > 0 && data.minSellCost > 0)
             {
                 var button = Instantiate(changeProductButtonPrefab, changeProductButtonContainer);
-                var bc = button.GetComponent<WholesaleChangeProductButton>();
-                bc.Init(this, data.type, DrawGraph);
-                changeButtons.Add(bc);
+                var changeButton = button.GetComponent<WholesaleChangeProductButton>();
+                changeButton.Init(this, data.type, DrawGraph);
+                changeButtons.Add(changeButton);
             }
         }
     }
@@ -78,23 +78,23 @@ public class ScreenWholesaleInfo : ScreenGoldVisualizer
 
     private void DrawGraph(ProductType productType)
     {
-        var draw = datas.FirstOrDefault(x => x.type == productType);
+        var wholesaleData = datas.FirstOrDefault(x => x.type == productType);
 
-        if (draw != null)
+        if (wholesaleData != null)
         {
             this.productType = productType;
 
-            int midValue = draw.GetKeyById(controllerWS.GetMiddle()).value;
-            int nextVal = draw.GetKeyById(controllerWS.GetMiddle() + 1).value;
+            int midValue = wholesaleData.GetKeyById(controllerWS.GetMiddle()).value;
+            int nextVal = wholesaleData.GetKeyById(controllerWS.GetMiddle() + 1).value;
             bool isCostUp = midValue < nextVal;
 
-            diagramDrawer.DrawDiagram(draw.GetKeys(), draw.maxSellcost, draw.minSellCost, true, isCostUp);
-            minCostText.text = draw.minSellCost.ToString();
-            maxCostText.text = draw.maxSellcost.ToString();
+            diagramDrawer.DrawDiagram(wholesaleData.GetKeys(), wholesaleData.maxSellcost, wholesaleData.minSellCost, true, isCostUp);
+            minCostText.text = wholesaleData.minSellCost.ToString();
+            maxCostText.text = wholesaleData.maxSellcost.ToString();
 
             SetColorToButtons();
 
-            SetCostPanel(draw, isCostUp);
+            SetCostPanel(wholesaleData, isCostUp);
         }
         else
         {

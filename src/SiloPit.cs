@@ -73,12 +73,12 @@ public class SiloPit : CraftPlace
 
     void UploadTrailer()
     {
-        ItemStorage farmStorage;
-        ItemStorage.FindStorageWithProduct(curPlayerCar.GetComponentsInChildren<ItemStorage>(), ProductType.CrushedMass, out farmStorage);
+        ItemStorage carStorage;
+        ItemStorage.FindStorageWithProduct(curPlayerCar.GetComponentsInChildren<ItemStorage>(), ProductType.CrushedMass, out carStorage);
 
-        if (farmStorage != null)
+        if (carStorage != null)
         {
-            ItemStorage.MoveProduct(farmStorage, inputStorages[0], ProductType.CrushedMass, 1f);
+            ItemStorage.MoveProduct(carStorage, inputStorages[0], ProductType.CrushedMass, 1f);
         }
 
         OnPlayerLeaveZone();

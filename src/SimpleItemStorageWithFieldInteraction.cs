@@ -11,8 +11,7 @@ public class SimpleItemStorageWithFieldInteraction : ItemStorageWithFieldInterac
     {
         if(nextStageType == nextStageForAction)
         {
-            ProductType seedsType = productToRemoveAtAction;
-            itemStorage.AddPercents(seedsType, -ProductData.instance.GetProductByType(productToRemoveAtAction).consumption);
+            itemStorage.AddPercents(productToRemoveAtAction, -ProductData.instance.GetProductByType(productToRemoveAtAction).consumption);
         }
     }
 }
