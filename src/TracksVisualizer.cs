@@ -12,7 +12,7 @@ public class TracksVisualizer : MonoBehaviour {
 
     private Rigidbody m_rigidbody;
     private RCCCarControllerV2 rcc;
-    private float tempF;
+    private float offsetStep;
 
     [SerializeField]
     private Vector2 offsetDirection=new Vector2(0f,1f);
@@ -38,33 +38,32 @@ public class TracksVisualizer : MonoBehaviour {
 
     private void ApllyTrackOffset()
     {
-        float f = Vector3.Dot(m_rigidbody.velocity, transform.forward);
+        float forwardSpeed = Vector3.Dot(m_rigidbody.velocity, transform.forward);
         if (!rcc.canControl)
             return;
 
         float turn = rcc.rightArrowUI.input-rcc.leftArrowUI.input;
 
-        Vector3 speed = m_rigidbody.velocity;
-        float speedMagnitude = speed.magnitude;
+        float speedMagnitude = m_rigidbody.velocity.magnitude;
 
-        if (f > 0 && speedMagnitude > 0.03f)
+        if (forwardSpeed > 0 && speedMagnitude > 0.03f)
         {
-            tempF = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
+            offsetStep = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
 
-            leftTrack.mainTextureOffset += (offsetDirection * tempF);
-            rightTrack.mainTextureOffset += (offsetDirection * tempF);
+            leftTrack.mainTextureOffset += (offsetDirection * offsetStep);
+            rightTrack.mainTextureOffset += (offsetDirection * offsetStep);
         }
-        else if (f < 0 && speedMagnitude > 0.03f)
+        else if (forwardSpeed < 0 && speedMagnitude > 0.03f)
         {
-            tempF = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
-            leftTrack.mainTextureOffset -= (offsetDirection * tempF);
-            rightTrack.mainTextureOffset -= (offsetDirection * tempF);
+            offsetStep = -speedMagnitude * Time.deltaTime * forwardChangeSpeed;
+            leftTrack.mainTextureOffset -= (offsetDirection * offsetStep);
+            rightTrack.mainTextureOffset -= (offsetDirection * offsetStep);
         }
 
-        tempF = turn * 3 * Time.deltaTime * rotationChangeSpeed;
+        offsetStep = turn * 3 * Time.deltaTime * rotationChangeSpeed;
 
-        leftTrack.mainTextureOffset -= (offsetDirection * tempF);
-        rightTrack.mainTextureOffset += (offsetDirection * tempF);
+        leftTrack.mainTextureOffset -= (offsetDirection * offsetStep);
+        rightTrack.mainTextureOffset += (offsetDirection * offsetStep);
     }
 
     public void SetDriveRegime(bool isSet)

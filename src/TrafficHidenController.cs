@@ -35,8 +35,8 @@ public class TrafficHidenController : MonoBehaviour
     /// next pass.
     /// </summary>
     private List<TrafficHidenObject> hidenObjectsInZone = new List<TrafficHidenObject>();
-    private Collider[] tempCls;
-    private TrafficHidenObject tempHO;
+    private Collider[] overlappedColliders;
+    private TrafficHidenObject hidenObject;
 
     private void OnChangePlayerTransform(Transform playerT)
     {
@@ -122,18 +122,18 @@ public class TrafficHidenController : MonoBehaviour
             {
                 // Shifting 1 by the layer index builds a mask that matches only colliders on that
                 // one layer.
-                tempCls = Physics.OverlapSphere(playersTransforms[i].position, hidenRange, 1 << LayerMask.NameToLayer("TrafficObject"));
-                if (tempCls.Length > 0)
+                overlappedColliders = Physics.OverlapSphere(playersTransforms[i].position, hidenRange, 1 << LayerMask.NameToLayer("TrafficObject"));
+                if (overlappedColliders.Length > 0)
                 {
-                    for (int j = 0; j < tempCls.Length; j++)
+                    for (int j = 0; j < overlappedColliders.Length; j++)
                     {
                         // Colliders may sit on child objects, so the component is looked up in the
                         // parents. The Contains check keeps a car with several colliders from
                         // being listed twice.
-                        tempHO = tempCls[j].GetComponentInParent<TrafficHidenObject>();
-                        if (tempHO && !hidenObjectsInZone.Contains(tempHO))
+                        hidenObject = overlappedColliders[j].GetComponentInParent<TrafficHidenObject>();
+                        if (hidenObject && !hidenObjectsInZone.Contains(hidenObject))
                         {
-                            hidenObjectsInZone.Add(tempHO);
+                            hidenObjectsInZone.Add(hidenObject);
                         }
                     }
                 }

@@ -39,37 +39,36 @@ public class TraffickCar : MonoBehaviour
 
     private IEnumerator GetClosestWaypoint()
     {
-        WaitForEndOfFrame endFrame = new WaitForEndOfFrame();
-        yield return endFrame;
+        yield return new WaitForEndOfFrame();
 
         // The search radius grows by this step on each try, 5, then 10, then 15, until at least
         // one waypoint collider is found.
         float stepRadius = 5;
 
-        Collider[] cls = new Collider[0];
+        Collider[] colliders = new Collider[0];
         int counter = 0;
-        while (cls.Length == 0)
+        while (colliders.Length == 0)
         {
             counter++;
-            cls = Physics.OverlapSphere(transform.position, counter * stepRadius, waypointsLayer.value);
+            colliders = Physics.OverlapSphere(transform.position, counter * stepRadius, waypointsLayer.value);
         }
 
         // Squared distances give the same order as real distances without square roots.
-        float distance = (transform.position - cls[0].transform.position).sqrMagnitude;
-        int id = 0;
-        for (int i = 1; i < cls.Length; i++)
+        float closestSqrDistance = (transform.position - colliders[0].transform.position).sqrMagnitude;
+        int closestIndex = 0;
+        for (int i = 1; i < colliders.Length; i++)
         {
-            float tempD = (transform.position - cls[i].transform.position).sqrMagnitude;
+            float sqrDistance = (transform.position - colliders[i].transform.position).sqrMagnitude;
 
-            if (tempD < distance)
+            if (sqrDistance < closestSqrDistance)
             {
-                distance = tempD;
-                id = i;
+                closestSqrDistance = sqrDistance;
+                closestIndex = i;
             }
         }
 
 
-        SetCurWaypoint(cls[id].GetComponent<TraffickWaypoint>().possibleWaypoints[0]);
+        SetCurWaypoint(colliders[closestIndex].GetComponent<TraffickWaypoint>().possibleWaypoints[0]);
         StartMove();
     }
 

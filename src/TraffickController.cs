@@ -42,7 +42,7 @@ public class TraffickController : Controller
     private List<Collider> tempPointColliders = new List<Collider>();
     private GameObject tempTraffickGO;
     private Transform tempTraffickTransform;
-    private Transform tempTransform;
+    private Transform spawnPoint;
 
     private void OnEnable()
     {
@@ -91,13 +91,13 @@ public class TraffickController : Controller
             return;
         }
         
-        tempTransform = GetRandomSpawnPoint();
-        if (!tempTransform)
+        spawnPoint = GetRandomSpawnPoint();
+        if (!spawnPoint)
         {
             return;
         }
 
-        if (!CheckIsEmptyPlace(tempTransform))
+        if (!CheckIsEmptyPlace(spawnPoint))
         {
             return;
         }
@@ -106,12 +106,12 @@ public class TraffickController : Controller
         tempTraffickTransform = tempTraffickGO.transform;
         OnAddTrafficGO?.Invoke(tempTraffickTransform);
 
-        tempTraffickTransform.position = tempTransform.position;
+        tempTraffickTransform.position = spawnPoint.position;
         // Points the car at the spawn waypoint's first successor. LookAt repeats the same turn one
         // second later.
-        tempTraffickTransform.LookAt(tempTransform.GetComponent<TraffickWaypoint>().possibleWaypoints[0].transform);
+        tempTraffickTransform.LookAt(spawnPoint.GetComponent<TraffickWaypoint>().possibleWaypoints[0].transform);
 
-        StartCoroutine(LookAt(tempTraffickTransform, tempTransform));
+        StartCoroutine(LookAt(tempTraffickTransform, spawnPoint));
 
         spawnedObjectTransforms.Add(tempTraffickTransform);
         OnSpawnedObjectTransformListChange?.Invoke(spawnedObjectTransforms);
@@ -130,14 +130,14 @@ public class TraffickController : Controller
         curSpawnedCount++;
     }
 
-    private IEnumerator LookAt(Transform tempTraffickTransform, Transform tempTransform)
+    private IEnumerator LookAt(Transform tempTraffickTransform, Transform spawnPoint)
     {
         yield return new WaitForSeconds(1);
         // Unity's null check skips the turn if the car object was destroyed during the one-second
         // wait.
         if (tempTraffickTransform)
         {
-            tempTraffickTransform.LookAt(tempTransform.GetComponent<TraffickWaypoint>().possibleWaypoints[0].transform);
+            tempTraffickTransform.LookAt(spawnPoint.GetComponent<TraffickWaypoint>().possibleWaypoints[0].transform);
         }
     }
 
@@ -157,13 +157,13 @@ public class TraffickController : Controller
             }
         }
 
-        // Random.Range with int arguments leaves out the upper bound, so ran is a valid index
+        // Random.Range with int arguments leaves out the upper bound, so randomIndex is a valid index
         // whenever the list is not empty.
-        int ran = UnityEngine.Random.Range(0, tempPointColliders.Count);
+        int randomIndex = UnityEngine.Random.Range(0, tempPointColliders.Count);
 
         if (tempPointColliders.Count > 0)
         {
-            return tempPointColliders[ran].transform;
+            return tempPointColliders[randomIndex].transform;
         }
         return null;
     }

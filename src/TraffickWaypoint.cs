@@ -23,7 +23,7 @@ public class TraffickWaypoint : MonoBehaviour
     public TraffickWaypoint GetNextWaypoint()
     {
         // Picks a successor at random with equal odds; with an empty array, index 0 throws.
-        int ran = Random.Range(0, possibleWaypoints.Length);
-        return possibleWaypoints[ran];
+        int randomIndex = Random.Range(0, possibleWaypoints.Length);
+        return possibleWaypoints[randomIndex];
     }
 }

@@ -18,9 +18,9 @@ public class TrosController : MonoBehaviour
 
     void Update()
     {
-        Vector3[] posits = {tross.transform.position, hook.transform.position};
+        Vector3[] positions = {tross.transform.position, hook.transform.position};
 
 
-        trossRenderer.SetPositions(posits);
+        trossRenderer.SetPositions(positions);
     }
 }

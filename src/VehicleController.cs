@@ -408,16 +408,16 @@ public class MovingPartInSpace
     /// <param name="currentPos">current position</param>
     /// <param name="minPos">Min position</param>
     /// <param name="maxPos">Max position</param>
-    /// <param name="pos">By what axe we change position</param>
+    /// <param name="axis">By what axe we change position</param>
     /// <param name="part">what part we change</param>
-    void FixPosition(Vector3 currentPos, Vector3 minPos, Vector3 maxPos, Axis pos, Transform part)
+    void FixPosition(Vector3 currentPos, Vector3 minPos, Vector3 maxPos, Axis axis, Transform part)
     {
 
         temp.x = currentPos.x;
         temp.y = currentPos.y;
         temp.z = currentPos.z;
 
-        switch (pos)
+        switch (axis)
         {
             case Axis.xAxis:
                 if (currentPos.x < minPos.x)

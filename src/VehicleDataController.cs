@@ -42,10 +42,10 @@ public class VehicleDataController : Farming.Controller
     List<ItemType> listOfItemTypes;
 
     /// <summary>
-    /// countV and countI mark where the newly added entries begin; the isNew flags are cleared when
+    /// newVehiclesStart and newItemsStart mark where the newly added entries begin; the isNew flags are cleared when
     /// the added type was already owned.
     /// </summary>
-    int countV; int countI;
+    int newVehiclesStart; int newItemsStart;
     bool isNewVehicle; bool isNewItem;
     /// <summary>
     /// Set while LoadData respawns the saved objects, which were counted when they were bought.
@@ -191,10 +191,10 @@ public class VehicleDataController : Farming.Controller
         return vehicleItem.GetComponent<Item>();
     }
 
-    private void SetSpawnPosition(Transform tempTransform, Vector3 position, Vector3 eulerAngles)
+    private void SetSpawnPosition(Transform spawnedTransform, Vector3 position, Vector3 eulerAngles)
     {
-        tempTransform.position = position;
-        tempTransform.eulerAngles = eulerAngles;
+        spawnedTransform.position = position;
+        spawnedTransform.eulerAngles = eulerAngles;
     }
 
     private void AddVehicleToList(Farming.Vehicle vehicle)
@@ -218,7 +218,7 @@ public class VehicleDataController : Farming.Controller
     void CheckAchievementVehicle(Farming.Vehicle vehicle)
     {
         isNewVehicle = true;
-        countV = V.Count;
+        newVehiclesStart = V.Count;
         V.Add(vehicle);
         CalculateVehicle(V);
         if (isLoading) return;
@@ -233,12 +233,12 @@ public class VehicleDataController : Farming.Controller
             }
         }
 
-        // Example: V holds [B]. Buying C gives countV 1 and V [B, C], and vehicleBought(C) fires.
+        // Example: V holds [B]. Buying C gives newVehiclesStart 1 and V [B, C], and vehicleBought(C) fires.
         // Buying B again drops the duplicate and clears isNewVehicle, so nothing fires. A starting
         // type is removed at once, so the loop has no entries.
         if (isNewVehicle)
         {
-            for (int i = countV; i < V.Count; i++)
+            for (int i = newVehiclesStart; i < V.Count; i++)
             {
                 if (vehicleBought != null)
                 {
@@ -253,14 +253,14 @@ public class VehicleDataController : Farming.Controller
     void CheckAchievementItem(Item item)
     {
         isNewItem = true;
-        countI = I.Count;
+        newItemsStart = I.Count;
         I.Add(item);
         CalculateItem(I);
         if (isLoading) return;
 
         if (isNewItem)
         {
-            for (int i = countI; i < I.Count; i++)
+            for (int i = newItemsStart; i < I.Count; i++)
             {
                 if (itemBought != null)
                 {
@@ -297,17 +297,17 @@ public class VehicleDataController : Farming.Controller
             }
         }
 
-        // The second pass keeps the first entry of each type: com counts the matches of list[i],
+        // The second pass keeps the first entry of each type: matchCount counts the matches of list[i],
         // and the second and later matches are removed, which marks the add as not new.
         for (int i = 0; i < list.Count; i++)
         {
-            int com = 0;
+            int matchCount = 0;
             for (int j = 0; j < list.Count; j++)
             {
                 if (list.Count > 0 && list[i] && list[j] && list[i].carType == list[j].carType)
                 {
-                    com += 1;
-                    if (com >= 2)
+                    matchCount += 1;
+                    if (matchCount >= 2)
                     {
                         list.Remove(list[j]); j -= 1;
                         isNewVehicle = false;
@@ -337,13 +337,13 @@ public class VehicleDataController : Farming.Controller
 
         for (int i = 0; i < list.Count; i++)
         {
-            int com = 0;
+            int matchCount = 0;
             for (int j = 0; j < list.Count; j++)
             {
                 if (list.Count > 0 && list[i] && list[j] && list[i].itemType == list[j].itemType)
                 {
-                    com += 1;
-                    if (com >= 2)
+                    matchCount += 1;
+                    if (matchCount >= 2)
                     {
                         list.Remove(list[j]); j -= 1;
                         isNewItem = false;

@@ -44,10 +44,10 @@ public class WholesaleController : Controller
 
     private void MoveSteps()
     {
-        int dif = DateTimeSaver.GetDifferenceInSeconds(dateTimeKey);
-        MoveListForSteps(dif / oneStepTime);
+        int elapsedSeconds = DateTimeSaver.GetDifferenceInSeconds(dateTimeKey);
+        MoveListForSteps(elapsedSeconds / oneStepTime);
         SaveData();
-        DateTimeSaver.SetDateTime(dateTimeKey, DateTime.Now.AddSeconds(-(dif % oneStepTime)));
+        DateTimeSaver.SetDateTime(dateTimeKey, DateTime.Now.AddSeconds(-(elapsedSeconds % oneStepTime)));
 
         SetCosts();
     }
@@ -305,10 +305,10 @@ public class WholesaleController : Controller
             {
                 if (wholesaleProductDatas[j].maxSellcost > 0 && wholesaleProductDatas[j].minSellCost > 0 && wholesaleProductDatas[j].GetKeysCount() > i)
                 {
-                    int dif = wholesaleProductDatas[j].GetKeyById(i + stepsForSendNewNotification).value - wholesaleProductDatas[j].GetKeyById(i).value;
-                    if (dif > maxDeltaCost)
+                    int costRise = wholesaleProductDatas[j].GetKeyById(i + stepsForSendNewNotification).value - wholesaleProductDatas[j].GetKeyById(i).value;
+                    if (costRise > maxDeltaCost)
                     {
-                        maxDeltaCost = dif;
+                        maxDeltaCost = costRise;
                         maxDeltaId = j;
                     }
                 }
@@ -330,7 +330,7 @@ public class WholesaleController : Controller
     [ContextMenu("FillData_ForEditorOnly")]
     private void FillData()
     {
-        ProductType[] types = (ProductType[])Enum.GetValues(typeof(ProductType)).Cast<ProductType>().ToArray();
+        ProductType[] types = Enum.GetValues(typeof(ProductType)).Cast<ProductType>().ToArray();
         var oldList = new List<WholesaleProductData>(wholesaleProductDatas);
         wholesaleProductDatas.Clear();
 
@@ -339,17 +339,17 @@ public class WholesaleController : Controller
             var data = productData.GetProductByType(type);
             if(data != null)
             {
-                WholesaleProductData wsPDatas = new WholesaleProductData();
-                wsPDatas.type = data.productType;
+                WholesaleProductData productWholesaleData = new WholesaleProductData();
+                productWholesaleData.type = data.productType;
                 var oldData = oldList.FirstOrDefault(x => x.type == data.productType);
 
                 if(oldData != null)
                 {
-                    wsPDatas.minSellCost = oldData.minSellCost;
-                    wsPDatas.maxSellcost = oldData.maxSellcost;
+                    productWholesaleData.minSellCost = oldData.minSellCost;
+                    productWholesaleData.maxSellcost = oldData.maxSellcost;
                 }
 
-                wholesaleProductDatas.Add(wsPDatas);
+                wholesaleProductDatas.Add(productWholesaleData);
             }
         }
     }

@@ -22,13 +22,13 @@ public class WholesaleDiagramDrawer : MonoBehaviour
         lineMaterial.color = (isCostUp) ? costUpColor : costDownColor;
 
         var line = Instantiate(linePrefab, lineContainer);
-        var tr = line.GetComponent<Transform>();
-        tr.localPosition = Vector3.zero;
-        tr.localEulerAngles = Vector3.zero;
-        var lr = line.GetComponent<LineRenderer>();
+        var lineTransform = line.GetComponent<Transform>();
+        lineTransform.localPosition = Vector3.zero;
+        lineTransform.localEulerAngles = Vector3.zero;
+        var lineRenderer = line.GetComponent<LineRenderer>();
 
         int keysCount = keys.Count / 2;
-        lr.positionCount = keysCount;
+        lineRenderer.positionCount = keysCount;
         Vector3[] positions = new Vector3[keysCount];
 
         for (int i = 0; i < keysCount; i++)
@@ -47,7 +47,7 @@ public class WholesaleDiagramDrawer : MonoBehaviour
             positions[i] = (Vector3.right * ((float)i / keys.Count)) + (Vector3.forward * ((value - minValue) / (maxValue - minValue)));
         }
 
-        lr.SetPositions(positions);
+        lineRenderer.SetPositions(positions);
     }
 
     private void DeleteOtherGraphs()
