@@ -62,7 +62,7 @@ namespace TalroDor.VSRATE {
 
 		void CheckPlayerRatedUs()
 		{
-			playerRatedUs = ((PlayerPrefs.GetInt(RATE_US, 0) == 1) ? true : false);
+			playerRatedUs = PlayerPrefs.GetInt(RATE_US, 0) == 1;
 
 			buttonRateUs.gameObject.GetComponent<Button>().onClick.AddListener(() => {
 				SavePlayerRateUs();
@@ -105,7 +105,7 @@ namespace TalroDor.VSRATE {
 			StarsManager.onNewratingEvent -= onNewratingEvent;
 		}
 
-		void onNewratingEvent(int num) {
+		void onNewratingEvent(int starIndex) {
 			if(panel == null){
 				panel = GameObject.Find("RateUsCanvas").transform.GetChild(0).Find("Panel").gameObject;
 			}
@@ -113,7 +113,7 @@ namespace TalroDor.VSRATE {
 				closeRateUs = panel.transform.Find("ButtonClose").gameObject.GetComponent<Button>();
 			}
 			panel.SetActive(true);
-			float numFromIndex = (float)(num + 1);
+			float starCount = starIndex + 1;
 			
 			if(buttonWriteUs == null){
 				buttonWriteUs = panel.transform.Find("ButtonEmail").gameObject;
@@ -121,8 +121,8 @@ namespace TalroDor.VSRATE {
 			if(buttonRateUs == null){
 				buttonRateUs = panel.transform.Find("ButtonRateUs").gameObject;
 			}
-			buttonRateUs.SetActive(numFromIndex >= numberOfStarsToAcceptReview);
-			buttonWriteUs.SetActive(numFromIndex < numberOfStarsToAcceptReview);
+			buttonRateUs.SetActive(starCount >= numberOfStarsToAcceptReview);
+			buttonWriteUs.SetActive(starCount < numberOfStarsToAcceptReview);
 
 		}
 
@@ -151,10 +151,10 @@ namespace TalroDor.VSRATE {
 		#endregion
 
 	    public static void SendEmail() {
-		    string email = "mailto:" + MyEscapeURL(self.email) + "?subject=" + MyEscapeURL(self.subject) + "&body=" + MyEscapeURL(self.body);
+		    string mailtoUrl = "mailto:" + MyEscapeURL(self.email) + "?subject=" + MyEscapeURL(self.subject) + "&body=" + MyEscapeURL(self.body);
 
-		    print("url to open : "+email);
-		    Application.OpenURL(email);
+		    print("url to open : "+mailtoUrl);
+		    Application.OpenURL(mailtoUrl);
 		}
 
 		static string MyEscapeURL(string url) {

@@ -146,19 +146,16 @@ namespace VALRABEX.Plugins.DailyReward
 
 		public bool CheckDailyReward()
 		{
-			var ld = lastDailyReward;
-			var ts = now - ld;
-
-			var day = rewardDaysCount;
+			var gap = now - lastDailyReward;
 
 			// A gap of exactly one day (the last claim was yesterday) keeps the streak and clears the
 			// claimed flag. A gap of zero or less just reports whether today is still unclaimed.
-			if (ts.TotalDays == 1)
+			if (gap.TotalDays == 1)
 			{
 				isDailyRewardAvaliable = true;
 				isDailyRewardClaimed = false;
 			}
-			else if (ts.TotalDays <= 0)
+			else if (gap.TotalDays <= 0)
 			{
 				//для одного дня
 				isDailyRewardAvaliable = !isDailyRewardClaimed;
@@ -166,8 +163,7 @@ namespace VALRABEX.Plugins.DailyReward
 			else
 			{
 				// A gap of two or more days restarts the streak at day 1.
-				day = 1;
-				rewardDaysCount = day;
+				rewardDaysCount = 1;
 				isDailyRewardAvaliable = true;
 			}
 

@@ -129,15 +129,14 @@ namespace VALRABEX.Plugins.DailyReward
 
 		public void SetReward(int day)
 		{
-			var rewardRes = DailyRewardScript.instance.GetRewardCount(day, DailyRewardValueType.def);
-			SetRewardText(rewardRes);
+			SetRewardText(DailyRewardScript.instance.GetRewardCount(day, DailyRewardValueType.def));
 		}
 
-		private void SetRewardText(int num2)
+		private void SetRewardText(int rewardCount)
 		{
-			SubTitle.text = string.Format(subTitleValue, num2.ToString());
+			SubTitle.text = string.Format(subTitleValue, rewardCount.ToString());
 
-			DailyCount.text = num2.ToString();
+			DailyCount.text = rewardCount.ToString();
 		}
 
 		public void SetActive(bool active)

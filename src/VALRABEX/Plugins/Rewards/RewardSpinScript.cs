@@ -85,13 +85,13 @@ namespace VALRABEX.Plugins.Rewards
         IEnumerator CheckAds()
         {
             var wfs = new WaitForSeconds(delayCheck);
-            var _available = false;
+            var available = false;
             // The check runs before each wait, so even when an ad is ready at once, the buttons
             // turn on only after one delayCheck interval; this loop only ever enables buttons and
             // never disables them.
-            while (!_available)
+            while (!available)
             {
-                _available = AdsAvailable;
+                available = AdsAvailable;
                 yield return wfs;
             }
 
@@ -99,9 +99,9 @@ namespace VALRABEX.Plugins.Rewards
             {
                 for (var a = 0; a < rewardSpinUIHandler.spinWheelBtns.Length; a++)
                 {
-                    rewardSpinUIHandler.spinWheelBtns[a].interactable = _available;
+                    rewardSpinUIHandler.spinWheelBtns[a].interactable = available;
                 }
-                rewardSpinUIHandler.spinBtn.interactable = _available;
+                rewardSpinUIHandler.spinBtn.interactable = available;
             }
             else
             {

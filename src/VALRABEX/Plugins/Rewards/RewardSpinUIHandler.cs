@@ -181,14 +181,14 @@ namespace VALRABEX.Plugins.Rewards
             }
             else
             {
-                int isDisc = 0;
+                int titleIndex = 0;
                 // With 5 slots, idItem 3 picks formatTitle[1], while idItem 0 or 7 picks
                 // formatTitle[0].
                 if (idItem > 0 && idItem < RewardSpinScript.instance.spinWheelSetup.rewardsList.Length)
                 {
-                    isDisc = 1;
+                    titleIndex = 1;
                 }
-                textTitle.text = string.Format(formatTitle[isDisc], count.ToString() + (isPercents ? "%" : string.Empty));
+                textTitle.text = string.Format(formatTitle[titleIndex], count.ToString() + (isPercents ? "%" : string.Empty));
                 textCount.text = count.ToString() + (isPercents ? "%" : string.Empty);
                 popupWin.SetActive(true);
                 popupLose.SetActive(false);
@@ -225,8 +225,7 @@ namespace VALRABEX.Plugins.Rewards
             {
                 // The discount is truncated toward zero, so cost 250 at 15% gives 37.5, which
                 // becomes 37, and the price is 213.
-                float c = (cost * curDiscount) * 0.01f;
-                result -= (int)c;
+                result -= (int)((cost * curDiscount) * 0.01f);
             }
             return result;
         }

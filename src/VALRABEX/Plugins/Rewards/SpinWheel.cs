@@ -114,8 +114,7 @@ namespace VALRABEX.Plugins.Rewards
             while (timer < time)
             {
                 //to calculate rotation
-                var angle = maxAngle * animCurve.Evaluate(timer / time);
-                tempEulerAngles.z = angle + startAngle;
+                tempEulerAngles.z = maxAngle * animCurve.Evaluate(timer / time) + startAngle;
                 transform.eulerAngles = tempEulerAngles;
                 timer += Time.fixedDeltaTime;
                 if (soundWheel)

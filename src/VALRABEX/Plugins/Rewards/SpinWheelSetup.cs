@@ -34,14 +34,14 @@ namespace VALRABEX.Plugins.Rewards
                 // With chances 50, 30 and 20 the sum is 100; slot 0 covers 0–49 and slot 1 covers
                 // 50–79, so a roll of 65 returns slot 1. A slot with 0 chance is never picked.
                 var rand = Random.Range(0, GetTotalChanceSum());
-                var tmp = 0;
+                var rangeStart = 0;
                 for (var a = 0; a < rewardsList.Length; a++)
                 {
-                    if (tmp <= rand && rand < tmp + rewardsList[a].chance)
+                    if (rangeStart <= rand && rand < rangeStart + rewardsList[a].chance)
                     {
                         return a;
                     }
-                    tmp += rewardsList[a].chance;
+                    rangeStart += rewardsList[a].chance;
                 }
             }
             // If no range matches, the method falls back to slot 0.
