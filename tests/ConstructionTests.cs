@@ -29,6 +29,10 @@ namespace Game.Tests
 
         const string Work = "click EnterButton;click WorkModeButton;";
 
+        // The dirt the excavator's scoop holds: shown while the scoop is loaded.
+        static GameObject ScoopLoad() =>
+            Object.FindObjectOfType<ScoopController>().transform.Find("Tower/HoleArm/SmallArm/Scoop/Ground").gameObject;
+
         [Theory]
         [InlineData(0, Work + "scroll DrillScrollbar 0;wait 2")]
         [InlineData(1, "click EnterButton;move Tanker(Clone) 200 0 -228;wait 4")]
@@ -64,7 +68,7 @@ namespace Game.Tests
         {
             StartMission(2);
             Game.Run((Work + "scroll HoleArmScrollbar 0;wait 2.5").Split(';'));
-            GameObject load = Object.FindObjectOfType<ScoopController>().transform.Find("Tower/HoleArm/SmallArm/Scoop/Ground").gameObject;
+            GameObject load = ScoopLoad();
             Assert.True(load.activeSelf);
             Assert.False(Game.Shown<ScreenVictory>());
         }
@@ -84,7 +88,7 @@ namespace Game.Tests
         {
             StartMission(2);
             Game.Run((Work + "scroll ScoopScrollbar 1;wait 1;scroll ScoopScrollbar 0.5;scroll HoleArmScrollbar 0;wait 2.5").Split(';'));
-            GameObject load = Object.FindObjectOfType<ScoopController>().transform.Find("Tower/HoleArm/SmallArm/Scoop/Ground").gameObject;
+            GameObject load = ScoopLoad();
             Assert.False(load.activeSelf);
         }
 
@@ -94,7 +98,7 @@ namespace Game.Tests
             StartMission(2);
             Game.Run((Work + "scroll HoleArmScrollbar 0;wait 2.5;scroll HoleArmScrollbar 1;wait 2;scroll HoleArmScrollbar 0.5;"
                 + "scroll ScoopScrollbar 0;wait 1;scroll ScoopScrollbar 0.5;axis ExcavatorHorizontal 1;wait 2;axis ExcavatorHorizontal 0").Split(';'));
-            GameObject load = Object.FindObjectOfType<ScoopController>().transform.Find("Tower/HoleArm/SmallArm/Scoop/Ground").gameObject;
+            GameObject load = ScoopLoad();
             Assert.True(load.activeSelf);
             Game.Run("scroll ScoopScrollbar 1", "wait 1", "scroll ScoopScrollbar 0.5");
             Assert.False(load.activeSelf);
